@@ -187,7 +187,11 @@ namespace Eisei {
 			int[] channels;
 			if(SelectImageFile.MultiFileChannelForOpen(out fileNames,out channels)){
 				for(int i=0;i<fileNames.Length;i++){
-					dataGridView1.Rows.Add(fileNames[i],channels[i] + 1,assignL,false);
+					// The row is filled before it is added: Mono raises RowsAdded before Rows.Add(values)
+					// fills the cells, and then overwrites the defaults RowsAdded set.
+					DataGridViewRow row = new DataGridViewRow();
+					row.CreateCells(dataGridView1, fileNames[i],channels[i] + 1,assignL,false);
+					dataGridView1.Rows.Add(row);
 				}
 			}
 		}
@@ -232,7 +236,9 @@ namespace Eisei {
 						listBoxDialog.Dispose();
 						return;
 					}
-					dataGridView1.Rows.Add(currentFileName ,channel+1,assignL,false);
+					DataGridViewRow row = new DataGridViewRow();
+					row.CreateCells(dataGridView1, currentFileName ,channel+1,assignL,false);
+					dataGridView1.Rows.Add(row);
 				}
 			}
 			listBoxDialog.Dispose();

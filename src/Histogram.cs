@@ -264,7 +264,7 @@ namespace Eisei
                 {
                     for (j = 0; j < histH - temp; j++)
                         hist.SetPixel(i, j, (i % 32 == 0 && (i > 0)) && (j/2) % 2 == 0 ? Color.Gray : Color.Silver);
-                    for (j = histH - temp; j < histH; j++)
+                    for (j = temp > histH ? 0 : histH - temp; j < histH; j++)
                         hist.SetPixel(i, j, Color.Gray);
                 }
                 else

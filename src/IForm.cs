@@ -416,6 +416,7 @@ namespace Eisei {
 				}
 				this.ShowMark();
 			}
+			this.panel_g.Flush();
 			this.messageShown = false;
 		}
 		/// <summary>
@@ -1397,7 +1398,8 @@ namespace Eisei {
 		/// </summary>
 		public void ExecTrim(int x_start_sort_, int y_start_sort_, int x_end_sort_, int y_end_sort_) {
 			string tempFilePath = Eisei.TemporaryFile.GetNewTemporaryFileName();
-			if (this.Image.Trim(tempFilePath, x_start_sort_, y_start_sort_, x_end_sort_, y_end_sort_)) {
+			// The end corner is the last pixel inside the rectangle; Image.Trim takes exclusive ends.
+			if (this.Image.Trim(tempFilePath, x_start_sort_, y_start_sort_, x_end_sort_ + 1, y_end_sort_ + 1)) {
 				((MainForm)MdiParent).OpenSingleFile_core(tempFilePath, true, Image.ChannelLoadHandler.Engine.Unknown);
 			}
 		}

@@ -72,7 +72,7 @@ namespace Eisei
                         // The written row count is lineCount - windowedge, which includes the
                         // zeroed bottom rows; the next block then writes over them with real
                         // values.
-                        saveHandler.WriteImage(i, 0, lineDone + windowedge, Width, lineCount - windowedge, new IntPtr(tgt[i].ToInt32() + Width * windowedge * DataTypeSize), 0);
+                        saveHandler.WriteImage(i, 0, lineDone + windowedge, Width, lineCount - windowedge, new IntPtr(tgt[i].ToInt64() + Width * windowedge * DataTypeSize), 0);
                     }
                 }
 
@@ -145,10 +145,8 @@ namespace Eisei
                             Numeric.Avr(slist, windowsquared, out b2);
                             //アークタンジェントによる角度計算
                             sp = (float)(Math.Atan2(b2, b1) * 128 / Math.PI);
-                            // Negative results are raised by 2π, not by 256 DN, so they stay
-                            // negative and become 0 when cast to byte below; e.g. -64 + 6.28 ≈
-                            // -57.7, which becomes 0.
-                            sp += sp < 0 ? 2 * (float)Math.PI : 0;
+                            // Negative results are raised by one turn (256 DN); e.g. -64 becomes 192.
+                            sp += sp < 0 ? 256 : 0;
                             // Only the upper bound is clamped, because atan2 scaled by 128/π can
                             // never exceed 128.
                             pTgt[width * i + j] = (byte)(sp > 255 ? 255 : sp);
@@ -324,7 +322,7 @@ namespace Eisei
                         // The buffer is offset by windowedge rows so that the unfilterable top
                         // rows of each block are skipped, and later blocks overwrite the bottom
                         // rows of the previous one.
-                        saveHandler.WriteImage(i, 0, lineDone + windowedge, Width, lineCount - windowedge, new IntPtr(tgt[i].ToInt32() + Width * windowedge * DataTypeSize), 0);
+                        saveHandler.WriteImage(i, 0, lineDone + windowedge, Width, lineCount - windowedge, new IntPtr(tgt[i].ToInt64() + Width * windowedge * DataTypeSize), 0);
                     }
                 }
 
@@ -352,7 +350,7 @@ namespace Eisei
                 return filter_texture(src, tgt, width, height, windowSize, false, false);
             else if (type == FilterType.TextureWeighted)
                 return filter_texture(src, tgt, width, height, windowSize, true, false);
-            else if (type == FilterType.Simple)
+            else if (type == FilterType.Test)
                 return filter_testsimplecopy(src, tgt, width, height, windowSize);
             else if (type == FilterType.StandardDev)
                 return filter_texture(src, tgt, width, height, windowSize, false, true);

@@ -64,14 +64,14 @@ namespace Eisei
                                 Numeric.AvrStdWeighted(pixs, weight, windowTotal, out avr, out std);
                                 if (stdmode) index = std;
                                 else index = std/avr*64;
-                                tgt_byte[width*wy + wx] = (byte)(avr > 255 ? 255 : avr < 0 ? 0 : avr);
+                                tgt_byte[width*wy + wx] = (byte)(index > 255 ? 255 : index < 0 ? 0 : index);
                             }
                             else // simple average
                             {
                                 Numeric.AvrStd(pixs, windowTotal, out avr, out std);
                                 if (stdmode) index = std;
                                 else index = std/avr*64;
-                                tgt_byte[width*wy + wx] = (byte)(avr > 255 ? 255 : avr < 0 ? 0 : avr);
+                                tgt_byte[width*wy + wx] = (byte)(index > 255 ? 255 : index < 0 ? 0 : index);
                             }
                         }
 

@@ -302,7 +302,7 @@ namespace Eisei
         }
 
         // 画像を保存する
-        public bool SaveImage(string filename, int fileTypeIndex, bool convert)
+        public bool SaveImage(string filename, int fileTypeIndex = 0, bool convert = false)
         {
             saveHandler = new FileSaveHandler(this, filename, fileTypeIndex, convert);
 
@@ -437,6 +437,28 @@ namespace Eisei
         }
 
         #region gdal
+
+        // 3D用に、DEMの欠損値(noDataValue)の画素を別のDEM(source)の値で埋めるメソッド
+        public bool FillDEM_for3D(Image source, int noDataValue)
+        {
+            int W = Width;
+            int H = Height;
+
+            // Both DEMs are 16-bit signed and cover the same area. source is read at the same
+            // relative position, so it may have another size.
+            short* pd = (short*)this.data[0].ToPointer();
+            short* ps = (short*)source.data[0].ToPointer();
+            for (int y = 0; y < H; y++)
+            {
+                int curPos = y * W;
+                int srcPos = (y * source.Height / H) * source.Width;
+                for (int x = 0; x < W; x++)
+                {
+                    if (pd[curPos + x] == noDataValue) pd[curPos + x] = ps[srcPos + x * source.Width / W];
+                }
+            }
+            return true;
+        }
 
         // 3D用の立体視出力用画像を保存するメソッド
         public bool ToRelief_for3D(string filename, Image demL, Image demC, Image demR, float resolution, float fac)

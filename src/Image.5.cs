@@ -760,7 +760,7 @@ namespace Eisei
             return false;
         }
 
-        public void GetLocationString(int X_c, int Y_c, out string strX, out string strY, bool showDMS, bool showNoMapInfo)
+        public void GetLocationString(int X_c, int Y_c, out string strX, out string strY, bool showDMS, bool showNoMapInfo = false)
         {
             if (this.MapInfo != null)
             {

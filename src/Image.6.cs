@@ -706,6 +706,91 @@ namespace Eisei
 				}
 				return value;
 			}
+			// ASTERの熱赤外バンド10～14の輝度温度変換係数K1,K2
+			private static readonly float[] asterTirK1 = { 3040.136402f, 2482.375199f, 1935.060183f, 866.468575f, 641.326517f };
+			private static readonly float[] asterTirK2 = { 1735.337945f, 1666.398761f, 1585.420044f, 1350.069147f, 1271.221673f };
+			public override void UpdateFileInfoFromMetadata(InfoFile fileInfo, int ch)
+			{
+				// EISEI形式で保存したファイルは、保存時のバンド説明・元データ・物理量を戻す
+				if(gdal_dataset.GetMetadataItem("EISEIVersion", MetadataDomein) != null)
+				{
+					try { fileInfo.SetBandDescription(ch, gdal_band.GetMetadataItem("EISEIBandDescription", MetadataDomein)); }
+					catch { }
+					try { fileInfo.SetSourceData(ch, gdal_band.GetMetadataItem("EISEISourceData", MetadataDomein)); }
+					catch { }
+					try { if(!conv_enabled) fileInfo.LoadQuantDataFromString(ch, gdal_band.GetMetadataItem("EISEIPhysicalQuantity", MetadataDomein)); }
+					catch { }
+					return;
+				}
+				// 変換して読み込んだ画素値には、元の物理量の式は使えない
+				if(conv_enabled) return;
+				try
+				{
+					int band = fileInfo.GetBand(ch);
+					if(fileInfo.IsIntDemOrg(ch))
+					{
+						fileInfo.SetPhysicalQuant(ch, new InfoFile.物理量情報("標高", "m", InfoFile.FormulaType.線形));
+					}
+					else if(fileInfo.IsLandsatNonThermalOrg(ch))
+					{
+						fileInfo.SetPhysicalQuant(ch, new InfoFile.物理量情報("反射率", "%", InfoFile.FormulaType.Landsat反射率,
+							readDataFromLandsatMetadataFile(gdal_filename, "REFLECTANCE_MULT_BAND_" + band),
+							readDataFromLandsatMetadataFile(gdal_filename, "REFLECTANCE_ADD_BAND_" + band),
+							readDataFromLandsatMetadataFile(gdal_filename, "SUN_ELEVATION")));
+						fileInfo.SetCloudCoverRatio(ch, readDataFromLandsatMetadataFile(gdal_filename, "CLOUD_COVER"));
+					}
+					else if(fileInfo.IsTmThermalOrg(ch) || fileInfo.IsEtmplusLoThermalOrg(ch) || fileInfo.IsEtmplusHiThermalOrg(ch) || fileInfo.IsTirsBand10Org(ch) || fileInfo.IsTirsBand11Org(ch))
+					{
+						// ETM+のバンド6はLo/Hiの2つ(VCID_1, VCID_2)がある。放射率は1とする
+						string key = fileInfo.IsEtmplusLoThermalOrg(ch) ? "6_VCID_1" : fileInfo.IsEtmplusHiThermalOrg(ch) ? "6_VCID_2" : band.ToString();
+						InfoFile.FormulaType formula = fileInfo.IsTmThermalOrg(ch) ? InfoFile.FormulaType.TMバンド6輝度温度 :
+							fileInfo.IsTirsBand10Org(ch) ? InfoFile.FormulaType.L8バンド10輝度温度 :
+							fileInfo.IsTirsBand11Org(ch) ? InfoFile.FormulaType.L8バンド11輝度温度 : InfoFile.FormulaType.ETMバンド6輝度温度;
+						fileInfo.SetPhysicalQuant(ch, new InfoFile.物理量情報("温度", "℃", formula,
+							readDataFromLandsatMetadataFile(gdal_filename, "RADIANCE_MULT_BAND_" + key),
+							readDataFromLandsatMetadataFile(gdal_filename, "RADIANCE_ADD_BAND_" + key), 1f));
+					}
+					else if(fileInfo.IsTmThermalGlsOrg(ch) || fileInfo.IsEtmplusLoThermalGlsOrg(ch) || fileInfo.IsEtmplusHiThermalGlsOrg(ch))
+					{
+						// GLS版のメタデータはLmin,Lmaxで記録されている
+						string key = fileInfo.IsTmThermalGlsOrg(ch) ? "6" : fileInfo.IsEtmplusLoThermalGlsOrg(ch) ? "61" : "62";
+						fileInfo.SetPhysicalQuant(ch, new InfoFile.物理量情報("温度", "℃",
+							fileInfo.IsTmThermalGlsOrg(ch) ? InfoFile.FormulaType.TMバンド6輝度温度GLS版 : InfoFile.FormulaType.ETMバンド6輝度温度GLS版,
+							readDataFromLandsatMetadataFile(gdal_filename, "LMIN_BAND" + key),
+							readDataFromLandsatMetadataFile(gdal_filename, "LMAX_BAND" + key), 1f));
+					}
+					else if(fileInfo.IsAsterAistVnirOrg(ch) || fileInfo.IsAsterAistSwirOrg(ch) || fileInfo.IsAsterAistTirOrg(ch))
+					{
+						string date = readDateFromAsterAistHeaderFile(gdal_filename);
+						if(date != null) fileInfo.SetBandDescription(ch, fileInfo.各バンドの説明[ch] + ' ' + date);
+						// 放射輝度 = (DN - 1) × UCC。UCCはサブシステム(VNIR, SWIR, TIR)ごとのヘッダにバンド順に並ぶ
+						if(fileInfo.IsAsterAistTirOrg(ch))
+						{
+							float ucc = readUccFromAsterAistHeaderFile(gdal_filename, band - 10);
+							fileInfo.SetPhysicalQuant(ch, new InfoFile.物理量情報("温度", "℃", InfoFile.FormulaType.ASTER輝度温度, ucc, -ucc, asterTirK1[band - 10], asterTirK2[band - 10], 1f));
+						}
+						else
+						{
+							float ucc = readUccFromAsterAistHeaderFile(gdal_filename, band - (band <= 3 ? 1 : 4));
+							fileInfo.SetPhysicalQuant(ch, new InfoFile.物理量情報("輝度", "W/m2/sr/μm", InfoFile.FormulaType.ASTER放射輝度, ucc, -ucc));
+						}
+					}
+					else if(fileInfo.IsSentinel2Org(ch))
+					{
+						// L1Cの画素値は反射率の10000倍
+						fileInfo.SetPhysicalQuant(ch, new InfoFile.物理量情報("反射率", "%", InfoFile.FormulaType.線形, 0.01f, 0f));
+						fileInfo.SetCloudCoverRatio(ch, readDataFromSentinelMetadataFile(gdal_filename, "Cloud_Coverage_Assessment"));
+					}
+					else if(fileInfo.IsPalsar2GTiffOrg(ch) || fileInfo.IsSarAmplitudeMosaicOrg(ch))
+					{
+						// 後方散乱係数 = 10log10(DN^2) + CF、CF = -83.0dB
+						fileInfo.SetPhysicalQuant(ch, new InfoFile.物理量情報("強度", "dB", InfoFile.FormulaType.対数, 20f, -83f));
+					}
+				}
+				catch
+				{
+				}
+			}
 			public override void UpdateChannelEnhanceFromMetadata(ref InfoEnhance enhanceInfo, int ch)
 			{
 				try
@@ -857,12 +942,6 @@ namespace Eisei
 			private System.IO.BinaryReader binr;
 			private System.IO.FileStream lstm;
 			private System.IO.BinaryReader lbinr;
-			enum SensorType
-			{
-				PALSAR,
-				AVNIR,
-				PRISM,
-			}
 			SensorType sensor;
 			private int band;
 			private int prefix;

@@ -421,10 +421,11 @@ namespace Eisei {
       int dx, dy;
 
       // The mean shift is used only when more than 4 tie points were accepted; otherwise the image
-      // is written unshifted. Rounding is done by adding 0.5 and truncating.
+      // is written unshifted. Rounding is done by adding 0.5 and flooring, so negative shifts
+      // round the same way as positive ones.
       if (match.NumTiePoint > 4) {
-        dx = (int)(match.AvrDx + .5);
-        dy = (int)(match.AvrDy + .5);
+        dx = (int)Math.Floor(match.AvrDx + .5);
+        dy = (int)Math.Floor(match.AvrDy + .5);
       } else {
         dx = dy = 0;
       }
@@ -619,7 +620,7 @@ namespace Eisei {
           // The source pointer goes straight into the channel buffer at row y2, column x2, with
           // Width as the row stride.
           if (!saveHandler.WriteImage(wk, x, y, width, height,
-            new IntPtr(data[wk].ToInt32() + (y2 * Width + x2) * DataTypeSize),
+            new IntPtr(data[wk].ToInt64() + (y2 * Width + x2) * DataTypeSize),
             Width)) {
             saveHandler.Dispose();
             return false;

@@ -307,7 +307,7 @@ namespace Eisei
                 for (i = 0; i < Channel; i++){
                     // In memory each channel is a Width-wide row-major buffer. Reading starts at
                     // (x_start, y_start) with the source stride set to Width.
-                    if (!saveHandler.WriteImage(i, 0, 0, w, h, new IntPtr(data[i].ToInt32() + ((y_start * Width + x_start) * DataTypeSize)), Width)){
+                    if (!saveHandler.WriteImage(i, 0, 0, w, h, new IntPtr(data[i].ToInt64() + ((y_start * Width + x_start) * DataTypeSize)), Width)){
                         saveHandler.Dispose();
                         return false;
                     }

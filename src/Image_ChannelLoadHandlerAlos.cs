@@ -83,7 +83,7 @@ namespace Eisei
                 this.dataType = dataTypeConvert;
 
                 //基本情報ファイルを開く
-                string palaFileName = fileName.Substring(0, fileName.LastIndexOf('\\') + 1) + "LED" + fileName.Substring(fileName.LastIndexOf("-AL"));
+                string palaFileName = Numeric.GetDirectoryName(fileName) + "LED" + fileName.Substring(fileName.LastIndexOf("-AL"));
                 try
                 {
                     lstm = new System.IO.FileStream(palaFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
@@ -453,7 +453,7 @@ namespace Eisei
                                 k += interleave;
                             }
                         }
-                        System.Runtime.InteropServices.Marshal.Copy(byteBuf, 0, new System.IntPtr(data.ToInt32() + porg), newWidth);
+                        System.Runtime.InteropServices.Marshal.Copy(byteBuf, 0, new System.IntPtr(data.ToInt64() + porg), newWidth);
                         pfile += record * interleave;
                         porg += newWidth;
                     }
@@ -489,7 +489,7 @@ namespace Eisei
                                 byteBuf[j * 2 + 1] = temp;
                             }
                         }
-                        System.Runtime.InteropServices.Marshal.Copy(byteBuf, 0, new System.IntPtr(data.ToInt32() + porg16), newWidth * 2);
+                        System.Runtime.InteropServices.Marshal.Copy(byteBuf, 0, new System.IntPtr(data.ToInt64() + porg16), newWidth * 2);
                         pfile16 += record * interleave;
                         porg16 += newWidth * 2;
                     }

@@ -52,7 +52,7 @@ namespace Eisei
                 }
 
                 //ヘッダファイルを開く
-                string headerFileName = fileName.Substring(0, fileName.LastIndexOf('\\') + 1) + "facter_m.dat";
+                string headerFileName = Numeric.GetDirectoryName(fileName) + "facter_m.dat";
                 try
                 {
                     lstm = new System.IO.FileStream(headerFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
@@ -421,7 +421,7 @@ namespace Eisei
                                 k += interleave;
                             }
                         }
-                        System.Runtime.InteropServices.Marshal.Copy(byteBuf, 0, new System.IntPtr(data.ToInt32() + porg), newWidth);
+                        System.Runtime.InteropServices.Marshal.Copy(byteBuf, 0, new System.IntPtr(data.ToInt64() + porg), newWidth);
                         pfile += width * interleave;
                         porg += newWidth;
                     }
@@ -447,7 +447,7 @@ namespace Eisei
                                 k += interleave;
                             }
                         }
-                        System.Runtime.InteropServices.Marshal.Copy(byteBuf, 0, new System.IntPtr(data.ToInt32() + porg16), newWidth * 2);
+                        System.Runtime.InteropServices.Marshal.Copy(byteBuf, 0, new System.IntPtr(data.ToInt64() + porg16), newWidth * 2);
                         pfile16 += width * interleave * 2;
                         porg16 += newWidth * 2;
                     }

@@ -130,7 +130,7 @@ namespace Eisei
                     // neighbours. For example, windowSize 5 gives a delta of 2, so buffer row 2 is
                     // written to file row y+2.
                     a.saveHandler.WriteImage(0, 0, y + windowSizeDelta, width, tmpHeight - windowSizeDelta,
-                        new IntPtr(tgt.ToInt32() + width * windowSizeDelta * outDataTypeSize), 0);
+                        new IntPtr(tgt.ToInt64() + width * windowSizeDelta * outDataTypeSize), 0);
                 }
                 System.Runtime.InteropServices.Marshal.FreeCoTaskMem(srcA);
                 // FreeCoTaskMem accepts IntPtr.Zero, so srcB and srcC can be freed even when B or

@@ -58,7 +58,7 @@ namespace Eisei {
 					filePtr += xSize*interleave*2;
 					// Output rows are packed back to back at xSize_out*2 bytes each, so data must
 					// hold xSize_out*ySize_out*2 bytes.
-					Marshal.Copy(destbuf, 0, new IntPtr(data.ToInt32() + memPtr), xSize_out*2);
+					Marshal.Copy(destbuf, 0, new IntPtr(data.ToInt64() + memPtr), xSize_out*2);
 					memPtr += xSize_out*2; //コピー先
 				}
 			}
@@ -92,7 +92,7 @@ namespace Eisei {
 			}
 			public FileSaveHandler(DataType imageDataType, int imageChannel, 
 				int imageWidth, int imageHeight, InfoPalette imagePalette, InfoFile imageFileInfo, InfoEnhance imageEnhance, InfoMap imageMapInfo, InfoMark imageMark, byte [,] imageViewLUT, 
-				string file, int fileType, bool convert=false) {
+				string file, int fileType = 0, bool convert=false) {
 				//変換情報は読み込み時とほぼ同じ
 				//コンストラクタと同時に出力ファイルは閉じられる。
 				filename=file;

@@ -173,6 +173,24 @@ namespace Eisei
     public int[] EnhanceMax { get { return enhanceMax; } }
     #endregion
     #region setting methods
+    /// <summary>
+    /// ファイル名からセンサ・バンドを判別し、チャンネルの情報を設定する。wholeFileがtrueなら、
+    /// 1つのファイルの全チャンネルに同じ情報を設定する
+    /// </summary>
+    public void InitFileInfoFromFileName( int ch, string fileName, bool wholeFile )
+    {
+      SensorType type;
+      int number;
+      string date, desc, src;
+      setSensorInfoFromFile( fileName, out type, out number, out date, out desc, out src );
+      for ( int i = ( wholeFile ? 0 : ch ); i < ( wholeFile ? channel : ch + 1 ); i++ )
+      {
+        fileType[i] = type;
+        bandNumber[i] = number;
+        bandDescription[i] = desc;
+        sourceData[i] = src;
+      }
+    }
     public void SetBandDescription( int ch, string desc )
     {
       if ( desc == null )
@@ -997,7 +1015,7 @@ namespace Eisei
               band = 5;
             }
           }
-          else if ( name.Substring( 3, 14 ) == "_OPER_MSI_L1C_" && name.Length == 63 )
+          else if ( name.Length == 63 && name.Substring( 3, 14 ) == "_OPER_MSI_L1C_" )
           {
             if ( Regex.IsMatch( name, @"^S2[AB]_OPER_MSI_L1C_\w\w_\w{4}_\d{8}T\d{6}_\w{7}_\w{6}_B\d\w\.jp2$" ) )
             {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using Image;
 using OSGeo.OSR;
 
 namespace Eisei
@@ -31,12 +30,12 @@ namespace Eisei
             this.MdiClient.ControlRemoved += new System.Windows.Forms.ControlEventHandler(this.mc_ControlRemoved);
 
             // ズーム比率一覧を追加
-            for (int i = this.ZoomRatioList.Length - 1; i >= 0; i--)
+            for (int i = MainForm.ZoomRatioList.Length - 1; i >= 0; i--)
             {
-                toolStripRatio.Items.Add(this.ZoomRatioListName[i]);
+                toolStripRatio.Items.Add(MainForm.ZoomRatioListName[i]);
             }
             // The drop-down is tall enough to show every ratio without scrolling.
-            this.toolStripRatio.MaxDropDownItems = this.ZoomRatioList.Length;
+            this.toolStripRatio.MaxDropDownItems = MainForm.ZoomRatioList.Length;
 
             // マウスホイールでズーム機能を付ける
             this.MouseWheel += new MouseEventHandler(this.MainForm_MouseWheel);
@@ -323,7 +322,7 @@ namespace Eisei
         {
             if (this.ActiveMdiChild != null)
             {
-                Image.Image image = ((Eisei.IForm)this.ActiveMdiChild).Image;
+                Image image = ((Eisei.IForm)this.ActiveMdiChild).Image;
                 // Joining terrain tiles needs the active image's georeference to choose the tiles
                 // and the output extent.
                 if (image.MapInfo == null)
@@ -343,7 +342,7 @@ namespace Eisei
                     string output = TemporaryFile.GetNewTemporaryFileName();
                     // The separator is added because the folder name from the dialog is joined to
                     // file names inside AutoCatenateImage.
-                    dir_name += "\\";
+                    dir_name += System.IO.Path.DirectorySeparatorChar;
                     // The output matches the active image's map info and pixel size, so it lines
                     // up with it.
                     if (Image.AutoCatenateImage(output, dir_name, ld.SelectedIndex, image.MapInfo, image.Width, image.Height))
@@ -463,7 +462,7 @@ namespace Eisei
                 int filetype = 1;
                 if (SelectImageFile.FileForSave(out filename, ref filetype,
                     (convert ? "［画像として保存］ファイル名と、変換する形式を入力してください" : "保存するファイル名を入力してください"),
-                    (convert ? this.FileFilterSaveConvert : this.FileFilterSave),
+                    (convert ? MainForm.FileFilterSaveConvert : MainForm.FileFilterSave),
                     Numeric.GetSafeFileName(((Eisei.IForm)this.ActiveMdiChild).Image.CurrentFile[0])))
                 {
                     this.Refresh();
@@ -531,7 +530,7 @@ namespace Eisei
             {
                 // openSingleFile returned true, so the new image is the active child at this
                 // point.
-                Image.Image image = ((Eisei.IForm)this.ActiveMdiChild).Image;
+                Image image = ((Eisei.IForm)this.ActiveMdiChild).Image;
                 MainForm.WxToImgProjectionOptions values = new MainForm.WxToImgProjectionOptions()
                 {
                     NorthBoundary = 65.0f, SouthBoundary = 10.0f, WestBoundary = 100.0f, EastBoundary = 170.0f
@@ -548,7 +547,7 @@ namespace Eisei
                     // 65, south 10 on 550 rows also gives 0.1. The origin is the north-west
                     // corner.
                     image.MapInfo = new InfoMap(InfoMap.ProjectionBasicLatLon.ToWktString(),
-                        Image.InfoMap.createGeoTransform(values.WestBoundary, values.NorthBoundary,
+                        InfoMap.createGeoTransform(values.WestBoundary, values.NorthBoundary,
                         (values.EastBoundary - values.WestBoundary) / image.Width, (values.NorthBoundary - values.SouthBoundary) / image.Height, 0.0, false));
                     // Marked changed so the title shows the unsaved state and a later save writes
                     // the new georeference.
@@ -590,7 +589,7 @@ namespace Eisei
         private void pd_PrintPage(object sender, PrintPageEventArgs e)
         {
             System.Drawing.Bitmap bitmap;
-            Image.Image image = ((Eisei.IForm)this.ActiveMdiChild).Image;
+            Image image = ((Eisei.IForm)this.ActiveMdiChild).Image;
 
             int displayWidth, displayHeight;
             float ratio, ratio2, len;
@@ -658,7 +657,7 @@ namespace Eisei
         }
         private void サムネイルを作成して保存MToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Image.Image image = ((Eisei.IForm)this.ActiveMdiChild).Image;
+            Image image = ((Eisei.IForm)this.ActiveMdiChild).Image;
             // An image that is already saved as one unchanged GDAL file is not saved again.
             // Otherwise the thumbnail waits on a successful save, and a cancelled save stops here.
             if (!image.IsSingleGdalFile || image.Changed)
@@ -726,13 +725,13 @@ namespace Eisei
             // must not be passed back to the image.
             if (MainForm.CONT_CHECK()) return;
             if (this.ActiveMdiChild != null)
-                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.toolStrip目印.Checked ? MarkType.Mark : MarkType.Off);
+                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.toolStrip目印.Checked ? MarkType.Point : MarkType.None);
         }
         private void 目印ToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
         {
             if (MainForm.CONT_CHECK()) return;
             if (this.ActiveMdiChild != null)
-                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.目印ToolStripMenuItem.Checked ? MarkType.Mark : MarkType.Off);
+                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.目印ToolStripMenuItem.Checked ? MarkType.Point : MarkType.None);
         }
 
         /// <summary>
@@ -742,13 +741,13 @@ namespace Eisei
         {
             if (MainForm.CONT_CHECK()) return;
             if (this.ActiveMdiChild != null)
-                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.toolStrip線.Checked ? MarkType.Pass : MarkType.Off);
+                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.toolStrip線.Checked ? MarkType.Pass : MarkType.None);
         }
         private void 線ToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
         {
             if (MainForm.CONT_CHECK()) return;
             if (this.ActiveMdiChild != null)
-                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.線ToolStripMenuItem.Checked ? MarkType.Pass : MarkType.Off);
+                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.線ToolStripMenuItem.Checked ? MarkType.Pass : MarkType.None);
         }
 
         /// <summary>
@@ -758,13 +757,13 @@ namespace Eisei
         {
             if (MainForm.CONT_CHECK()) return;
             if (this.ActiveMdiChild != null)
-                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.toolStrip面.Checked ? MarkType.Polygon : MarkType.Off);
+                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.toolStrip面.Checked ? MarkType.Polygon : MarkType.None);
         }
         private void 面ToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
         {
             if (MainForm.CONT_CHECK()) return;
             if (this.ActiveMdiChild != null)
-                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.面ToolStripMenuItem.Checked ? MarkType.Polygon : MarkType.Off);
+                ((Eisei.IForm)this.ActiveMdiChild).ChangeMarkMode(this.面ToolStripMenuItem.Checked ? MarkType.Polygon : MarkType.None);
         }
 
         /// <summary>
@@ -779,7 +778,7 @@ namespace Eisei
             MarkType mm = ((Eisei.IForm)this.ActiveMdiChild).GetMarkMode();
             switch (mm)
             {
-                case MarkType.Mark:
+                case MarkType.Point:
                     this.目印ToolStripMenuItem.Checked = this.toolStrip目印.Checked = true;
                     this.面ToolStripMenuItem.Checked = this.toolStrip面.Checked = this.線ToolStripMenuItem.Checked = this.toolStrip線.Checked = false;
                     break;
@@ -908,10 +907,10 @@ namespace Eisei
 
                 ListBoxDialog ld = new ListBoxDialog("PT", "どの画像と比較しますか?", list, false, -1);
                 IForm this_child = (IForm)this.ActiveMdiChild;
-                IForm pair_child = ifs[ld.SelectedIndex];
                 string filename; int index = 1;
                 if (ld.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
+                    IForm pair_child = ifs[ld.SelectedIndex];
                     if (SelectImageFile.FileForSave(out filename, ref index, "出力ファイル名", "(*.txt)|*.txt",
                         Eisei.Numeric.GetSafeFileName(((Eisei.IForm)this.ActiveMdiChild).Image.CurrentFile[0])))
                     {
@@ -939,10 +938,10 @@ namespace Eisei
                 // 広い範囲で比較する
                 ListBoxDialog ld = new ListBoxDialog("PT", "どの画像と比較しますか?", list, false, -1);
                 IForm this_child = (IForm)this.ActiveMdiChild;
-                IForm pair_child = ifs[ld.SelectedIndex];
                 string filename; int index = 1;
                 if (ld.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
+                    IForm pair_child = ifs[ld.SelectedIndex];
                     if (SelectImageFile.FileForSave(out filename, ref index, "出力ファイル名", "(*.txt)|*.txt",
                         Eisei.Numeric.GetSafeFileName(((Eisei.IForm)this.ActiveMdiChild).Image.CurrentFile[0])))
                     {

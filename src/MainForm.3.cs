@@ -1,8 +1,4 @@
-using Eisei.スクリーンショット出力;
-using Eisei.色___明るさ;
-using Eisei.PixelTrack;
 using OSGeo.GDAL;
-using OSGeo.OGR;
 using OSGeo.OSR;
 using System;
 using System.Collections;
@@ -594,6 +590,7 @@ namespace Eisei
 						    // resources are released. Zero offsets and resolutions make the new
 						    // InfoMap a copy of the dialog's map information.
 						    img.MapInfo = new InfoMap(dlg.MapInfo, 0, 0, 0, 0, false);
+						    ((IForm)ActiveMdiChild).LegendControl.UpdateScaleMapAndRatio(((IForm)ActiveMdiChild).Ratio);
 
 						    // Marking the image as changed makes later exports, such as QGIS, save
 						    // it first.

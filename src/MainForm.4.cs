@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Resources;
-using Image.GdalUtil;
-using MapInfo;
 
 #pragma warning disable 0162
 

@@ -10,10 +10,6 @@ namespace Eisei
     /// </summary>
     public partial class MainForm : Form
     {
-        /// <summary> プログラム名 </summary>
-        public static string ProgramName;
-        /// <summary> プログラムのバージョンの文章。バージョン情報などに使用 </summary>
-        public static string VersionText;
         /// <summary> マウスで画像を選択しているときに自動スクロールする必要があるか、端の Pixel 数 </summary>
         public const int AutoScrollCountInSelecting = 16;
         /// <summary> 読み込み時のファイルフィルタの既定インデックス </summary>
@@ -32,55 +28,23 @@ namespace Eisei
         public const float ZoomRatioMax = 25f;
         /// <summary> 拡大率の最小値 </summary>
         public const float ZoomRatioMin = 0.01f;
-        /// <summary> 拡大率リストの表示名 </summary>
-        public static string[] ZoomRatioListName;
-        /// <summary> 拡大率リスト </summary>
-        public static float[] ZoomRatioList;
-        /// <summary> 書き出し用ドライバのリスト </summary>
-        public static string[] FileDriverListSave;
         /// <summary> 読み込み可能な拡張子のフィルタと拡張子リスト </summary>
         public const string FileFilterLoad =
             "GeoTIFF/TIFFファイル(*.tif;*.tiff)|*.tif;*.tiff|だいち画像ファイル(IMG*.*)|IMG*.*|" +  // 0,  1
             "いぶき画像ファイル(*.h5)|*.h5|JPEGファイル(*.jpg;*.jpeg;*.jpe)|*.jpg;*.jpeg;*.jpe|" +   // 2,  3
             "PNGファイル(*.png)|*.png|ビットマップファイル(*.bmp)|*.bmp|" +                        // 4,  5
             "すべてのファイル(*.*)|*.*"; // allExtensionIndex                                      // 6
-            // 各読み込みドライバで、さらに追加できる拡張子を格納する
-        private static string[] SupportedFormatOpen = // 対応ファイル拡張子
-        {
-            ".tif", ".tiff", // GeoTiff
-            "IMG-", // ALOS
-            ".h5", ".hdf", // GCOM-W
-            ".jpg", ".jpeg", ".jpe", // JPEG (あとで付加する)
-            ".png", // PNG
-            ".bmp",
-            "dummy" // あとで拡張する
-        };
         /// <summary> 書き出し可能な拡張子のフィルタと拡張子リスト </summary>
         public const string FileFilterSaveConvert =
             "GeoTIFF/TIFFファイル(*.tif;*.tiff)|*.tif;*.tiff|" +                           // 0, 1
             "JPEGファイル(*.jpg;*.jpeg;*.jpe)|*.jpg;*.jpeg;*.jpe|" +                      // 2, 3
             "PNGファイル(*.png)|*.png|ビットマップファイル(*.bmp)|*.bmp"; // 4, 5
-        /// <summary>
-        /// The extensions are grouped in the same order as the entries of FileFilterSaveConvert:
-        /// TIFF, JPEG, PNG, then BMP. Adding a format to one list without the other leaves the
-        /// filter and this list out of step. Unlike SupportedFormatOpen, this list has no
-        /// placeholder slot at the end.
-        /// </summary>
-        private static string[] SupportedFormatSave = // 対応ファイル拡張子
-        {
-            ".tif", ".tiff", // GeoTiff
-            ".jpg", ".jpeg", ".jpe", // JPEG (あとで付加する)
-            ".png", // PNG
-            ".bmp"
-        };
         /// <summary> 編集書き出しに対応した形式。現在は1つのみ </summary>
         public const string FileFilterSave = // 編集書き出し用。
             "EISEI-GeoTIFFファイル(*.tif)|*.tif";
 
         /// <summary> 表示を連動させるか </summary>
         public bool ModeViewSynchronize;
-        /// <summary> デバッグ出力を行うか </summary>
-        public static bool ModeDebugOutput;
         /// <summary>
         /// Holds a child image window through the IForm interface rather than a concrete form type.
         /// </summary>
@@ -91,10 +55,6 @@ namespace Eisei
         private System.Windows.Forms.MdiClient MdiClient;
         /// <summary> マウスが乗っている子ウィンドウ </summary>
         public IForm MdiChildMouseOver;
-        /// <summary>
-        /// Static, so one flag is shared by every MainForm instance rather than kept per window.
-        /// </summary>
-        private static bool CONT_SUSPEND;
 
         /// <summary>
         /// Designer-owned container for non-control components such as the context menus. It stays

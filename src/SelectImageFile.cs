@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Windows.Forms;
-using Eisei.Image;
+using static Eisei.Image;
 
 namespace Eisei
 {

@@ -20,6 +20,8 @@ namespace Eisei
             Bitmap bmp;
             Graphics g;
             Point p00 = new Point(0, 0);
+            // Lets the menu that chose this command leave the screen before the screen is read.
+            Application.DoEvents();
             
             if (allPanels) { 
                 Size size = MdiClient.Size;
@@ -40,8 +42,9 @@ namespace Eisei
 
             if (fileOrClipboard)
             {
+                // The clipboard keeps the bitmap and reads it when another program pastes, so it
+                // is not disposed here.
                 Clipboard.SetImage(bmp);
-                bmp.Dispose();
             }
             else
             {

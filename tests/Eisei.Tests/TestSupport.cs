@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using OSGeo.GDAL;
+using Xunit;
+
+// The windows of one program share the message loop, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Eisei.Tests
+{
+	/// <summary>
+	/// Input files made with GDAL, and the program's main window as Program.Main starts it.
+	/// </summary>
+	public static class TestSupport
+	{
+		/// <summary> A new empty folder under the system's temporary folder. </summary>
+		public static string NewFolder()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "eisei-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		/// <summary>
+		/// Writes a GeoTIFF whose pixel (x, y) of band b (0-based) is value(b, x, y).
+		/// geoTransform and wkt are left out of the file when null.
+		/// </summary>
+		public static string WriteGeoTiff(string path, int width, int height, int bands, DataType type,
+			Func<int, int, int, double> value, double[] geoTransform = null, string wkt = null)
+		{
+			Gdal.AllRegister();
+			Dataset ds = Gdal.GetDriverByName("GTiff").Create(path, width, height, bands, type, null);
+			if (geoTransform != null) ds.SetGeoTransform(geoTransform);
+			if (wkt != null) ds.SetProjection(wkt);
+			var buf = new float[width * height];
+			var handle = System.Runtime.InteropServices.GCHandle.Alloc(buf, System.Runtime.InteropServices.GCHandleType.Pinned);
+			try
+			{
+				for (int b = 0; b < bands; b++)
+				{
+					for (int y = 0; y < height; y++)
+						for (int x = 0; x < width; x++)
+							buf[y * width + x] = (float)value(b, x, y);
+					ds.GetRasterBand(b + 1).WriteRaster(0, 0, width, height, handle.AddrOfPinnedObject(), width, height, DataType.GDT_Float32, 0, 0);
+				}
+			}
+			finally { handle.Free(); }
+			ds.Dispose();
+			return path;
+		}
+
+		/// <summary> WGS84 longitude/latitude, as the program writes it. </summary>
+		public const string LatLonWkt = "GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]]";
+
+		/// <summary> The main window, shown, with its start-up (Form1_Load) done. </summary>
+		public static MainForm MainWindow()
+		{
+			var main = new MainForm();
+			main.Show();
+			Application.DoEvents();
+			return main;
+		}
+
+		/// <summary> Opens a file as File > Open does after the file is chosen, and returns its window. </summary>
+		public static IForm Open(MainForm main, string path)
+		{
+			Assert.True(main.OpenSingleFile_core(path));
+			Application.DoEvents();
+			return (IForm)main.ActiveMdiChild;
+		}
+	}
+}
