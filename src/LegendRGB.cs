@@ -111,7 +111,7 @@ namespace Eisei
             this.labelR.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
             this.labelR.Location = new System.Drawing.Point(26, 33);
             this.labelR.Name = "labelR";
-            this.labelR.Size = new System.Drawing.Size(350, 15);
+            this.labelR.Size = new System.Drawing.Size(350, 16);
             this.labelR.TabIndex = 5;
             this.labelR.Text = "min";
             this.labelR.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -127,7 +127,7 @@ namespace Eisei
             this.labelG.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
             this.labelG.Location = new System.Drawing.Point(26, 17);
             this.labelG.Name = "labelG";
-            this.labelG.Size = new System.Drawing.Size(350, 15);
+            this.labelG.Size = new System.Drawing.Size(350, 16);
             this.labelG.TabIndex = 5;
             this.labelG.Text = "min";
             this.labelG.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -143,7 +143,7 @@ namespace Eisei
             this.labelB.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
             this.labelB.Location = new System.Drawing.Point(26, 1);
             this.labelB.Name = "labelB";
-            this.labelB.Size = new System.Drawing.Size(350, 15);
+            this.labelB.Size = new System.Drawing.Size(350, 16);
             this.labelB.TabIndex = 5;
             this.labelB.Text = "min";
             this.labelB.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;

@@ -719,8 +719,9 @@ namespace Eisei
         private void バージョン情報ToolStripMenuItem_MouseDown(object sender, MouseEventArgs e)
         {
             // Control plus a middle double-click toggles debug output and shows or hides the test
-            // menu together with it.
-            if ((Control.ModifierKeys & Keys.Control) == Keys.Control && e.Button == MouseButtons.Middle && e.Clicks == 2)
+            // menu together with it. The first click of it toggles: under Mono the menu closes
+            // when that click is released, so the second never reaches this item.
+            if ((Control.ModifierKeys & Keys.Control) == Keys.Control && e.Button == MouseButtons.Middle && e.Clicks == 1)
                 テストTToolStripMenuItem.Visible = ModeDebugOutput = !ModeDebugOutput;
         }
         private void statToolStripMenuItem_Click(object sender, EventArgs e)
