@@ -584,11 +584,10 @@ namespace Eisei
                 y = 0;
                 return false;
             }
-            // The inverse transform yields fractional pixel coordinates; the int cast truncates
-            // toward zero, so a point inside pixel 3 gives 3, but values between -1 and 0 also
-            // give 0.
-            x = (int)(geoTransformInv[0] + tmp_xy[0] * geoTransformInv[1] + tmp_xy[1] * geoTransformInv[2]);
-            y = (int)(geoTransformInv[3] + tmp_xy[0] * geoTransformInv[4] + tmp_xy[1] * geoTransformInv[5]);
+            // The inverse transform yields fractional pixel coordinates; they are floored, so a
+            // point inside pixel 3 gives 3 and a point inside pixel -1 gives -1.
+            x = (int)Math.Floor(geoTransformInv[0] + tmp_xy[0] * geoTransformInv[1] + tmp_xy[1] * geoTransformInv[2]);
+            y = (int)Math.Floor(geoTransformInv[3] + tmp_xy[0] * geoTransformInv[4] + tmp_xy[1] * geoTransformInv[5]);
             return true;
 
         }

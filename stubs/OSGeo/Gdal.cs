@@ -11,32 +11,31 @@ namespace OSGeo.GDAL
     // The values equal the C enums, because they are passed straight through.
     public enum DataType
     {
-        GDT_Unknown = 0, GDT_Byte = 1, GDT_UInt16 = 2, GDT_Int16 = 3,
-        GDT_UInt32 = 4, GDT_Int32 = 5, GDT_Float32 = 6, GDT_Float64 = 7
+        GDT_Unknown = 0, GDT_Byte = 1, GDT_UInt16 = 2, GDT_Int16 = 3, GDT_Float32 = 6
     }
 
-    public enum Access { GA_ReadOnly = 0, GA_Update = 1 }
+    public enum Access { GA_ReadOnly = 0 }
 
     public enum ResampleAlg
     {
-        GRA_NearestNeighbour = 0, GRA_Bilinear = 1, GRA_Cubic = 2, GRA_CubicSpline = 3,
-        GRA_Lanczos = 4, GRA_Average = 5
+        GRA_NearestNeighbour = 0, GRA_Bilinear = 1, GRA_Cubic = 2, GRA_CubicSpline = 3, GRA_Average = 5
     }
 
-    public enum PaletteInterp { GPI_Gray = 0, GPI_RGB = 1, GPI_CMYK = 2, GPI_HLS = 3 }
+    public enum PaletteInterp { GPI_RGB = 1 }
 
     public static class Gdal
     {
         public delegate int GDALProgressFuncDelegate(double complete, IntPtr message, IntPtr data);
 
+        static readonly Native.ErrorHandler quiet = (eclass, code, message) => { };
+
         // Runs before the first use of Gdal, also when AllRegister is never called.
         static Gdal()
         {
             // CPLSetErrorHandler is process-wide (CPLPushErrorHandler would cover one thread only).
-            // The quiet handler keeps GDAL from printing to stderr; CPLGetLastErrorMsg still works.
-            IntPtr lib = Native.dlopen(Native.Lib, 2 /* RTLD_NOW */);
-            IntPtr quiet = lib == IntPtr.Zero ? IntPtr.Zero : Native.dlsym(lib, "CPLQuietErrorHandler");
-            if (quiet != IntPtr.Zero) Native.CPLSetErrorHandler(quiet);
+            // A handler that does nothing keeps GDAL from printing to stderr; CPLGetLastErrorMsg
+            // still works.
+            Native.CPLSetErrorHandler(quiet);
             Native.GDALAllRegister();
         }
 
@@ -348,10 +347,10 @@ namespace OSGeo.GDAL
         [StructLayout(LayoutKind.Sequential)]
         internal struct GDALColorEntry { public short c1, c2, c3, c4; }
 
-        [DllImport("libdl.so.2")] internal static extern IntPtr dlopen(string file, int mode);
-        [DllImport("libdl.so.2")] internal static extern IntPtr dlsym(IntPtr handle, string name);
 
-        [DllImport(Lib)] internal static extern IntPtr CPLSetErrorHandler(IntPtr handler);
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        internal delegate void ErrorHandler(int eclass, int code, IntPtr message);
+        [DllImport(Lib)] internal static extern IntPtr CPLSetErrorHandler(ErrorHandler handler);
         [DllImport(Lib)] internal static extern void CPLErrorReset();
         [DllImport(Lib)] internal static extern IntPtr CPLGetLastErrorMsg();
         [DllImport(Lib)] internal static extern IntPtr CSLAddString(IntPtr list, byte[] s);

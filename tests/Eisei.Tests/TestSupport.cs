@@ -67,7 +67,8 @@ namespace Eisei.Tests
 		{
 			Assert.True(main.OpenSingleFile_core(path));
 			Application.DoEvents();
-			return (IForm)main.ActiveMdiChild;
+			// Picked by its file: with no window manager, the new window is not always active yet.
+			return (IForm)Array.FindLast(main.MdiChildren, f => ((IForm)f).Image.CurrentFile[0] == path);
 		}
 	}
 }
