@@ -81,9 +81,8 @@ namespace Eisei.Tests
 				// As the export handler does: the image as shown goes to a working file, then MakeKml.
 				string work = Path.Combine(dir, "work.tif"), plain = Path.Combine(dir, "plain.kml"), detail = Path.Combine(dir, "detail.kml");
 				image.SaveImage(work, 0, true);
-				var makeKml = typeof(MainForm).Assembly.GetType("Eisei.ExportKml").GetMethod("MakeKml");
-				Assert.True((bool)makeKml.Invoke(null, new object[] { plain, work, "grad", "[EISEI] grad", true, true, 1 }));
-				Assert.True((bool)makeKml.Invoke(null, new object[] { detail, work, "題名", "説明", false, true, 0 }));
+				Assert.True(ExportKml.MakeKml(plain, work, "grad", "[EISEI] grad", true, true, 1));
+				Assert.True(ExportKml.MakeKml(detail, work, "題名", "説明", false, true, 0));
 
 				string kml = File.ReadAllText(detail);
 				Assert.Contains("<name>題名</name>", kml);
