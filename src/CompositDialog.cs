@@ -105,8 +105,7 @@ namespace Eisei
 		{
 			string fileName;
 			int channel;
-			if (!SelectImageFile.SingleFileForOpen(out fileName)) return;
-			if (!SelectImageFile.SingleChannelForOpen(fileName, out channel)) return;
+			if (!SelectImageFile.SingleChannelForOpen(out fileName, out channel)) return;
 			setFile(i, fileName, channel);
 			updateButtons();
 		}

@@ -78,8 +78,10 @@ namespace Eisei {
 		}
 
 		//しきい値が上の行より大きくなるように、各行の最小値を上の行の値+1にする(超えた値は押し上げられる)
+		//最大値は下の行の分を残す
 		private void keepOrder() {
 			for (int i = 1; i < rows.Count; ++i) {
+				rows[i].numericThresh.Maximum = maxDN - (rows.Count - 1 - i);
 				rows[i].numericThresh.Minimum = rows[i - 1].Value + 1;
 			}
 		}
@@ -155,7 +157,7 @@ namespace Eisei {
 
 		//削除(選んだ行、なければ最後の行。最初の行は消さない)
 		private void buttonDelete_Click(object sender, EventArgs e) {
-			LevelSliceThresh row = (currentRow != null && rows.IndexOf(currentRow) > 0) ? currentRow : rows[rows.Count - 1];
+			LevelSliceThresh row = currentRow ?? rows[rows.Count - 1];
 			if (rows.IndexOf(row) == 0) return;
 			cs.Suspend();
 			rows.Remove(row);

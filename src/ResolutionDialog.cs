@@ -74,14 +74,15 @@ namespace Eisei
 			{
 				spacingX = image.MapInfo.SpacingX;
 				spacingY = image.MapInfo.SpacingY;
+				labelCurrent.Text += "、解像度 " + spacingX.ToString(digit7) + " × " + spacingY.ToString(digit7) + " " + image.MapInfo.Unit;
+				labelUnit.Text = image.MapInfo.Unit;
+				textBoxResX.Text = spacingX.ToString(digit7);
+				textBoxResY.Text = spacingY.ToString(digit7);
+				// Set after the boxes, whose text is rounded: left alone, the grid stays as it is.
 				ResX = spacingX;
 				ResY = spacingY;
 				PixelsX = width;
 				PixelsY = height;
-				labelCurrent.Text += "、解像度 " + spacingX.ToString(digit7) + " × " + spacingY.ToString(digit7) + " " + image.MapInfo.Unit;
-				labelUnit.Text = image.MapInfo.Unit;
-				textBoxResX.Text = ResX.ToString(digit7);
-				textBoxResY.Text = ResY.ToString(digit7);
 			}
 			else
 			{

@@ -51,7 +51,7 @@ namespace Eisei
 			int size = int.Parse((string)this.comboBoxSize.SelectedItem);
 			float ratio = (float)size / Math.Max(this.image.Width, this.image.Height);
 			if (this.thumbnail != null) this.thumbnail.Dispose();
-			this.image.InitBitmapAndPalette(out this.thumbnail, (int)Math.Round(this.image.Width * ratio), (int)Math.Round(this.image.Height * ratio), false);
+			this.image.InitBitmapAndPalette(out this.thumbnail, Math.Max(1, (int)Math.Round(this.image.Width * ratio)), Math.Max(1, (int)Math.Round(this.image.Height * ratio)), false);
 			this.image.DrawBitmap(this.thumbnail, 0, 0, ratio, false, false);
 			this.pictureBoxPreview.Image = this.thumbnail;
 		}
