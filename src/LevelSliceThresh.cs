@@ -75,7 +75,7 @@ namespace Eisei
 			this.numericThresh.Name = "numericThresh";
 			this.numericThresh.Size = new System.Drawing.Size(80, 22);
 			this.numericThresh.TabIndex = 0;
-			this.numericThresh.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			// Left-aligned: Mono draws the end of a right-aligned NumericUpDown value under its buttons.
 			this.numericThresh.ValueChanged += new System.EventHandler(this.numericThresh_ValueChanged);
 			// 
 			// textBoxDesc
