@@ -137,7 +137,7 @@ namespace Eisei {
 			// 
 			this.buttonCxl.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.buttonCxl.Font = new System.Drawing.Font("MS UI Gothic", 16F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-			this.buttonCxl.Location = new System.Drawing.Point(372, 372);
+			this.buttonCxl.Location = new System.Drawing.Point(372, 388);
 			this.buttonCxl.Name = "buttonCxl";
 			this.buttonCxl.Size = new System.Drawing.Size(110, 30);
 			this.buttonCxl.TabIndex = 12;
@@ -148,7 +148,7 @@ namespace Eisei {
 			// 
 			this.buttonOK.Enabled = false;
 			this.buttonOK.Font = new System.Drawing.Font("MS UI Gothic", 16F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-			this.buttonOK.Location = new System.Drawing.Point(256, 372);
+			this.buttonOK.Location = new System.Drawing.Point(256, 388);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new System.Drawing.Size(110, 30);
 			this.buttonOK.TabIndex = 11;
@@ -164,7 +164,7 @@ namespace Eisei {
 			this.panelFormula.Controls.Add(this.labelUsage);
 			this.panelFormula.Location = new System.Drawing.Point(12, 12);
 			this.panelFormula.Name = "panelFormula";
-			this.panelFormula.Size = new System.Drawing.Size(470, 74);
+			this.panelFormula.Size = new System.Drawing.Size(470, 90);
 			this.panelFormula.TabIndex = 0;
 			// 
 			// textBoxFormula
@@ -192,7 +192,7 @@ namespace Eisei {
 			this.labelUsage.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
 			this.labelUsage.Location = new System.Drawing.Point(70, 36);
 			this.labelUsage.Name = "labelUsage";
-			this.labelUsage.Size = new System.Drawing.Size(392, 34);
+			this.labelUsage.Size = new System.Drawing.Size(392, 50);
 			this.labelUsage.TabIndex = 4;
 			this.labelUsage.Text = "a, b, c と数、+ - * / ( ) と sqrt, pow, log などの関数が使えます。\r\n例: (a-b)/(a+b)　(空白は使えません)";
 			// 
@@ -201,7 +201,7 @@ namespace Eisei {
 			this.panelA.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(192)))), ((int)(((byte)(255)))));
 			this.panelA.Controls.Add(this.comboBoxA);
 			this.panelA.Controls.Add(this.label1);
-			this.panelA.Location = new System.Drawing.Point(12, 94);
+			this.panelA.Location = new System.Drawing.Point(12, 110);
 			this.panelA.Name = "panelA";
 			this.panelA.Padding = new System.Windows.Forms.Padding(2);
 			this.panelA.Size = new System.Drawing.Size(470, 42);
@@ -235,7 +235,7 @@ namespace Eisei {
 			this.panelB.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
 			this.panelB.Controls.Add(this.comboBoxB);
 			this.panelB.Controls.Add(this.label2);
-			this.panelB.Location = new System.Drawing.Point(12, 142);
+			this.panelB.Location = new System.Drawing.Point(12, 158);
 			this.panelB.Name = "panelB";
 			this.panelB.Padding = new System.Windows.Forms.Padding(2);
 			this.panelB.Size = new System.Drawing.Size(470, 42);
@@ -268,7 +268,7 @@ namespace Eisei {
 			this.panelC.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(208)))), ((int)(((byte)(255)))), ((int)(((byte)(208)))));
 			this.panelC.Controls.Add(this.comboBoxC);
 			this.panelC.Controls.Add(this.label6);
-			this.panelC.Location = new System.Drawing.Point(12, 190);
+			this.panelC.Location = new System.Drawing.Point(12, 206);
 			this.panelC.Name = "panelC";
 			this.panelC.Padding = new System.Windows.Forms.Padding(2);
 			this.panelC.Size = new System.Drawing.Size(470, 42);
@@ -307,7 +307,7 @@ namespace Eisei {
 			this.panel2.Controls.Add(this.textBoxOutputMax);
 			this.panel2.Controls.Add(this.labelWindowSize);
 			this.panel2.Controls.Add(this.comboBoxWindowSize);
-			this.panel2.Location = new System.Drawing.Point(12, 240);
+			this.panel2.Location = new System.Drawing.Point(12, 256);
 			this.panel2.Name = "panel2";
 			this.panel2.Size = new System.Drawing.Size(470, 64);
 			this.panel2.TabIndex = 4;
@@ -411,7 +411,7 @@ namespace Eisei {
 			this.checkBoxQuant.Checked = true;
 			this.checkBoxQuant.CheckState = System.Windows.Forms.CheckState.Checked;
 			this.checkBoxQuant.Font = new System.Drawing.Font("MS UI Gothic", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-			this.checkBoxQuant.Location = new System.Drawing.Point(20, 312);
+			this.checkBoxQuant.Location = new System.Drawing.Point(20, 328);
 			this.checkBoxQuant.Name = "checkBoxQuant";
 			this.checkBoxQuant.Size = new System.Drawing.Size(236, 17);
 			this.checkBoxQuant.TabIndex = 9;
@@ -421,7 +421,7 @@ namespace Eisei {
 			// labelExplanation
 			// 
 			this.labelExplanation.Font = new System.Drawing.Font("MS UI Gothic", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-			this.labelExplanation.Location = new System.Drawing.Point(12, 334);
+			this.labelExplanation.Location = new System.Drawing.Point(12, 350);
 			this.labelExplanation.Name = "labelExplanation";
 			this.labelExplanation.Size = new System.Drawing.Size(470, 30);
 			this.labelExplanation.TabIndex = 14;
@@ -432,7 +432,7 @@ namespace Eisei {
 			// 
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.CancelButton = this.buttonCxl;
-			this.ClientSize = new System.Drawing.Size(494, 414);
+			this.ClientSize = new System.Drawing.Size(494, 430);
 			this.Controls.Add(this.labelExplanation);
 			this.Controls.Add(this.checkBoxQuant);
 			this.Controls.Add(this.panel2);

@@ -152,7 +152,7 @@ namespace Eisei {
 			this.numericHigh.Name = "numericHigh";
 			this.numericHigh.Size = new System.Drawing.Size(82, 22);
 			this.numericHigh.TabIndex = 2;
-			this.numericHigh.UpDownAlign = System.Windows.Forms.LeftRightAlignment.Left;
+			// Buttons on the right: with them on the left, Mono shows only the last digits of the value.
 			this.numericHigh.Value = new decimal(new int[] {
             65535,
             0,

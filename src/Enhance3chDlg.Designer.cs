@@ -177,7 +177,7 @@ namespace Eisei {
 			this.numericHighB.Name = "numericHighB";
 			this.numericHighB.Size = new System.Drawing.Size(82, 22);
 			this.numericHighB.TabIndex = 2;
-			this.numericHighB.UpDownAlign = System.Windows.Forms.LeftRightAlignment.Left;
+			// Buttons on the right: with them on the left, Mono shows only the last digits of the value.
 			this.numericHighB.Value = new decimal(new int[] {
             65535,
             0,
@@ -317,7 +317,7 @@ namespace Eisei {
 			this.numericHighG.Name = "numericHighG";
 			this.numericHighG.Size = new System.Drawing.Size(82, 22);
 			this.numericHighG.TabIndex = 4;
-			this.numericHighG.UpDownAlign = System.Windows.Forms.LeftRightAlignment.Left;
+			// Buttons on the right: with them on the left, Mono shows only the last digits of the value.
 			this.numericHighG.Value = new decimal(new int[] {
             65535,
             0,
@@ -424,7 +424,7 @@ namespace Eisei {
 			this.numericHighR.Name = "numericHighR";
 			this.numericHighR.Size = new System.Drawing.Size(82, 22);
 			this.numericHighR.TabIndex = 6;
-			this.numericHighR.UpDownAlign = System.Windows.Forms.LeftRightAlignment.Left;
+			// Buttons on the right: with them on the left, Mono shows only the last digits of the value.
 			this.numericHighR.Value = new decimal(new int[] {
             65535,
             0,

@@ -143,9 +143,10 @@ namespace Eisei
             {
                 for (int ch = 0; ch < Channel; ch++)
                 {
-                    // The buffer holds the thinned size times 1 or 2 bytes per sample. A failure
-                    // part way through is released by Release() through the catch.
+                    // The buffer holds the thinned size times 1 or 2 bytes per sample, cleared. A
+                    // failure part way through is released by Release() through the catch.
                     data[ch] = Marshal.AllocCoTaskMem(ImageSizeInterleaved * DataTypeSize);
+                    for (byte* p = (byte*)data[ch], end = p + ImageSizeInterleaved * DataTypeSize; p < end; p++) *p = 0;
                 }
             }
             catch (Exception e)

@@ -569,7 +569,7 @@ namespace Eisei
             if(productType == 0 || productType == 1){
                 // GSIのDEM（標高）タイル
                 dest = new Image(1, 3600, 3600, DataType.GDT_Int16, autoCatProjection1,
-                    360.0 / 3600 / 360, 360.0 / 3600 / 360, j1, i2 + 1);
+                    360.0 / 3600 / 360, -360.0 / 3600 / 360, j1, i2 + 1);
                 // The vertical number is at index 1 with 3 digits, and the horizontal number at
                 // index 5 with 3 digits, both taken from the chosen base name.
                 result = CatenateImageTwoDimensional(tmpFile, baseDirectoryName, autoCatBaseFilenameList[productType], 1, 3, i2, i1, 5, 3, j1, j2, true, dest);
@@ -578,7 +578,7 @@ namespace Eisei
 
                 // ALOSのPALSAR DEMタイル
                 dest = new Image(1, 3000, 3600, DataType.GDT_Byte, autoCatProjection1,
-                    1.0 / 3000, 1.0 / 3600, j1, i2 + 1);
+                    1.0 / 3000, -1.0 / 3600, j1, i2 + 1);
                 // Here the vertical number is at index 4 with 2 digits, and the horizontal number
                 // at index 7 with 3 digits.
                 result = CatenateImageTwoDimensional(tmpFile, baseDirectoryName, autoCatBaseFilenameList[productType], 4, 2, i2, i1, 7, 3, j1, j2, true, dest);

@@ -24,7 +24,6 @@ namespace Eisei
 		private Label labelExplanation;
 		private TextBox textBoxFile;
 		private Button buttonFile;
-		private Label labelHint;
 		private GroupBox groupBoxV;
 		private Label labelVIndex;
 		private NumericUpDown numericVIndex;
@@ -34,7 +33,6 @@ namespace Eisei
 		private NumericUpDown numericVStart;
 		private Label labelVEnd;
 		private NumericUpDown numericVEnd;
-		private Button buttonV;
 		private GroupBox groupBoxH;
 		private Label labelHIndex;
 		private NumericUpDown numericHIndex;
@@ -44,7 +42,6 @@ namespace Eisei
 		private NumericUpDown numericHStart;
 		private Label labelHEnd;
 		private NumericUpDown numericHEnd;
-		private Button buttonH;
 		private Button buttonOK;
 		private Button buttonCxl;
 
@@ -92,42 +89,24 @@ namespace Eisei
 		}
 
 		/// <summary>
-		/// Takes the selected part of the file name as the number: its position and digits, and its
-		/// value as both the start and the end.
+		/// The number as typed: after a single typed edit, Mono leaves the old number in Value.
 		/// </summary>
-		private void setFromSelection(NumericUpDown index, NumericUpDown len, NumericUpDown start, NumericUpDown end)
+		private static int typed(NumericUpDown box)
 		{
-			int value;
-			if (textBoxFile.SelectionLength == 0 || !int.TryParse(textBoxFile.SelectedText, out value))
-			{
-				MessageBox.Show("ファイル名の中の番号の部分を選択してから押してください。", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-				return;
-			}
-			index.Value = textBoxFile.SelectionStart + 1;
-			len.Value = textBoxFile.SelectionLength;
-			start.Value = end.Value = value;
-		}
-
-		private void buttonV_Click(object sender, EventArgs e)
-		{
-			setFromSelection(numericVIndex, numericVLen, numericVStart, numericVEnd);
-		}
-
-		private void buttonH_Click(object sender, EventArgs e)
-		{
-			setFromSelection(numericHIndex, numericHLen, numericHStart, numericHEnd);
+			decimal value;
+			return (int)(decimal.TryParse(box.Text, out value) ? Math.Max(box.Minimum, Math.Min(box.Maximum, value)) : box.Value);
 		}
 
 		private void buttonOK_Click(object sender, EventArgs e)
 		{
-			VIndex = (int)numericVIndex.Value - 1;
-			VLen = (int)numericVLen.Value;
-			VStart = (int)numericVStart.Value;
-			VEnd = (int)numericVEnd.Value;
-			HIndex = (int)numericHIndex.Value - 1;
-			HLen = (int)numericHLen.Value;
-			HStart = (int)numericHStart.Value;
-			HEnd = (int)numericHEnd.Value;
+			VIndex = typed(numericVIndex) - 1;
+			VLen = typed(numericVLen);
+			VStart = typed(numericVStart);
+			VEnd = typed(numericVEnd);
+			HIndex = typed(numericHIndex) - 1;
+			HLen = typed(numericHLen);
+			HStart = typed(numericHStart);
+			HEnd = typed(numericHEnd);
 		}
 
 		#region Windows フォーム デザイナで生成されたコード 
@@ -140,7 +119,6 @@ namespace Eisei
 			this.labelExplanation = new System.Windows.Forms.Label();
 			this.textBoxFile = new System.Windows.Forms.TextBox();
 			this.buttonFile = new System.Windows.Forms.Button();
-			this.labelHint = new System.Windows.Forms.Label();
 			this.groupBoxV = new System.Windows.Forms.GroupBox();
 			this.labelVIndex = new System.Windows.Forms.Label();
 			this.numericVIndex = new System.Windows.Forms.NumericUpDown();
@@ -150,7 +128,6 @@ namespace Eisei
 			this.numericVStart = new System.Windows.Forms.NumericUpDown();
 			this.labelVEnd = new System.Windows.Forms.Label();
 			this.numericVEnd = new System.Windows.Forms.NumericUpDown();
-			this.buttonV = new System.Windows.Forms.Button();
 			this.groupBoxH = new System.Windows.Forms.GroupBox();
 			this.labelHIndex = new System.Windows.Forms.Label();
 			this.numericHIndex = new System.Windows.Forms.NumericUpDown();
@@ -160,7 +137,6 @@ namespace Eisei
 			this.numericHStart = new System.Windows.Forms.NumericUpDown();
 			this.labelHEnd = new System.Windows.Forms.Label();
 			this.numericHEnd = new System.Windows.Forms.NumericUpDown();
-			this.buttonH = new System.Windows.Forms.Button();
 			this.buttonOK = new System.Windows.Forms.Button();
 			this.buttonCxl = new System.Windows.Forms.Button();
 			this.groupBoxV.SuspendLayout();
@@ -187,7 +163,6 @@ namespace Eisei
 			// textBoxFile
 			// 
 			this.textBoxFile.Font = new System.Drawing.Font("MS UI Gothic", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-			this.textBoxFile.HideSelection = false;
 			this.textBoxFile.Location = new System.Drawing.Point(12, 60);
 			this.textBoxFile.Name = "textBoxFile";
 			this.textBoxFile.ReadOnly = true;
@@ -205,16 +180,6 @@ namespace Eisei
 			this.buttonFile.UseVisualStyleBackColor = true;
 			this.buttonFile.Click += new System.EventHandler(this.buttonFile_Click);
 			// 
-			// labelHint
-			// 
-			this.labelHint.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-			this.labelHint.ForeColor = System.Drawing.SystemColors.GrayText;
-			this.labelHint.Location = new System.Drawing.Point(12, 86);
-			this.labelHint.Name = "labelHint";
-			this.labelHint.Size = new System.Drawing.Size(470, 16);
-			this.labelHint.TabIndex = 3;
-			this.labelHint.Text = "ファイル名の番号の部分を選択してボタンを押すと、位置と桁数が入ります。";
-			// 
 			// groupBoxV
 			// 
 			this.groupBoxV.Controls.Add(this.labelVIndex);
@@ -225,9 +190,8 @@ namespace Eisei
 			this.groupBoxV.Controls.Add(this.numericVStart);
 			this.groupBoxV.Controls.Add(this.labelVEnd);
 			this.groupBoxV.Controls.Add(this.numericVEnd);
-			this.groupBoxV.Controls.Add(this.buttonV);
 			this.groupBoxV.Font = new System.Drawing.Font("MS UI Gothic", 13F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-			this.groupBoxV.Location = new System.Drawing.Point(12, 106);
+			this.groupBoxV.Location = new System.Drawing.Point(12, 90);
 			this.groupBoxV.Name = "groupBoxV";
 			this.groupBoxV.Size = new System.Drawing.Size(470, 80);
 			this.groupBoxV.TabIndex = 4;
@@ -313,17 +277,6 @@ namespace Eisei
 			this.numericVEnd.Size = new System.Drawing.Size(80, 20);
 			this.numericVEnd.TabIndex = 7;
 			// 
-			// buttonV
-			// 
-			this.buttonV.Font = new System.Drawing.Font("MS UI Gothic", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-			this.buttonV.Location = new System.Drawing.Point(324, 41);
-			this.buttonV.Name = "buttonV";
-			this.buttonV.Size = new System.Drawing.Size(136, 25);
-			this.buttonV.TabIndex = 8;
-			this.buttonV.Text = "選択部分を番号に";
-			this.buttonV.UseVisualStyleBackColor = true;
-			this.buttonV.Click += new System.EventHandler(this.buttonV_Click);
-			// 
 			// groupBoxH
 			// 
 			this.groupBoxH.Controls.Add(this.labelHIndex);
@@ -334,9 +287,8 @@ namespace Eisei
 			this.groupBoxH.Controls.Add(this.numericHStart);
 			this.groupBoxH.Controls.Add(this.labelHEnd);
 			this.groupBoxH.Controls.Add(this.numericHEnd);
-			this.groupBoxH.Controls.Add(this.buttonH);
 			this.groupBoxH.Font = new System.Drawing.Font("MS UI Gothic", 13F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-			this.groupBoxH.Location = new System.Drawing.Point(12, 192);
+			this.groupBoxH.Location = new System.Drawing.Point(12, 176);
 			this.groupBoxH.Name = "groupBoxH";
 			this.groupBoxH.Size = new System.Drawing.Size(470, 80);
 			this.groupBoxH.TabIndex = 5;
@@ -422,24 +374,13 @@ namespace Eisei
 			this.numericHEnd.Size = new System.Drawing.Size(80, 20);
 			this.numericHEnd.TabIndex = 7;
 			// 
-			// buttonH
-			// 
-			this.buttonH.Font = new System.Drawing.Font("MS UI Gothic", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-			this.buttonH.Location = new System.Drawing.Point(324, 41);
-			this.buttonH.Name = "buttonH";
-			this.buttonH.Size = new System.Drawing.Size(136, 25);
-			this.buttonH.TabIndex = 8;
-			this.buttonH.Text = "選択部分を番号に";
-			this.buttonH.UseVisualStyleBackColor = true;
-			this.buttonH.Click += new System.EventHandler(this.buttonH_Click);
-			// 
 			// buttonOK
 			// 
 			this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
 			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.Enabled = false;
 			this.buttonOK.Font = new System.Drawing.Font("MS UI Gothic", 16F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-			this.buttonOK.Location = new System.Drawing.Point(256, 284);
+			this.buttonOK.Location = new System.Drawing.Point(256, 268);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new System.Drawing.Size(110, 30);
 			this.buttonOK.TabIndex = 6;
@@ -452,7 +393,7 @@ namespace Eisei
 			this.buttonCxl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
 			this.buttonCxl.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.buttonCxl.Font = new System.Drawing.Font("MS UI Gothic", 16F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(128)));
-			this.buttonCxl.Location = new System.Drawing.Point(372, 284);
+			this.buttonCxl.Location = new System.Drawing.Point(372, 268);
 			this.buttonCxl.Name = "buttonCxl";
 			this.buttonCxl.Size = new System.Drawing.Size(110, 30);
 			this.buttonCxl.TabIndex = 7;
@@ -463,11 +404,10 @@ namespace Eisei
 			// 
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.CancelButton = this.buttonCxl;
-			this.ClientSize = new System.Drawing.Size(494, 326);
+			this.ClientSize = new System.Drawing.Size(494, 310);
 			this.Controls.Add(this.labelExplanation);
 			this.Controls.Add(this.textBoxFile);
 			this.Controls.Add(this.buttonFile);
-			this.Controls.Add(this.labelHint);
 			this.Controls.Add(this.groupBoxV);
 			this.Controls.Add(this.groupBoxH);
 			this.Controls.Add(this.buttonOK);

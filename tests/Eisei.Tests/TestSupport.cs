@@ -53,6 +53,32 @@ namespace Eisei.Tests
 		/// <summary> WGS84 longitude/latitude, as the program writes it. </summary>
 		public const string LatLonWkt = "GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]]";
 
+		/// <summary>
+		/// Answers the next modal dialog of type T as a user would, once it is shown: answer sets its
+		/// controls and presses its button. A message box is answered with T = Form and a check on its text.
+		/// </summary>
+		public static void Answer<T>(Action<T> answer, Func<T, bool> match = null) where T : Form
+		{
+			EventHandler idle = null;
+			idle = (sender, e) =>
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form is T && form.Visible && form.Modal && (match == null || match((T)form)))
+					{
+						Application.Idle -= idle;
+						answer((T)form);
+						return;
+					}
+			};
+			Application.Idle += idle;
+		}
+
+		/// <summary> The control of a dialog by its designer name. </summary>
+		public static C Find<C>(Form form, string name) where C : Control
+		{
+			return (C)form.Controls.Find(name, true)[0];
+		}
+
 		/// <summary> The main window, shown, with its start-up (Form1_Load) done. </summary>
 		public static MainForm MainWindow()
 		{
