@@ -79,6 +79,45 @@ namespace Eisei.Tests
 			return (C)form.Controls.Find(name, true)[0];
 		}
 
+		/// <summary> Presses the button with this text, as on Mono's message boxes and file dialogs. </summary>
+		public static void Press(Control parent, string text)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is Button && c.Text == text) { ((Button)c).PerformClick(); return; }
+				Press(c, text);
+			}
+		}
+
+		/// <summary> Answers the next message box that holds this text with the button named. </summary>
+		public static void AnswerMessage(string button, string text = "")
+		{
+			var message = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm")
+				.GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			Answer<Form>(box => Press(box, button), box => box.GetType() == message.DeclaringType && ((string)message.GetValue(box)).Contains(text));
+		}
+
+		/// <summary>
+		/// Answers the next file dialog with this path (typed into its file name) or the next folder
+		/// dialog with OK, as Mono draws them.
+		/// </summary>
+		public static void AnswerFile(string path = null)
+		{
+			Answer<Form>(dialog =>
+			{
+				foreach (Control c in dialog.Controls)
+					if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = path;
+				foreach (string button in new[] { "Open", "Save", "OK" }) Press(dialog, button);
+			}, dialog => dialog.GetType().Name == "DialogForm");
+		}
+
+		/// <summary> Clicks a menu item or toolbar button of the main window, by its field name. </summary>
+		public static void Menu(MainForm main, string item)
+		{
+			((ToolStripItem)typeof(MainForm).GetField(item, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main)).PerformClick();
+			Application.DoEvents();
+		}
+
 		/// <summary> The main window, shown, with its start-up (Form1_Load) done. </summary>
 		public static MainForm MainWindow()
 		{
