@@ -1,20 +1,50 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using OSGeo.GDAL;
 using Xunit;
 
 namespace Eisei.Tests
 {
 	/// <summary>
-	/// Colour/brightness (J17), level slice (J18) and the formula calculation (J44), through what
-	/// IForm.Enhance, IForm.LevelSlice and the formula menu handler do with their dialogs' results.
+	/// Colour/brightness (J17), level slice (J18) and the formula calculation (J44), run from their
+	/// menu items with their dialogs answered as a user answers them.
 	/// </summary>
 	public class EnhanceAndFormulaTests
 	{
 		static string OneBand(string dir) =>
 			TestSupport.WriteGeoTiff(Path.Combine(dir, "一バンド.tif"), 200, 150, 1, DataType.GDT_Byte, (b, x, y) => 40 + x * 160 / 199);
 
+		/// <summary>
+		/// Presses the dialog's button. A message box it raises (the dialog refused its input) is
+		/// answered OK and the dialog cancelled, so the test fails instead of waiting; its text is
+		/// returned, null when none came.
+		/// </summary>
+		static string PressOrRefusal(Form dialog, string button)
+		{
+			string refusal = null;
+			EventHandler idle = (sender, e) =>
+			{
+				foreach (Form box in Application.OpenForms)
+					if (box != dialog && box.Modal && box.Visible)
+					{
+						var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						refusal = text == null ? box.Text : (string)text.GetValue(box);
+						TestSupport.Press(box, "OK");
+						return;
+					}
+			};
+			Application.Idle += idle;
+			try { TestSupport.Press(dialog, button); }
+			finally { Application.Idle -= idle; }
+			if (refusal != null) TestSupport.Press(dialog, "キャンセル");
+			return refusal;
+		}
+
+		/// <summary> J17: the range and palette chosen in the dialog make the view, and come back after save and reopen. </summary>
 		[Fact]
 		public void StretchAndPaletteComeBackAfterSaveAndReopen()
 		{
@@ -23,21 +53,35 @@ namespace Eisei.Tests
 			try
 			{
 				Image image = TestSupport.Open(main, OneBand(dir)).Image;
-				image.Enhance.SetValue(0, 40, 200);
-				image.Palette = new InfoPalette(InfoPalette.List[2]);
+				TestSupport.Answer<Enhance1ChDlg>(d =>
+				{
+					TestSupport.Find<NumericUpDown>(d, "numericLow").Value = 40;
+					TestSupport.Find<NumericUpDown>(d, "numericHigh").Value = 200;
+					TestSupport.Find<ComboBox>(d, "comboBoxPalette").SelectedIndex = 1;   // 虹色1 = InfoPalette.List[2]
+					TestSupport.Press(d, "OK");
+				});
+				TestSupport.Menu(main, "調整ToolStripMenuItem");
+				// DN 120 lies halfway between 40 and 200, so it is shown with palette entry 128.
+				Assert.Equal(128, image.ViewLUT[0, 120]);
+				Assert.True(image.Palette.ColorEqualTo(InfoPalette.List[2]));
+
 				string saved = Path.Combine(dir, "保存.tif");
 				Assert.True(image.SaveImage(saved, 1, false));
-
 				Image reopened = TestSupport.Open(main, saved).Image;
-				Assert.Equal(40, reopened.Enhance.Low[0]);
-				Assert.Equal(200, reopened.Enhance.High[0]);
+				Assert.Equal(new[] { 40, 200, 128 }, new[] { reopened.Enhance.Low[0], reopened.Enhance.High[0], (int)reopened.ViewLUT[0, 120] });
 				Assert.True(reopened.Palette.ColorEqualTo(InfoPalette.List[2]));
-				// DN 120 lies halfway between 40 and 200, so it is shown with palette entry 128.
-				Assert.Equal(128, reopened.ViewLUT[0, 120]);
 			}
-			finally { main.Close(); }
+			finally
+			{
+				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
+				main.Close();
+			}
 		}
 
+		/// <summary>
+		/// J18: thresholds, names and a colour (picked in the colour dialog of its row) set in the
+		/// dialog's rows show each pixel in its class colour, and the classes are saved.
+		/// </summary>
 		[Fact]
 		public void LevelSliceShowsEachPixelInItsClassColourAndKeepsTheClasses()
 		{
@@ -46,16 +90,31 @@ namespace Eisei.Tests
 			try
 			{
 				Image image = TestSupport.Open(main, OneBand(dir)).Image;
-				InfoEnhance classes = new InfoEnhance(image.Enhance);
-				classes.EnableClassMode(new int[] { 0, 100, 150 }, new string[] { "低", "中", "高" });
-				image.Enhance = new InfoEnhance(classes);
-				image.Enhance.LoadLUT(image.ViewLUT);
-				image.Palette = new InfoPalette(new Color[] { Color.Blue, Color.Lime, Color.Red });
+				TestSupport.Answer<EnhanceLvDlg>(d =>
+				{
+					var rows = (List<LevelSliceThresh>)typeof(EnhanceLvDlg).GetField("rows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d);
+					rows[1].numericThresh.Value = 100;
+					rows[2].numericThresh.Value = 150;
+					string[] names = { "低", "中", "高" };
+					for (int i = 0; i < 3; i++) rows[i].textBoxDesc.Text = names[i];
+					// Mono's colour dialog: its form's owner is the ColorDialog, whose Color is the colour picked.
+					TestSupport.Answer<Form>(c =>
+					{
+						((ColorDialog)c.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c)).Color = Color.Yellow;
+						TestSupport.Press(c, "OK");
+					}, c => c.GetType().Name == "DialogForm");
+					TestSupport.Press(rows[2], "色");
+					TestSupport.Press(d, "OK");
+				});
+				TestSupport.Menu(main, "色分けtoolStripMenuItem");
 
 				string text; Color color; bool saturated;
 				image.GetValueString(100, 10, false, out text, out color, out saturated);   // DN 120
 				Assert.StartsWith("中", text);
 				Assert.Equal(Color.Lime.ToArgb(), color.ToArgb());
+				image.GetValueString(199, 10, false, out text, out color, out saturated);   // DN 200
+				Assert.StartsWith("高", text);
+				Assert.Equal(Color.Yellow.ToArgb(), color.ToArgb());
 
 				string saved = Path.Combine(dir, "色分け.tif");
 				Assert.True(image.SaveImage(saved, 1, false));
@@ -63,34 +122,53 @@ namespace Eisei.Tests
 				Assert.Equal(new int[] { 0, 100, 150 }, reopened.Enhance.ClassDNs);
 				Assert.Equal(new string[] { "低", "中", "高" }, reopened.Enhance.ClassNames);
 				Assert.Equal(2, reopened.ViewLUT[0, 199]);
-				Assert.Equal(Color.Red.ToArgb(), reopened.Palette.Colors[2].ToArgb());
+				Assert.Equal(Color.Yellow.ToArgb(), reopened.Palette.Colors[2].ToArgb());
 			}
-			finally { main.Close(); }
+			finally
+			{
+				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
+				main.Close();
+			}
 		}
 
-		[Fact]
-		public void FormulaOverTwoChannelsWritesTheScaledResult()
+		/// <summary>
+		/// J44: the formula over a = band 1 (= x) and b = band 2 (= y) of one image, stored as
+		/// (value - min) / (max - min) * 65536 (8-bit: 256), truncated. The commas of pow and max
+		/// were refused once.
+		/// </summary>
+		[Theory]
+		[InlineData("(a-b)/(a+b)", 1, "-1", "1", 40960, 13107)]   // (0.25 + 1) * 32768, (-0.6 + 1) * 32768
+		[InlineData("pow(a,2)", 1, "0", "32768", 20000, 1800)]     // 2 * a * a
+		[InlineData("max(a,b)", 0, "0", "256", 100, 120)]          // 8-bit, the larger band as it is
+		public void FormulaOverChannelsWritesTheScaledResult(string formula, int dataType, string min, string max, int at100x60, int at30x120)
 		{
-			string dir = TestSupport.NewFolder();
-			string file = TestSupport.WriteGeoTiff(Path.Combine(dir, "計算.tif"), 200, 150, 3, DataType.GDT_Byte,
-				(b, x, y) => b == 0 ? 50 + x / 2 : b == 1 ? 20 + y / 3 : 0);
+			string file = TestSupport.WriteGeoTiff(Path.Combine(TestSupport.NewFolder(), "計算.tif"), 200, 150, 3, DataType.GDT_Byte,
+				(b, x, y) => b == 0 ? x : b == 1 ? y : 0);
 			MainForm main = TestSupport.MainWindow();
 			try
 			{
 				Image image = TestSupport.Open(main, file).Image;
-				Type formula;
-				bool[] used;
-				Numeric.ParseAndCompileFormula("(a-b)/(a+b)", out formula, out used);
-				Assert.Equal(new bool[] { true, true, false }, used);
-
-				string output = Path.Combine(dir, "結果.tif");
-				Assert.True(Image.ImageCalculate(output, image, 0, image, 1, null, 0, -1, formula, 1, false,
-					DataType.GDT_UInt16, -1f, 1f, true));
-				Image result = TestSupport.Open(main, output).Image;
-				// a = 100, b = 40: (60 / 140 + 1) * 32768 = 46811.4, stored as 46811.
-				Assert.Equal(46811, result.GetPixel(0, 100, 60));
+				string refusal = null;
+				TestSupport.Answer<AdvanceCalcDlg>(d =>
+				{
+					TestSupport.Find<TextBox>(d, "textBoxFormula").Text = formula;
+					TestSupport.Find<ComboBox>(d, "comboBoxA").SelectedIndex = 0;
+					TestSupport.Find<ComboBox>(d, "comboBoxB").SelectedIndex = 1;
+					TestSupport.Find<ComboBox>(d, "comboBoxDataType").SelectedIndex = dataType;
+					TestSupport.Find<TextBox>(d, "textBoxOutputMin").Text = min;
+					TestSupport.Find<TextBox>(d, "textBoxOutputMax").Text = max;
+					refusal = PressOrRefusal(d, "OK");
+				});
+				TestSupport.Menu(main, "高度な計算任意の計算式ToolStripMenuItem");
+				Assert.Null(refusal);
+				Image result = ((IForm)Array.Find(main.MdiChildren, f => ((IForm)f).Image != image)).Image;
+				Assert.Equal(new[] { at100x60, at30x120 }, new[] { result.GetPixel(0, 100, 60), result.GetPixel(0, 30, 120) });
 			}
-			finally { main.Close(); }
+			finally
+			{
+				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
+				main.Close();
+			}
 		}
 
 		[Theory]

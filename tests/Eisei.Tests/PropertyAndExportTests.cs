@@ -1,12 +1,15 @@
+using System.ComponentModel;
+using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using OSGeo.GDAL;
 using Xunit;
 
 namespace Eisei.Tests
 {
 	/// <summary>
-	/// What the property, thumbnail and Google Earth dialogs hand on to: WXtoImg import (J09),
-	/// file properties (J15), physical-quantity edit (J22), Google Earth export (J48), statistics (J60).
+	/// WXtoImg import (J09), thumbnail (J14), file properties (J15), physical-quantity edit (J22),
+	/// Google Earth export (J48), supported formats (J49) and statistics (J60).
 	/// </summary>
 	public class PropertyAndExportTests
 	{
@@ -17,6 +20,13 @@ namespace Eisei.Tests
 				(b, x, y) => y < 75 ? x : 255 - x, new double[] { 139.0, 0.001, 0, 36.0, 0, -0.001 }, TestSupport.LatLonWkt)).Image;
 		}
 
+		/// <summary> The object the property editor shows. </summary>
+		static object Edited(PropertyEditDialog d) => TestSupport.Find<PropertyGrid>(d, "propertyGrid").SelectedObject;
+
+		/// <summary>
+		/// J09: after the notice, the chosen file gets the bounds typed into WXtoImg's projection
+		/// options as its lat/lon georeference, unsaved.
+		/// </summary>
 		[Fact]
 		public void WxToImgBoundsGeoreferenceTheImageAndShowInItsProperties()
 		{
@@ -24,21 +34,101 @@ namespace Eisei.Tests
 			MainForm main = TestSupport.MainWindow();
 			try
 			{
-				Image image = TestSupport.Open(main, file).Image;
-				Assert.Null(image.MapInfo);
-				// As the import handler does after OK, with west 100, east 170, north 60, south 5 typed.
-				float west = 100, east = 170, north = 60, south = 5;
-				image.MapInfo = new InfoMap(InfoMap.ProjectionBasicLatLon.ToWktString(),
-					InfoMap.createGeoTransform(west, north, (east - west) / image.Width, (north - south) / image.Height, 0.0, false));
+				TestSupport.AnswerMessage("OK", "Equidistant Cylindrical");
+				TestSupport.AnswerFile(file);
+				TestSupport.Answer<PropertyEditDialog>(d =>
+				{
+					// West 100 and east 170 are kept; north and south typed as 60 and 5.
+					var bounds = TypeDescriptor.GetProperties(Edited(d));
+					bounds["NorthBoundary"].SetValue(Edited(d), 60f);
+					bounds["SouthBoundary"].SetValue(Edited(d), 5f);
+					TestSupport.Press(d, "OK");
+				});
+				TestSupport.Menu(main, "wXtoImgからインポートToolStripMenuItem");
+				Image image = ((IForm)main.ActiveMdiChild).Image;
 				double lat, lon;
 				Assert.True(image.MapInfo.GetLatLon(699, 549, out lat, out lon));
 				Assert.Equal(5.05, lat, 4);
 				Assert.Equal(169.95, lon, 4);
 				Assert.Contains("画像の座標:\r\nX = 100, Y = 60", image.GetInformation());
+				Assert.True(image.Changed);
+			}
+			finally
+			{
+				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
+				main.Close();
+			}
+		}
+
+		/// <summary>
+		/// J14: an unchanged saved image is not saved again; the thumbnail, drawn as shown, and its
+		/// source list go beside it.
+		/// </summary>
+		[Fact]
+		public void ThumbnailAndItsSourcesAreWrittenBesideTheImage()
+		{
+			string dir = TestSupport.NewFolder();
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				OpenGradient(main, dir);
+				TestSupport.AnswerMessage("OK", "サムネイルの作成のみ");
+				TestSupport.Answer<ThumbnailDialog>(d =>
+				{
+					TestSupport.Find<ComboBox>(d, "comboBoxSize").SelectedIndex = 0;   // long side 100
+					TestSupport.Press(d, "保存");
+				});
+				TestSupport.Menu(main, "サムネイルを作成して保存MToolStripMenuItem");
+				string thumb = Path.Combine(dir, "grad_thumb");
+				using (var png = new Bitmap(thumb + ".png"))
+				{
+					Assert.Equal(new Size(100, 75), png.Size);
+					// Half size: (50, 10) shows DN 100 and (50, 60) shows DN 155, grey as displayed.
+					Assert.Equal(Color.FromArgb(100, 100, 100).ToArgb(), png.GetPixel(50, 10).ToArgb());
+					Assert.Equal(Color.FromArgb(155, 155, 155).ToArgb(), png.GetPixel(50, 60).ToArgb());
+				}
+				Assert.Equal("grad.tif", File.ReadAllText(thumb + ".txt"));
 			}
 			finally { main.Close(); }
 		}
 
+		/// <summary>
+		/// J15: the properties dialog shows the file's information; its two extra buttons open the
+		/// physical-quantity editor (J22) over the image's file information and the georeference editor (J23).
+		/// </summary>
+		[Fact]
+		public void FilePropertiesShowTheInformationAndLeadToTheEditors()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				Image image = OpenGradient(main, TestSupport.NewFolder());
+				string shown = null, corner = null;
+				object edited = null;
+				TestSupport.Answer<PropertyViewDialog>(d =>
+				{
+					shown = TestSupport.Find<TextBox>(d, "textBox1").Text;
+					TestSupport.Press(d, "物理量情報の編集");
+				});
+				TestSupport.Answer<PropertyEditDialog>(d => { edited = Edited(d); TestSupport.Press(d, "キャンセル"); });
+				TestSupport.Menu(main, "ファイルの情報ToolStripMenuItem");
+				TestSupport.Answer<PropertyViewDialog>(d => TestSupport.Press(d, "位置情報の編集"));
+				TestSupport.Answer<ReprojectDialog>(d =>
+				{
+					corner = TestSupport.Find<TextBox>(d, "textBoxLatDeg").Text + "N " + TestSupport.Find<TextBox>(d, "textBoxLonDeg").Text + "E";
+					TestSupport.Press(d, "キャンセル");
+				});
+				TestSupport.Menu(main, "ファイルの情報ToolStripMenuItem");
+
+				Assert.Contains("画像のサイズ:\r\nX = 200, Y = 150\r\n", shown);
+				Assert.Contains("画像の座標:\r\nX = 139, Y = 36\r\n", shown);
+				Assert.Same(image.FileInfo, edited);
+				Assert.Equal("36N 139E", corner);
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary> J22: a physical quantity entered in the editor over the file information gives the shown value. </summary>
 		[Fact]
 		public void EditedPhysicalQuantityIsTheShownValue()
 		{
@@ -46,11 +136,38 @@ namespace Eisei.Tests
 			try
 			{
 				Image image = OpenGradient(main, TestSupport.NewFolder());
-				// The property grid writes the edited entry back into the array, as here.
-				image.FileInfo.物理量の設定[0] = new InfoFile.物理量情報("温度", "℃", InfoFile.FormulaType.線形, 0.5f, -10f);
+				TestSupport.Answer<PropertyEditDialog>(d =>
+				{
+					// The grid writes an edited entry back into the array it shows, as here.
+					((InfoFile)Edited(d)).物理量の設定[0] = new InfoFile.物理量情報("温度", "℃", InfoFile.FormulaType.線形, 0.5f, -10f);
+					TestSupport.Press(d, "OK");
+				});
+				TestSupport.Menu(main, "画像の物理量の編集ToolStripMenuItem");
 				string value;
 				image.GetValueString(101, 20, true, out value);
 				Assert.Equal("温度 40.50℃", value);
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary> J49: the formats it reads include GDAL's drivers; those it saves follow. </summary>
+		[Fact]
+		public void SupportedFormatsListGdalDrivers()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				string reads = null, saves = null;
+				TestSupport.Answer<PropertyViewDialog>(d =>
+				{
+					reads = TestSupport.Find<TextBox>(d, "textBox1").Text;
+					saves = TestSupport.Find<TextBox>(d, "textBox2").Text;
+					TestSupport.Press(d, "閉じる");
+				});
+				TestSupport.Menu(main, "サポートする形式ToolStripMenuItem");
+				Assert.Contains("\r\nGeoTIFF\r\n", reads);
+				Assert.Contains("\r\nPortable Network Graphics\r\n", reads);
+				Assert.Equal("GeoTIFF\r\nJPEG\r\nPNG\r\nWindows Bitmap", saves);
 			}
 			finally { main.Close(); }
 		}
