@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using OSGeo.GDAL;
 using Xunit;
 
@@ -43,7 +46,7 @@ namespace Eisei.Tests
 			}
 		}
 
-		/// <summary> J37: block means over AggrX x AggrY pixels, and resampling to a new pixel size. </summary>
+		/// <summary> J37: 解像度の変更 by block means over typed AggrX x AggrY pixels, and by resampling to a typed pixel size. </summary>
 		[Fact]
 		public void ChangesResolutionByBlockMeansAndByResampling()
 		{
@@ -53,21 +56,42 @@ namespace Eisei.Tests
 			MainForm main = TestSupport.MainWindow();
 			try
 			{
-				Image img = TestSupport.Open(main, a).Image;
-				string aggr = Path.Combine(dir, "aggr.tif"), res = Path.Combine(dir, "res.tif");
-				Assert.True(img.PixelAggregate(aggr, 2, 3, false));
-				// 0.003 x 0.005 degrees keeps the 0.040 x 0.030 extent in (int)(0.5 + 13.3) x (int)(0.5 + 6) pixels.
-				Assert.True(img.Reproject(res, new InfoMap(img.MapInfo, 0, 0, 0.003, 0.005, false), 13, 6, 0));
-				Image out1 = TestSupport.Open(main, aggr).Image;
+				IForm form = TestSupport.Open(main, a);
+				Image out1 = Resolution(main, form, d =>
+				{
+					TestSupport.Find<NumericUpDown>(d, "numericAggrX").Text = "2";
+					TestSupport.Find<NumericUpDown>(d, "numericAggrY").Text = "3";
+				});
 				// Block (k, j) holds x = 2k, 2k+1 and y = 3j..3j+2: mean 2k + 3j + 1.5, stored as a byte.
 				Assert.Equal(new[] { 20, 10, 1, 2 * 7 + 3 * 4 + 1 }, new[] { out1.Width, out1.Height, out1.GetPixel(0, 0, 0), out1.GetPixel(0, 7, 4) });
 				Assert.Equal(0.003, out1.MapInfo.SpacingY, 9);
-				Image out2 = TestSupport.Open(main, res).Image;
+				Image out2 = Resolution(main, form, d =>
+				{
+					TestSupport.Find<RadioButton>(d, "radioButtonResolution").Checked = true;
+					TestSupport.Find<TextBox>(d, "textBoxResX").Text = "0.003";
+					TestSupport.Find<TextBox>(d, "textBoxResY").Text = "0.005";
+					TestSupport.Find<ComboBox>(d, "comboBoxInterp").SelectedIndex = 0;
+				});
+				// 0.003 x 0.005 degrees keep the 0.040 x 0.030 extent in (int)(0.5 + 13.3) x (int)(0.5 + 6) pixels.
 				// Nearest neighbour: output pixel (k, j) takes source pixel (3k+1, 5j+2).
 				Assert.Equal(new[] { 13, 6, 3, 3 * 12 + 5 * 5 + 3 }, new[] { out2.Width, out2.Height, out2.GetPixel(0, 0, 0), out2.GetPixel(0, 12, 5) });
 				Assert.Equal(0.005, out2.MapInfo.SpacingY, 9);
 			}
-			finally { main.Close(); }
+			finally
+			{
+				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
+				main.Close();
+			}
+		}
+
+		/// <summary> Runs 解像度の変更 on form with ResolutionDialog set by answer; the opened result. </summary>
+		static Image Resolution(MainForm main, IForm form, Action<ResolutionDialog> answer)
+		{
+			Form[] before = main.MdiChildren;
+			form.Activate();
+			TestSupport.Answer<ResolutionDialog>(d => { answer(d); TestSupport.Press(d, "OK"); });
+			TestSupport.Menu(main, "解像度の変更ToolStripMenuItem");
+			return ((IForm)main.MdiChildren.Except(before).Single()).Image;
 		}
 
 		/// <summary> J57: phases average as angles, so 65000 and 500 (both near 0) give about 0, not their mean. </summary>
