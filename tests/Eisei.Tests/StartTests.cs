@@ -1,10 +1,44 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using OSGeo.GDAL;
 using Xunit;
 
 namespace Eisei.Tests
 {
+	/// <summary> Start, the file menu's recent list and closing (J03, J12), and the help menu (J50-J52). </summary>
 	public class StartTests
 	{
+		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+
+		static string Tiff(string dir, string name)
+		{
+			return TestSupport.WriteGeoTiff(Path.Combine(dir, name), 20, 10, 1, DataType.GDT_Byte, (b, x, y) => x + y);
+		}
+
+		/// <summary> A menu item or control of the main window by its field name. </summary>
+		static T Field<T>(MainForm main, string name)
+		{
+			return (T)typeof(MainForm).GetField(name, Hidden).GetValue(main);
+		}
+
+		/// <summary> Raises an event of a control or menu item through its protected On... method. </summary>
+		static void Raise(object target, string method, EventArgs e)
+		{
+			target.GetType().GetMethod(method, Hidden, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
+		}
+
+		/// <summary> Answers the next message box with this button and hands back its text. </summary>
+		static Func<string> AnswerMessage(string button)
+		{
+			FieldInfo text = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm").GetField("msgbox_text", Hidden);
+			string shown = null;
+			TestSupport.Answer<Form>(box => { shown = (string)text.GetValue(box); TestSupport.Press(box, button); }, box => box.GetType() == text.DeclaringType);
+			return () => shown;
+		}
+
 		[Fact]
 		public void OpensAGeoTiffInAnImageWindow()
 		{
@@ -21,6 +55,153 @@ namespace Eisei.Tests
 				Assert.NotNull(image.MapInfo);
 			}
 			finally { main.Close(); }
+		}
+
+		/// <summary>
+		/// J03: an opened file goes into the recent list and the setting, its item reopens it, and the
+		/// clear item empties both.
+		/// </summary>
+		[Fact]
+		public void RecentFileReopensAndTheListClears()
+		{
+			string file = Tiff(TestSupport.NewFolder(), "最近.tif");
+			string before = Properties.Settings.Default.RecentlyOpenedFiles;
+			Properties.Settings.Default.RecentlyOpenedFiles = "";
+			// An error box (the job broken) is closed, so the test fails and restores the setting.
+			EventHandler closeErrors = (s, e) => { foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToArray()) TestSupport.Press(box, "OK"); };
+			Application.Idle += closeErrors;
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				TestSupport.Open(main, file).Close();
+				Application.DoEvents();
+				Assert.Equal(file, Properties.Settings.Default.RecentlyOpenedFiles);
+				Assert.Equal(file + "(&1)", Field<ToolStripItem>(main, "recentFile0ToolStripMenuItem").Text);
+				Assert.Empty(main.MdiChildren);
+				TestSupport.Menu(main, "recentFile0ToolStripMenuItem");
+				Assert.Equal(file, ((IForm)main.MdiChildren.Single()).Image.CurrentFile[0]);
+				TestSupport.Menu(main, "最近開いたファイル一覧を消去RToolStripMenuItem");
+				Assert.Equal("", Properties.Settings.Default.RecentlyOpenedFiles);
+				Assert.False(Field<ToolStripItem>(main, "最近開いたファイルToolStripMenuItem").Enabled);
+				Assert.False(Field<ToolStripItem>(main, "recentFile0ToolStripMenuItem").Available);
+			}
+			finally
+			{
+				Application.Idle -= closeErrors;
+				main.Close();
+				Properties.Settings.Default.RecentlyOpenedFiles = before;
+				Properties.Settings.Default.Save();
+			}
+		}
+
+		/// <summary>
+		/// J12: closing a changed image asks first. Cancel keeps it (Close), No closes it (Close all),
+		/// Yes saves it under the name chosen and lets the program end (Exit).
+		/// </summary>
+		[Fact]
+		public void ClosingAChangedImageAsksToSaveIt()
+		{
+			string dir = TestSupport.NewFolder(), file = Tiff(dir, "変更.tif"), saved = Path.Combine(dir, "保存.tif");
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				IForm form = TestSupport.Open(main, file);
+				form.Image.Changed = true;
+				string asked = null;
+				TestSupport.Answer<SaveCheckMessageBox>(box =>
+				{
+					asked = TestSupport.Find<TextBox>(box, "textBoxFileName").Text;
+					TestSupport.Find<Button>(box, "buttonCxl").PerformClick();
+				});
+				TestSupport.Menu(main, "閉じるToolStripMenuItem");
+				Assert.Contains("変更.tif", asked);
+				Assert.Same(form, main.MdiChildren.Single());
+				TestSupport.Answer<SaveCheckMessageBox>(box => TestSupport.Find<Button>(box, "buttonNo").PerformClick());
+				TestSupport.Menu(main, "全て閉じるToolStripMenuItem");
+				Assert.Empty(main.MdiChildren);
+				Assert.False(File.Exists(saved));
+
+				TestSupport.Open(main, file).Image.Changed = true;
+				TestSupport.Answer<SaveCheckMessageBox>(box => TestSupport.Find<Button>(box, "buttonYes").PerformClick());
+				TestSupport.AnswerFile(saved);
+				TestSupport.Menu(main, "終了ToolStripMenuItem");
+				Assert.True(main.IsDisposed && File.Exists(saved));
+				var image = new Image();
+				Assert.True(image.Load(saved));
+				Assert.Equal(19 + 9, image.GetPixel(0, 19, 9));
+				image.Dispose();
+			}
+			finally
+			{
+				foreach (IForm f in main.MdiChildren) if (f.Image != null) f.Image.Changed = false;
+				main.Close();
+			}
+		}
+
+		/// <summary> J50: Help > how to use points to the manual. </summary>
+		[Fact]
+		public void HowToUsePointsToTheManual()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				Func<string> text = AnswerMessage("OK");
+				TestSupport.Menu(main, "使い方ToolStripMenuItem");
+				Assert.Contains("マニュアル(PDF形式)", text());
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary> J51: the About box shows the program's name and version and closes on a click. </summary>
+		[Fact]
+		public void AboutBoxShowsNameAndVersionAndClosesOnAClick()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				TestSupport.Menu(main, "バージョン情報ToolStripMenuItem");
+				SplashScreen about = Application.OpenForms.OfType<SplashScreen>().Single();
+				Version version = typeof(MainForm).Assembly.GetName().Version;
+				Label name = TestSupport.Find<Label>(about, "labelName"), text = TestSupport.Find<Label>(about, "labelVersion");
+				Assert.Equal(typeof(MainForm).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product, name.Text);
+				Assert.StartsWith("バージョン " + version.Major + "." + version.Minor + "." + version.Build, text.Text);
+				Assert.EndsWith("Copyright © Eisei developers", text.Text);
+				Raise(text, "OnClick", EventArgs.Empty);
+				Assert.True(about.IsDisposed);
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary>
+		/// J52: a middle click with Ctrl held on Help > version information shows the debug menu, and
+		/// another hides it; without Ctrl nothing changes. Ctrl is held as Mono's X11 keyboard records
+		/// a key press: in its table of keys down, which Control.ModifierKeys reads.
+		/// </summary>
+		[Fact]
+		public void CtrlMiddleClickOnVersionTogglesTheDebugMenu()
+		{
+			MainForm main = TestSupport.MainWindow();
+			object keyboard = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			var keys = (byte[])keyboard.GetType().GetField("key_state_table", Hidden).GetValue(keyboard);
+			byte ctrl = keys[(int)Keys.ControlKey];
+			try
+			{
+				ToolStripItem version = Field<ToolStripItem>(main, "バージョン情報ToolStripMenuItem"), debug = Field<ToolStripItem>(main, "テストTToolStripMenuItem");
+				var middle = new MouseEventArgs(MouseButtons.Middle, 1, 5, 5, 0);
+				Raise(version, "OnMouseDown", middle);
+				Assert.False(debug.Available);
+				keys[(int)Keys.ControlKey] = 0x80;
+				Raise(version, "OnMouseDown", middle);
+				Assert.True(debug.Available && MainForm.ModeDebugOutput);
+				Raise(version, "OnMouseDown", middle);
+				Assert.False(debug.Available || MainForm.ModeDebugOutput);
+			}
+			finally
+			{
+				keys[(int)Keys.ControlKey] = ctrl;
+				MainForm.ModeDebugOutput = false;
+				main.Close();
+			}
 		}
 	}
 }

@@ -1,16 +1,20 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
 using OSGeo.GDAL;
 using Xunit;
 
 namespace Eisei.Tests
 {
 	/// <summary>
-	/// Viewing, marks, printing and the georeference jobs, on lat/lon images of 0.001 degree pixels
-	/// whose north-west corner is at 139E 36N.
+	/// Viewing, marks, printing, screen and QGIS output and the georeference jobs, on lat/lon images
+	/// of 0.001 degree pixels whose north-west corner is at 139E 36N.
 	/// </summary>
 	public class ViewAndMarkTests
 	{
@@ -25,6 +29,26 @@ namespace Eisei.Tests
 		}
 
 		static double Rad(double deg) { return deg * Math.PI / 180; }
+
+		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+
+		/// <summary> A member of the main window by its field name. </summary>
+		static T Field<T>(MainForm main, string name)
+		{
+			return (T)typeof(MainForm).GetField(name, Hidden).GetValue(main);
+		}
+
+		/// <summary> Raises an event of a control through its protected On... method. </summary>
+		static void Raise(Control target, string method, EventArgs e)
+		{
+			target.GetType().GetMethod(method, Hidden, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
+		}
+
+		/// <summary> The scale bar or legend that an image window lays on its image. </summary>
+		static T Overlay<T>(IForm form) where T : Control
+		{
+			return form.panel.Controls.OfType<T>().Single();
+		}
 
 		[Fact]
 		public void MarksMeasureTheGroundAndFollowVertexEdits()
@@ -176,6 +200,248 @@ namespace Eisei.Tests
 				Assert.Equal(Color.Blue.ToArgb(), page.GetPixel(95, 300).ToArgb());
 			}
 			finally { main.Close(); }
+		}
+
+		/// <summary> J23: a plain image gets the lat/lon grid typed into the georeference dialog. </summary>
+		[Fact]
+		public void GeoreferenceEditGivesAPlainImageItsLatLon()
+		{
+			string file = TestSupport.WriteGeoTiff(Path.Combine(TestSupport.NewFolder(), "plain.tif"), 200, 100, 1, DataType.GDT_Byte, (b, x, y) => x);
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				IForm form = TestSupport.Open(main, file);
+				Assert.Null(form.Image.MapInfo);
+				TestSupport.Answer<ReprojectDialog>(dialog =>
+				{
+					// Lat/lon WGS84, corner in decimal degrees; each box is read when the user leaves it.
+					TestSupport.Find<ListBox>(dialog, "listBoxProjection").SelectedIndex = 1;
+					TestSupport.Find<ComboBox>(dialog, "comboBoxLocFormat").SelectedIndex = 1;
+					foreach (var typed in new[] { new[] { "textBoxResX", "0.01" }, new[] { "textBoxResY", "0.02" }, new[] { "textBoxLatDecimal", "36" }, new[] { "textBoxLonDecimal", "139" } })
+					{
+						TextBox box = TestSupport.Find<TextBox>(dialog, typed[0]);
+						box.Text = typed[1];
+						Raise(box, "OnLeave", EventArgs.Empty);
+					}
+					TestSupport.Press(dialog, "OK");
+				});
+				TestSupport.Menu(main, "画像の位置情報を編集GToolStripMenuItem");
+				double lat, lon;
+				Assert.True(form.Image.MapInfo.GetLatLon(150, 40, out lat, out lon));
+				Assert.Equal(36 - 0.02 * 40.5, lat, 6);
+				Assert.Equal(139 + 0.01 * 150.5, lon, 6);
+				Assert.True(form.Image.Changed);
+			}
+			finally
+			{
+				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
+				main.Close();
+			}
+		}
+
+		/// <summary> J26: dragging the image and moving the scroll bars move the view under the pointer. </summary>
+		[Fact]
+		public void DragAndScrollBarsMoveTheView()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				IForm form = TestSupport.Open(main, Tiff("a.tif", 1500, 1200, 1, (b, x, y) => x % 256, Grid));
+				form.RatioChange(1f);
+				Func<int, int, string> under = (x, y) =>
+				{
+					Raise(form.panel, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+					return main.toolStripXY.Text;
+				};
+				string before = under(150, 120);
+				// Grab at (150, 120), drag 60 left and 30 up: the same pixel is now under (90, 90).
+				Raise(form.panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 150, 120, 0));
+				Raise(form.panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 90, 90, 0));
+				Raise(form.panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 90, 90, 0));
+				Assert.Equal(before, under(90, 90));
+				int[] xy = before.Substring(5).Split(',').Select(int.Parse).ToArray();
+				TestSupport.Find<HScrollBar>(form, "hScrollBar").Value += 200;
+				TestSupport.Find<VScrollBar>(form, "vScrollBar").Value += 100;
+				Assert.Equal("X,Y= " + (xy[0] + 200) + "," + (xy[1] + 100), under(90, 90));
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary> J29/J30: the scale bar and the legend show and hide from the View menu (F9, F10) and the toolbar. </summary>
+		[Fact]
+		public void ScaleBarAndLegendShowAndHide()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				IForm form = TestSupport.Open(main, Tiff("a.tif", 400, 300, 3, (b, x, y) => x, Grid));
+				Control scale = Overlay<LegendScale>(form), legend = Overlay<LegendRGB>(form);
+				Assert.False(scale.Visible || legend.Visible);
+				TestSupport.Menu(main, "縮尺表示ToolStripMenuItem");
+				Assert.True(scale.Visible && main.toolStripScale.Checked);
+				Assert.False(legend.Visible);
+				TestSupport.Menu(main, "toolStripLegend");
+				Assert.True(legend.Visible && main.凡例表示ToolStripMenuItem.Checked);
+				TestSupport.Menu(main, "toolStripScale");
+				Assert.False(scale.Visible || main.縮尺表示ToolStripMenuItem.Checked);
+				TestSupport.Menu(main, "凡例表示ToolStripMenuItem");
+				Assert.False(legend.Visible || main.toolStripLegend.Checked);
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary>
+		/// J31: the settings dialog, from the View menu and from the scale bar's gear button, shows
+		/// and moves the legend and the scale bar and hides the north arrow.
+		/// </summary>
+		[Fact]
+		public void LegendSettingsShowAndMoveTheLegendAndScaleBar()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				IForm form = TestSupport.Open(main, Tiff("a.tif", 400, 300, 3, (b, x, y) => x, Grid));
+				LegendScale scale = Overlay<LegendScale>(form);
+				Control legend = Overlay<LegendRGB>(form);
+				string category = null;
+				Action<Action<LegendControl>> answer = set => TestSupport.Answer<PropertyEditDialog>(dialog =>
+				{
+					PropertyGrid grid = TestSupport.Find<PropertyGrid>(dialog, "propertyGrid");
+					category = grid.SelectedGridItem.Parent.Label;
+					set((LegendControl)grid.SelectedObject);
+					TestSupport.Press(dialog, "OK");
+				});
+				answer(settings =>
+				{
+					settings.凡例の表示 = LegendControl.ShowType.表示する;
+					settings.凡例の表示位置 = LegendControl.LegendPosition.上に変更;
+					settings.縮尺の表示 = LegendControl.ShowType.表示する;
+				});
+				TestSupport.Menu(main, "縮尺凡例表示の設定ToolStripMenuItem");
+				Assert.Equal("凡例（はんれい）", category);
+				Assert.True(legend.Visible && scale.Visible && main.凡例表示ToolStripMenuItem.Checked && main.toolStripScale.Checked);
+				Assert.Equal(scale.Height + 4, legend.Top);
+
+				answer(settings =>
+				{
+					settings.方位の表示 = LegendControl.ShowType.表示しない;
+					settings.縮尺の表示位置 = LegendControl.LegendPosition.上に変更;
+				});
+				Raise(scale, "OnMouseEnter", EventArgs.Empty);
+				((Button)scale.Controls.Find("buttonSetting", false).Single()).PerformClick();
+				Application.DoEvents();
+				Assert.Equal("縮尺", category);
+				Assert.Equal(4, scale.Top);
+				Assert.False(scale.pictureDir.Visible);
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary> J35: the toolbar and the status bar hide and show again from the View menu. </summary>
+		[Fact]
+		public void ToolbarAndStatusBarHideAndShow()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				Control toolbar = Field<Control>(main, "toolStrip"), status = main.statusStrip;
+				TestSupport.Menu(main, "ツールバーToolStripMenuItem");
+				Assert.False(toolbar.Visible);
+				Assert.True(status.Visible);
+				TestSupport.Menu(main, "ステータスバーToolStripMenuItem");
+				Assert.False(status.Visible);
+				TestSupport.Menu(main, "ツールバーToolStripMenuItem");
+				TestSupport.Menu(main, "ステータスバーToolStripMenuItem");
+				Assert.True(toolbar.Visible && status.Visible);
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary>
+		/// J45: QGIS is started, through the open command registered for .qgs files, with the
+		/// georeferenced image's file. The stand-in QGIS writes the file it was handed to its log.
+		/// </summary>
+		[Fact]
+		public void QgisExportHandsTheImageFileToQgis()
+		{
+			string dir = TestSupport.NewFolder(), log = Path.Combine(dir, "qgis.log"), file = Tiff("a.tif", 40, 30, 1, (b, x, y) => x, Grid);
+			string qgis = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/qgis/qgis"));
+			bool registered = Registry.ClassesRoot.OpenSubKey(".qgs") != null;
+			RegistryKey command = Registry.ClassesRoot.CreateSubKey(@".qgs\shell\open\command");
+			object before = command.GetValue("");
+			command.SetValue("", "\"" + qgis + "\" \"%1\"");
+			string logBefore = Environment.GetEnvironmentVariable("QGIS_STUB_LOG");
+			Environment.SetEnvironmentVariable("QGIS_STUB_LOG", log);
+			// An error box (QGIS not started) is closed, so the test fails and restores the registry.
+			EventHandler closeErrors = (s, e) => { foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToArray()) TestSupport.Press(box, "OK"); };
+			Application.Idle += closeErrors;
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				TestSupport.Open(main, file);
+				TestSupport.Menu(main, "qGISへ出力QToolStripMenuItem");
+				for (int wait = 0; wait < 100 && !File.Exists(log); wait++) System.Threading.Thread.Sleep(100);
+				Assert.Equal(new[] { file }, File.ReadAllLines(log));
+			}
+			finally
+			{
+				Application.Idle -= closeErrors;
+				main.Close();
+				Environment.SetEnvironmentVariable("QGIS_STUB_LOG", logBefore);
+				if (!registered) Registry.ClassesRoot.DeleteSubKeyTree(".qgs");
+				else if (before == null) command.DeleteValue("", false);
+				else command.SetValue("", before);
+				command.Close();
+			}
+		}
+
+		/// <summary>
+		/// J47: the active window's view saved as JPEG and the whole window area saved as PNG (chosen
+		/// in the save dialog) have the captured sizes and show the image's black and white halves.
+		/// </summary>
+		[Fact]
+		public void ScreenSavedAsImageHasTheCapturedSizeAndPicture()
+		{
+			string dir = TestSupport.NewFolder(), jpeg = Path.Combine(dir, "view.jpg"), png = Path.Combine(dir, "all.png");
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				// The screen is read: the window goes where all of it is on the screen (new windows step down and right).
+				main.Location = Point.Empty;
+				IForm form = TestSupport.Open(main, Tiff("a.tif", 400, 300, 3, (b, x, y) => x < 200 ? 0 : 255, Grid));
+				TestSupport.AnswerFile(jpeg);
+				TestSupport.AnswerMessage("No", "画面を画像として保存しました");
+				TestSupport.Menu(main, "toolStripMenuItem3");
+				AssertCapture(jpeg, form.panel.Size, ImageFormat.Jpeg);
+
+				TestSupport.Answer<Form>(dialog =>
+				{
+					foreach (Control c in dialog.Controls)
+						if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDownList) ((ComboBox)c).SelectedIndex = 1;
+						else if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = png;
+					TestSupport.Press(dialog, "Save");
+				}, dialog => dialog.GetType().Name == "DialogForm");
+				TestSupport.AnswerMessage("No", "画面を画像として保存しました");
+				TestSupport.Menu(main, "今の画面を画像ToolStripMenuItem");
+				AssertCapture(png, Field<Control>(main, "MdiClient").Size, ImageFormat.Png);
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary> The saved screen has this size and format, and both black and white in it. </summary>
+		static void AssertCapture(string path, Size size, ImageFormat format)
+		{
+			using (var saved = new Bitmap(path))
+			{
+				Assert.Equal(size, saved.Size);
+				Assert.Equal(format.Guid, saved.RawFormat.Guid);
+				var brightness = new System.Collections.Generic.List<float>();
+				for (int y = 0; y < size.Height; y += 4)
+					for (int x = 0; x < size.Width; x += 4)
+						brightness.Add(saved.GetPixel(x, y).GetBrightness());
+				Assert.Contains(brightness, v => v < 0.1f);
+				Assert.Contains(brightness, v => v > 0.9f);
+			}
 		}
 	}
 }
