@@ -852,10 +852,10 @@ namespace Eisei {
 				}
 			}
 			else {
-				// Item 0 with a source image reuses that image's WKT string. With no source image
-				// it falls through to the item's own ToWktString.
-				if ((listBoxProjection.SelectedIndex == 0) && (MapInfo_org != null)) {
-					MapInfo = new InfoMap(MapInfo_org.Projection,
+				// Item 0 reuses the source image's WKT string, or basic lat/lon for an image without
+				// one, as updateProjectionAndGeoTransform does.
+				if (listBoxProjection.SelectedIndex == 0) {
+					MapInfo = new InfoMap(MapInfo_org == null ? InfoMap.ProjectionBasicLatLon.ToWktString() : MapInfo_org.Projection,
 						InfoMap.createGeoTransform(locX, locY, resX, resY, rotation, false));
 				}
 				else {

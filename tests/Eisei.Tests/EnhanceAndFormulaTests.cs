@@ -18,32 +18,6 @@ namespace Eisei.Tests
 		static string OneBand(string dir) =>
 			TestSupport.WriteGeoTiff(Path.Combine(dir, "一バンド.tif"), 200, 150, 1, DataType.GDT_Byte, (b, x, y) => 40 + x * 160 / 199);
 
-		/// <summary>
-		/// Presses the dialog's button. A message box it raises (the dialog refused its input) is
-		/// answered OK and the dialog cancelled, so the test fails instead of waiting; its text is
-		/// returned, null when none came.
-		/// </summary>
-		static string PressOrRefusal(Form dialog, string button)
-		{
-			string refusal = null;
-			EventHandler idle = (sender, e) =>
-			{
-				foreach (Form box in Application.OpenForms)
-					if (box != dialog && box.Modal && box.Visible)
-					{
-						var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-						refusal = text == null ? box.Text : (string)text.GetValue(box);
-						TestSupport.Press(box, "OK");
-						return;
-					}
-			};
-			Application.Idle += idle;
-			try { TestSupport.Press(dialog, button); }
-			finally { Application.Idle -= idle; }
-			if (refusal != null) TestSupport.Press(dialog, "キャンセル");
-			return refusal;
-		}
-
 		/// <summary> J17: the range and palette chosen in the dialog make the view, and come back after save and reopen. </summary>
 		[Fact]
 		public void StretchAndPaletteComeBackAfterSaveAndReopen()
@@ -148,7 +122,7 @@ namespace Eisei.Tests
 			try
 			{
 				Image image = TestSupport.Open(main, file).Image;
-				string refusal = null;
+				List<string> refusals = null;
 				TestSupport.Answer<AdvanceCalcDlg>(d =>
 				{
 					TestSupport.Find<TextBox>(d, "textBoxFormula").Text = formula;
@@ -157,10 +131,12 @@ namespace Eisei.Tests
 					TestSupport.Find<ComboBox>(d, "comboBoxDataType").SelectedIndex = dataType;
 					TestSupport.Find<TextBox>(d, "textBoxOutputMin").Text = min;
 					TestSupport.Find<TextBox>(d, "textBoxOutputMax").Text = max;
-					refusal = PressOrRefusal(d, "OK");
+					refusals = TestSupport.Messages(() => TestSupport.Press(d, "OK"));
+					// A refused formula leaves the dialog open: cancelled, the test fails rather than waits.
+					if (refusals.Count > 0) TestSupport.Press(d, "キャンセル");
 				});
 				TestSupport.Menu(main, "高度な計算任意の計算式ToolStripMenuItem");
-				Assert.Null(refusal);
+				Assert.Empty(refusals);
 				Image result = ((IForm)Array.Find(main.MdiChildren, f => ((IForm)f).Image != image)).Image;
 				Assert.Equal(new[] { at100x60, at30x120 }, new[] { result.GetPixel(0, 100, 60), result.GetPixel(0, 30, 120) });
 			}

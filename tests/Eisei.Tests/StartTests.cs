@@ -18,27 +18,6 @@ namespace Eisei.Tests
 			return TestSupport.WriteGeoTiff(Path.Combine(dir, name), 20, 10, 1, DataType.GDT_Byte, (b, x, y) => x + y);
 		}
 
-		/// <summary> A menu item or control of the main window by its field name. </summary>
-		static T Field<T>(MainForm main, string name)
-		{
-			return (T)typeof(MainForm).GetField(name, Hidden).GetValue(main);
-		}
-
-		/// <summary> Raises an event of a control or menu item through its protected On... method. </summary>
-		static void Raise(object target, string method, EventArgs e)
-		{
-			target.GetType().GetMethod(method, Hidden, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
-		}
-
-		/// <summary> Answers the next message box with this button and hands back its text. </summary>
-		static Func<string> AnswerMessage(string button)
-		{
-			FieldInfo text = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm").GetField("msgbox_text", Hidden);
-			string shown = null;
-			TestSupport.Answer<Form>(box => { shown = (string)text.GetValue(box); TestSupport.Press(box, button); }, box => box.GetType() == text.DeclaringType);
-			return () => shown;
-		}
-
 		[Fact]
 		public void OpensAGeoTiffInAnImageWindow()
 		{
@@ -67,27 +46,24 @@ namespace Eisei.Tests
 			string file = Tiff(TestSupport.NewFolder(), "最近.tif");
 			string before = Properties.Settings.Default.RecentlyOpenedFiles;
 			Properties.Settings.Default.RecentlyOpenedFiles = "";
-			// An error box (the job broken) is closed, so the test fails and restores the setting.
-			EventHandler closeErrors = (s, e) => { foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToArray()) TestSupport.Press(box, "OK"); };
-			Application.Idle += closeErrors;
 			MainForm main = TestSupport.MainWindow();
 			try
 			{
 				TestSupport.Open(main, file).Close();
 				Application.DoEvents();
 				Assert.Equal(file, Properties.Settings.Default.RecentlyOpenedFiles);
-				Assert.Equal(file + "(&1)", Field<ToolStripItem>(main, "recentFile0ToolStripMenuItem").Text);
+				Assert.Equal(file + "(&1)", TestSupport.Field<ToolStripItem>(main, "recentFile0ToolStripMenuItem").Text);
 				Assert.Empty(main.MdiChildren);
-				TestSupport.Menu(main, "recentFile0ToolStripMenuItem");
+				// An error box (the job broken) is answered, so the test fails and restores the setting.
+				Assert.Empty(TestSupport.Messages(() => TestSupport.Menu(main, "recentFile0ToolStripMenuItem")));
 				Assert.Equal(file, ((IForm)main.MdiChildren.Single()).Image.CurrentFile[0]);
 				TestSupport.Menu(main, "最近開いたファイル一覧を消去RToolStripMenuItem");
 				Assert.Equal("", Properties.Settings.Default.RecentlyOpenedFiles);
-				Assert.False(Field<ToolStripItem>(main, "最近開いたファイルToolStripMenuItem").Enabled);
-				Assert.False(Field<ToolStripItem>(main, "recentFile0ToolStripMenuItem").Available);
+				Assert.False(TestSupport.Field<ToolStripItem>(main, "最近開いたファイルToolStripMenuItem").Enabled);
+				Assert.False(TestSupport.Field<ToolStripItem>(main, "recentFile0ToolStripMenuItem").Available);
 			}
 			finally
 			{
-				Application.Idle -= closeErrors;
 				main.Close();
 				Properties.Settings.Default.RecentlyOpenedFiles = before;
 				Properties.Settings.Default.Save();
@@ -145,9 +121,7 @@ namespace Eisei.Tests
 			MainForm main = TestSupport.MainWindow();
 			try
 			{
-				Func<string> text = AnswerMessage("OK");
-				TestSupport.Menu(main, "使い方ToolStripMenuItem");
-				Assert.Contains("マニュアル(PDF形式)", text());
+				Assert.Contains("マニュアル(PDF形式)", Assert.Single(TestSupport.Messages(() => TestSupport.Menu(main, "使い方ToolStripMenuItem"))));
 			}
 			finally { main.Close(); }
 		}
@@ -166,7 +140,7 @@ namespace Eisei.Tests
 				Assert.Equal(typeof(MainForm).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product, name.Text);
 				Assert.StartsWith("バージョン " + version.Major + "." + version.Minor + "." + version.Build, text.Text);
 				Assert.EndsWith("Copyright © Eisei developers", text.Text);
-				Raise(text, "OnClick", EventArgs.Empty);
+				TestSupport.Raise(text, "OnClick", EventArgs.Empty);
 				Assert.True(about.IsDisposed);
 			}
 			finally { main.Close(); }
@@ -186,14 +160,14 @@ namespace Eisei.Tests
 			byte ctrl = keys[(int)Keys.ControlKey];
 			try
 			{
-				ToolStripItem version = Field<ToolStripItem>(main, "バージョン情報ToolStripMenuItem"), debug = Field<ToolStripItem>(main, "テストTToolStripMenuItem");
+				ToolStripItem version = TestSupport.Field<ToolStripItem>(main, "バージョン情報ToolStripMenuItem"), debug = TestSupport.Field<ToolStripItem>(main, "テストTToolStripMenuItem");
 				var middle = new MouseEventArgs(MouseButtons.Middle, 1, 5, 5, 0);
-				Raise(version, "OnMouseDown", middle);
+				TestSupport.Raise(version, "OnMouseDown", middle);
 				Assert.False(debug.Available);
 				keys[(int)Keys.ControlKey] = 0x80;
-				Raise(version, "OnMouseDown", middle);
+				TestSupport.Raise(version, "OnMouseDown", middle);
 				Assert.True(debug.Available && MainForm.ModeDebugOutput);
-				Raise(version, "OnMouseDown", middle);
+				TestSupport.Raise(version, "OnMouseDown", middle);
 				Assert.False(debug.Available || MainForm.ModeDebugOutput);
 			}
 			finally

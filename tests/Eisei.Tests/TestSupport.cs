@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using OSGeo.GDAL;
 using Xunit;
@@ -92,8 +95,7 @@ namespace Eisei.Tests
 		/// <summary> Answers the next message box that holds this text with the button named. </summary>
 		public static void AnswerMessage(string button, string text = "")
 		{
-			var message = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm")
-				.GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			var message = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm").GetField("msgbox_text", Hidden);
 			Answer<Form>(box => Press(box, button), box => box.GetType() == message.DeclaringType && ((string)message.GetValue(box)).Contains(text));
 		}
 
@@ -111,10 +113,44 @@ namespace Eisei.Tests
 			}, dialog => dialog.GetType().Name == "DialogForm");
 		}
 
+		/// <summary> Runs act, answering each message box it shows with OK; their texts. </summary>
+		public static List<string> Messages(Action act)
+		{
+			FieldInfo text = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm").GetField("msgbox_text", Hidden);
+			var texts = new List<string>();
+			EventHandler idle = (sender, e) =>
+			{
+				foreach (Form box in Application.OpenForms.Cast<Form>().ToArray())
+					if (box.GetType() == text.DeclaringType && box.Visible && box.DialogResult == DialogResult.None)
+					{
+						texts.Add((string)text.GetValue(box));
+						Press(box, "OK");
+					}
+			};
+			Application.Idle += idle;
+			try { act(); }
+			finally { Application.Idle -= idle; }
+			return texts;
+		}
+
+		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+
+		/// <summary> A menu item or control of the main window by its field name. </summary>
+		public static T Field<T>(MainForm main, string name)
+		{
+			return (T)typeof(MainForm).GetField(name, Hidden).GetValue(main);
+		}
+
+		/// <summary> Raises an event of a control or menu item through its protected On... method. </summary>
+		public static void Raise(object target, string method, EventArgs e)
+		{
+			target.GetType().GetMethod(method, Hidden, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
+		}
+
 		/// <summary> Clicks a menu item or toolbar button of the main window, by its field name. </summary>
 		public static void Menu(MainForm main, string item)
 		{
-			((ToolStripItem)typeof(MainForm).GetField(item, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main)).PerformClick();
+			Field<ToolStripItem>(main, item).PerformClick();
 			Application.DoEvents();
 		}
 

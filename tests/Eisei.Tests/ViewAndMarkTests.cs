@@ -30,20 +30,6 @@ namespace Eisei.Tests
 
 		static double Rad(double deg) { return deg * Math.PI / 180; }
 
-		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
-
-		/// <summary> A member of the main window by its field name. </summary>
-		static T Field<T>(MainForm main, string name)
-		{
-			return (T)typeof(MainForm).GetField(name, Hidden).GetValue(main);
-		}
-
-		/// <summary> Raises an event of a control through its protected On... method. </summary>
-		static void Raise(Control target, string method, EventArgs e)
-		{
-			target.GetType().GetMethod(method, Hidden, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
-		}
-
 		/// <summary> The scale bar or legend that an image window lays on its image. </summary>
 		static T Overlay<T>(IForm form) where T : Control
 		{
@@ -214,14 +200,14 @@ namespace Eisei.Tests
 				Assert.Null(form.Image.MapInfo);
 				TestSupport.Answer<ReprojectDialog>(dialog =>
 				{
-					// Lat/lon WGS84, corner in decimal degrees; each box is read when the user leaves it.
-					TestSupport.Find<ListBox>(dialog, "listBoxProjection").SelectedIndex = 1;
+					// The projection left at 変更しない (basic lat/lon for a plain image), the corner in
+					// decimal degrees; each box is read when the user leaves it.
 					TestSupport.Find<ComboBox>(dialog, "comboBoxLocFormat").SelectedIndex = 1;
 					foreach (var typed in new[] { new[] { "textBoxResX", "0.01" }, new[] { "textBoxResY", "0.02" }, new[] { "textBoxLatDecimal", "36" }, new[] { "textBoxLonDecimal", "139" } })
 					{
 						TextBox box = TestSupport.Find<TextBox>(dialog, typed[0]);
 						box.Text = typed[1];
-						Raise(box, "OnLeave", EventArgs.Empty);
+						TestSupport.Raise(box, "OnLeave", EventArgs.Empty);
 					}
 					TestSupport.Press(dialog, "OK");
 				});
@@ -250,14 +236,14 @@ namespace Eisei.Tests
 				form.RatioChange(1f);
 				Func<int, int, string> under = (x, y) =>
 				{
-					Raise(form.panel, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+					TestSupport.Raise(form.panel, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
 					return main.toolStripXY.Text;
 				};
 				string before = under(150, 120);
 				// Grab at (150, 120), drag 60 left and 30 up: the same pixel is now under (90, 90).
-				Raise(form.panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 150, 120, 0));
-				Raise(form.panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 90, 90, 0));
-				Raise(form.panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 90, 90, 0));
+				TestSupport.Raise(form.panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 150, 120, 0));
+				TestSupport.Raise(form.panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 90, 90, 0));
+				TestSupport.Raise(form.panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 90, 90, 0));
 				Assert.Equal(before, under(90, 90));
 				int[] xy = before.Substring(5).Split(',').Select(int.Parse).ToArray();
 				TestSupport.Find<HScrollBar>(form, "hScrollBar").Value += 200;
@@ -327,7 +313,7 @@ namespace Eisei.Tests
 					settings.方位の表示 = LegendControl.ShowType.表示しない;
 					settings.縮尺の表示位置 = LegendControl.LegendPosition.上に変更;
 				});
-				Raise(scale, "OnMouseEnter", EventArgs.Empty);
+				TestSupport.Raise(scale, "OnMouseEnter", EventArgs.Empty);
 				((Button)scale.Controls.Find("buttonSetting", false).Single()).PerformClick();
 				Application.DoEvents();
 				Assert.Equal("縮尺", category);
@@ -344,7 +330,7 @@ namespace Eisei.Tests
 			MainForm main = TestSupport.MainWindow();
 			try
 			{
-				Control toolbar = Field<Control>(main, "toolStrip"), status = main.statusStrip;
+				Control toolbar = TestSupport.Field<Control>(main, "toolStrip"), status = main.statusStrip;
 				TestSupport.Menu(main, "ツールバーToolStripMenuItem");
 				Assert.False(toolbar.Visible);
 				Assert.True(status.Visible);
@@ -372,20 +358,17 @@ namespace Eisei.Tests
 			command.SetValue("", "\"" + qgis + "\" \"%1\"");
 			string logBefore = Environment.GetEnvironmentVariable("QGIS_STUB_LOG");
 			Environment.SetEnvironmentVariable("QGIS_STUB_LOG", log);
-			// An error box (QGIS not started) is closed, so the test fails and restores the registry.
-			EventHandler closeErrors = (s, e) => { foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToArray()) TestSupport.Press(box, "OK"); };
-			Application.Idle += closeErrors;
 			MainForm main = TestSupport.MainWindow();
 			try
 			{
 				TestSupport.Open(main, file);
-				TestSupport.Menu(main, "qGISへ出力QToolStripMenuItem");
+				// An error box (QGIS not started) is answered, so the test fails and restores the registry.
+				Assert.Empty(TestSupport.Messages(() => TestSupport.Menu(main, "qGISへ出力QToolStripMenuItem")));
 				for (int wait = 0; wait < 100 && !File.Exists(log); wait++) System.Threading.Thread.Sleep(100);
 				Assert.Equal(new[] { file }, File.ReadAllLines(log));
 			}
 			finally
 			{
-				Application.Idle -= closeErrors;
 				main.Close();
 				Environment.SetEnvironmentVariable("QGIS_STUB_LOG", logBefore);
 				if (!registered) Registry.ClassesRoot.DeleteSubKeyTree(".qgs");
@@ -423,7 +406,7 @@ namespace Eisei.Tests
 				}, dialog => dialog.GetType().Name == "DialogForm");
 				TestSupport.AnswerMessage("No", "画面を画像として保存しました");
 				TestSupport.Menu(main, "今の画面を画像ToolStripMenuItem");
-				AssertCapture(png, Field<Control>(main, "MdiClient").Size, ImageFormat.Png);
+				AssertCapture(png, TestSupport.Field<Control>(main, "MdiClient").Size, ImageFormat.Png);
 			}
 			finally { main.Close(); }
 		}
