@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using OSGeo.GDAL;
 using Xunit;
 
@@ -7,8 +8,9 @@ namespace Eisei.Tests
 {
 	/// <summary>
 	/// Elevation analysis (J41), band and image arithmetic (J42, J43), 3D output (J53), colour-code
-	/// test (J54), filters (J55, J56), accuracy validation (J61, J62), relief and anaglyph tiles
-	/// (J65, J66) and classification smoothing (J67, J68), each called as its menu handler calls it.
+	/// test (J54), filters (J55, J56), accuracy validation (J61, J62), catalog (J63), relief and
+	/// anaglyph tiles (J65, J66) and classification smoothing (J67, J68), each called as its menu
+	/// handler calls it or from its menu item.
 	/// </summary>
 	public class ProcessAndOutputTests
 	{
@@ -175,6 +177,36 @@ namespace Eisei.Tests
 				Assert.Equal(1, Pixel(main, baseName + "_2000.tif", 0, 10, 15));
 				Assert.Equal(1, Pixel(main, baseName + "_1000.tif", 0, 30, 15));
 				Assert.Equal(0, Pixel(main, baseName + "_2000.tif", 0, 30, 15));
+			});
+		}
+
+		/// <summary>
+		/// J63: the catalog (debug menu) marks each listed place of a 30-pixels-a-degree world image,
+		/// counted from longitude 360 westward and latitude 90 down, with 65535 / 1.6^level; a place
+		/// off the image goes to its edge and an unreadable line is counted.
+		/// </summary>
+		[Fact]
+		public void CatalogMarksEachPlaceByItsLevel()
+		{
+			Run((main, dir) =>
+			{
+				string catalog = Path.Combine(dir, "catalog.txt");
+				File.WriteAllLines(catalog, new[] { "a|b|c|d|e|0|g|h|139.5|35.5", "a|b|c|d|e|2|g|h|10|-20", "a|b|c|d|e|1|g|h|0|90", "no|place" });
+				TestSupport.AnswerFile(catalog);
+				Assert.Equal(new[] { "ERRORCOUNT=1" }, TestSupport.Messages(() => TestSupport.Menu(main, "カタログToolStripMenuItem")));
+				using (Dataset saved = Gdal.Open(Path.Combine(dir, "catalog_image.tif"), Access.GA_ReadOnly))
+				{
+					Assert.Equal(new[] { 10800, 5400 }, new[] { saved.RasterXSize, saved.RasterYSize });
+					Func<int, int, int> at = (x, y) =>
+					{
+						var value = new ushort[1];
+						GCHandle pin = GCHandle.Alloc(value, GCHandleType.Pinned);
+						try { saved.GetRasterBand(1).ReadRaster(x, y, 1, 1, pin.AddrOfPinnedObject(), 1, 1, DataType.GDT_UInt16, 0, 0); }
+						finally { pin.Free(); }
+						return value[0];
+					};
+					Assert.Equal(new[] { 65535, 25599, 40959, 0 }, new[] { at(6615, 1635), at(10500, 3300), at(10799, 0), at(6616, 1635) });
+				}
 			});
 		}
 

@@ -36,28 +36,191 @@ namespace Eisei.Tests
 			return form.panel.Controls.OfType<T>().Single();
 		}
 
+		/// <summary> The point of the panel over image pixel p, of a window at Ratio 1. </summary>
+		static Point OnPanel(IForm form, Point p)
+		{
+			// The panel shows the image from its pixel (X, Y), which is negative while the image is narrower than the panel.
+			var at = typeof(IForm).GetProperties(BindingFlags.NonPublic | BindingFlags.Instance);
+			return new Point(p.X - (int)at.Single(x => x.Name == "X").GetValue(form), p.Y - (int)at.Single(x => x.Name == "Y").GetValue(form));
+		}
+
+		/// <summary> Raises the panel's mouse event (Move, Down, Up) over image pixel p. </summary>
+		static void Mouse(IForm form, string e, MouseButtons button, Point p)
+		{
+			Point at = OnPanel(form, p);
+			TestSupport.Raise(form.panel, "OnMouse" + e, new MouseEventArgs(button, e == "Move" ? 0 : 1, at.X, at.Y, 0));
+		}
+
+		/// <summary> Moves the pointer to image pixel p and clicks it there. </summary>
+		static void Click(IForm form, Point p, MouseButtons button = MouseButtons.Left)
+		{
+			Mouse(form, "Move", MouseButtons.None, p);
+			Mouse(form, "Down", button, p);
+			Mouse(form, "Up", button, p);
+		}
+
+		/// <summary>
+		/// Places a mark with this Edit menu item or toolbar button by clicks on these pixels (the last
+		/// one clicked again ends a line or polygon) and records it from the mark dialog with this memo
+		/// and, unless empty, the colour of this swatch of the colour dialog; the text the dialog showed.
+		/// </summary>
+		static string Place(MainForm main, IForm form, string item, string memo, Color swatch, params Point[] vertices)
+		{
+			string shown = null;
+			TestSupport.Answer<MarkDialog>(dialog =>
+			{
+				shown = TestSupport.Find<Label>(dialog, "labelData").Text;
+				TextBox box = TestSupport.Find<TextBox>(dialog, "textBoxMemo");
+				TestSupport.Raise(box, "OnKeyDown", new KeyEventArgs(Keys.A));
+				box.Text = memo;
+				if (!swatch.IsEmpty)
+				{
+					TestSupport.Answer<Form>(colours =>
+					{
+						Control pick = All(colours).First(c => c.GetType().Name == "SmallColorControl" && ((Color)c.GetType().GetProperty("InternalColor").GetValue(c)).ToArgb() == swatch.ToArgb());
+						TestSupport.Raise(pick, "OnClick", EventArgs.Empty);
+						TestSupport.Press(colours, "OK");
+					}, colours => colours.GetType().Name == "DialogForm");
+					TestSupport.Press(dialog, "色の変更");
+				}
+				TestSupport.Press(dialog, "記録する");
+			});
+			TestSupport.Menu(main, item);
+			foreach (Point p in vertices) Click(form, p);
+			if (vertices.Length > 1) Click(form, vertices.Last());
+			return shown;
+		}
+
+		/// <summary> The controls in parent, at any depth. </summary>
+		static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+		{
+			return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+		}
+
+		/// <summary> Clicks pixel p of a mark and picks this item of the その他 menu of its dialog; the text the dialog showed. </summary>
+		static string Edit(IForm form, Point p, string item)
+		{
+			string shown = null;
+			TestSupport.Answer<MarkDialog>(dialog =>
+			{
+				shown = TestSupport.Find<Label>(dialog, "labelData").Text;
+				TestSupport.Press(dialog, "その他");
+				var menu = (ContextMenuStrip)typeof(MarkDialog).GetField("contextMenuOthers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+				menu.Items.Cast<ToolStripItem>().Single(i => i.Text == item && i.Enabled).PerformClick();
+			});
+			Click(form, p);
+			return shown;
+		}
+
+		/// <summary>
+		/// J19/J20: a point, a line and a polygon placed from the Edit menu and the toolbar by clicks on
+		/// the image are recorded from the mark dialog with their memo and colour, and the dialog shows
+		/// the place, the length and the area on the sphere. A click on the line's end opens its dialog,
+		/// whose その他 menu deletes that vertex, and then the whole line.
+		/// </summary>
 		[Fact]
-		public void MarksMeasureTheGroundAndFollowVertexEdits()
+		public void MarksPlacedByClicksMeasureTheGroundAndEditFromTheirDialog()
 		{
 			MainForm main = TestSupport.MainWindow();
 			try
 			{
-				InfoMap map = TestSupport.Open(main, Tiff("a.tif", 400, 300, 1, (b, x, y) => x, Grid)).Image.MapInfo;
-				// A line 100 pixels down a meridian is 0.1 degree of latitude; so is a right-button drag.
-				var line = new Mark(MarkType.Pass, "", Color.Yellow);
-				line.AppendVertex(150, 100);
-				line.AppendVertex(150, 200);
-				Assert.Equal(R * Rad(0.1), map.GetLengthOfPass(line), 1);
-				line.RemoveVertex(1);
-				Assert.Equal(R * Rad(0.1), map.GetLengthOfPass(line, true, 150, 200), 1);
+				IForm form = TestSupport.Open(main, Tiff("a.tif", 400, 300, 1, (b, x, y) => x, Grid));
+				form.RatioChange(1f);
+				Func<double, string> km = m => (m / 1000).ToString("0.###") + "km";
+				Assert.Equal("北緯35˚51'12.60\",東経139˚12'01.80\"", Place(main, form, "目印ToolStripMenuItem", "点", Color.Empty, new Point(200, 146)));
+				// A line 150 pixels down a meridian is 0.15 degree of latitude.
+				Point[] line = { new Point(150, 100), new Point(150, 200), new Point(150, 250) };
+				Assert.Equal("線 (きょり:" + km(R * Rad(0.15)) + ")", Place(main, form, "toolStrip線", "線", Color.Red, line));
 				// A 100 by 100 pixel square between the pixel centres 35.8995N and 35.7995N.
-				var square = new Mark(MarkType.Polygon, "", Color.Magenta);
-				foreach (var p in new[] { new Point(150, 100), new Point(250, 100), new Point(250, 200), new Point(150, 200) })
-					square.AppendVertex(p.X, p.Y);
+				Point[] square = { new Point(200, 100), new Point(300, 100), new Point(300, 200), new Point(200, 200) };
+				string polygon = Place(main, form, "面ToolStripMenuItem", "", Color.Empty, square);
 				double area = R * R * Rad(0.1) * (Math.Sin(Rad(35.8995)) - Math.Sin(Rad(35.7995)));
-				Assert.InRange(map.GetAreaOfPolygon(square), area * 0.999, area * 1.001);
-				square.RemoveVertex(3);
-				Assert.InRange(map.GetAreaOfPolygon(square), area * 0.499, area * 0.501);
+				Assert.StartsWith("多角形 (面積:", polygon);
+				Assert.InRange(double.Parse(polygon.Substring(8, polygon.Length - 12)) * 1e6, area * 0.999, area * 1.001);
+				InfoMark marks = form.Image.Marks;
+				Assert.Equal(new[] { "Point 点 00ffff 200,146", "Pass 線 ff0000 150,100 150,200 150,250", "Polygon  ff00ff 200,100 300,100 300,200 200,200" }, marks.Select(Text));
+
+				Assert.Equal("線 (きょり:" + km(R * Rad(0.15)) + ")", Edit(form, line[2], "この頂点を消す"));
+				Assert.Equal("Pass 線 ff0000 150,100 150,200", Text(marks[1]));
+				TestSupport.AnswerMessage("OK", "この線を削除してよろしいですか");
+				Assert.Equal("線 (きょり:" + km(R * Rad(0.1)) + ")", Edit(form, line[1], "この線(全体)を消す"));
+				Assert.Equal("Point Polygon", string.Join(" ", marks.Select(m => m.Type)));
+			}
+			finally
+			{
+				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
+				main.Close();
+			}
+		}
+
+		/// <summary> A mark as type, memo, colour and vertices. </summary>
+		static string Text(Mark m)
+		{
+			return string.Join(" ", new[] { m.Type.ToString(), m.Memo, (m.Color.ToArgb() & 0xffffff).ToString("x6") }.Concat(m.X.Zip(m.Y, (x, y) => x + "," + y)));
+		}
+
+		/// <summary>
+		/// J21: Ctrl+M hides the marks (not drawn, drawing tools off) and the toolbar button shows them again.
+		/// </summary>
+		[Fact]
+		public void MarksHideAndShow()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				// The screen is read: the window goes where all of it is on the screen.
+				main.Location = Point.Empty;
+				IForm form = TestSupport.Open(main, Tiff("a.tif", 400, 300, 1, (b, x, y) => 0, Grid));
+				form.RatioChange(1f);
+				form.Image.Marks.Add(new MarkPoint("", Color.Yellow, 200, 150));
+				// As on the screen: the pixel 12 above the point, on the upper arm of its cross.
+				Func<Color> arm = () =>
+				{
+					Application.DoEvents();
+					using (var shot = new Bitmap(1, 1))
+					using (Graphics g = Graphics.FromImage(shot))
+					{
+						g.CopyFromScreen(form.panel.PointToScreen(OnPanel(form, new Point(200, 138))), Point.Empty, shot.Size);
+						return shot.GetPixel(0, 0);
+					}
+				};
+				// Ctrl+M as the main window takes a shortcut key from a key press.
+				var key = Message.Create(main.Handle, 0x100, (IntPtr)(int)Keys.M, IntPtr.Zero);
+				object[] args = { key, Keys.Control | Keys.M };
+				Assert.True((bool)typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, args));
+				Assert.False(main.ModeShowMark || TestSupport.Field<ToolStripMenuItem>(main, "toolStripマーク").Checked || main.目印ToolStripMenuItem.Enabled);
+				Assert.Equal(Color.Black.ToArgb(), arm().ToArgb());
+				TestSupport.Menu(main, "toolStripマーク");
+				Assert.True(main.ModeShowMark && TestSupport.Field<ToolStripMenuItem>(main, "マーク表示ToolStripMenuItem").Checked && main.toolStrip面.Enabled);
+				Assert.Equal(Color.Yellow.ToArgb(), arm().ToArgb());
+			}
+			finally { main.Close(); }
+		}
+
+		/// <summary>
+		/// J28: a right click shows the pixel's place and value in a tooltip; a drag with the right
+		/// button shows the distance dragged.
+		/// </summary>
+		[Fact]
+		public void RightButtonShowsThePixelAndMeasuresADrag()
+		{
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				IForm form = TestSupport.Open(main, Tiff("a.tif", 400, 300, 1, (b, x, y) => (x + y) / 3, Grid));
+				form.RatioChange(1f);
+				var tip = (ToolTip)typeof(IForm).GetField("toolTipInImage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+				Func<string> text = () => ((Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tip)).Text;
+				Click(form, new Point(200, 146), MouseButtons.Right);
+				Assert.Equal("画素値 115", tip.ToolTipTitle);
+				Assert.Equal("北緯35˚51'12.60\", 東経139˚12'01.80\"", text());
+				// 100 pixels down a meridian: 0.1 degree of latitude.
+				Mouse(form, "Move", MouseButtons.None, new Point(150, 100));
+				Mouse(form, "Down", MouseButtons.Right, new Point(150, 100));
+				Mouse(form, "Move", MouseButtons.Right, new Point(150, 200));
+				Assert.Equal("きょり:" + (R * Rad(0.1) / 1000).ToString("0.###") + "km", tip.ToolTipTitle);
+				Assert.Equal("北緯35˚47'58.20\", 東経139˚09'01.80\"", text());
+				Mouse(form, "Up", MouseButtons.Right, new Point(150, 200));
 			}
 			finally { main.Close(); }
 		}
