@@ -45,11 +45,7 @@ namespace Eisei.Tests
 				Assert.Equal(new[] { 40, 200, 128 }, new[] { reopened.Enhance.Low[0], reopened.Enhance.High[0], (int)reopened.ViewLUT[0, 120] });
 				Assert.True(reopened.Palette.ColorEqualTo(InfoPalette.List[2]));
 			}
-			finally
-			{
-				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		/// <summary>
@@ -98,11 +94,7 @@ namespace Eisei.Tests
 				Assert.Equal(2, reopened.ViewLUT[0, 199]);
 				Assert.Equal(Color.Yellow.ToArgb(), reopened.Palette.Colors[2].ToArgb());
 			}
-			finally
-			{
-				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		/// <summary>
@@ -140,11 +132,7 @@ namespace Eisei.Tests
 				Image result = ((IForm)Array.Find(main.MdiChildren, f => ((IForm)f).Image != image)).Image;
 				Assert.Equal(new[] { at100x60, at30x120 }, new[] { result.GetPixel(0, 100, 60), result.GetPixel(0, 30, 120) });
 			}
-			finally
-			{
-				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		[Theory]

@@ -53,11 +53,7 @@ namespace Eisei.Tests
 				Assert.Contains("画像の座標:\r\nX = 100, Y = 60", image.GetInformation());
 				Assert.True(image.Changed);
 			}
-			finally
-			{
-				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		/// <summary>

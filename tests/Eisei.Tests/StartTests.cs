@@ -107,11 +107,7 @@ namespace Eisei.Tests
 				Assert.Equal(19 + 9, image.GetPixel(0, 19, 9));
 				image.Dispose();
 			}
-			finally
-			{
-				foreach (IForm f in main.MdiChildren) if (f.Image != null) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		/// <summary> J50: Help > how to use points to the manual. </summary>

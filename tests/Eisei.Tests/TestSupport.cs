@@ -147,6 +147,21 @@ namespace Eisei.Tests
 			target.GetType().GetMethod(method, Hidden, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
 		}
 
+		/// <summary> The point of form's image panel over the centre of image pixel p. </summary>
+		public static System.Drawing.Point OnPanel(IForm form, System.Drawing.Point p)
+		{
+			// The panel shows the image from its pixel (X, Y), which is negative while the image is narrower than the panel.
+			int left = (int)typeof(IForm).GetProperty("X", Hidden).GetValue(form), top = (int)typeof(IForm).GetProperty("Y", Hidden).GetValue(form);
+			return new System.Drawing.Point((int)((p.X - left + 0.5) * form.Ratio), (int)((p.Y - top + 0.5) * form.Ratio));
+		}
+
+		/// <summary> Marks every image window saved and closes the main window, which would ask to save unsaved results. </summary>
+		public static void Close(MainForm main)
+		{
+			foreach (IForm f in main.MdiChildren) if (f.Image != null) f.Image.Changed = false;
+			main.Close();
+		}
+
 		/// <summary> Clicks a menu item or toolbar button of the main window, by its field name. </summary>
 		public static void Menu(MainForm main, string item)
 		{

@@ -38,12 +38,7 @@ namespace Eisei.Tests
 				crop = Active(main).Image;
 				Assert.Equal(new[] { 98, 98, 276, 301 }, new[] { crop.Width, crop.Height, crop.GetPixel(0, 0, 0), crop.GetPixel(1, 0, 0) });
 			}
-			finally
-			{
-				// The crops open as unsaved temporary images; closing would ask to save them.
-				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		/// <summary> J37: 解像度の変更 by block means over typed AggrX x AggrY pixels, and by resampling to a typed pixel size. </summary>
@@ -77,11 +72,7 @@ namespace Eisei.Tests
 				Assert.Equal(new[] { 13, 6, 3, 3 * 12 + 5 * 5 + 3 }, new[] { out2.Width, out2.Height, out2.GetPixel(0, 0, 0), out2.GetPixel(0, 12, 5) });
 				Assert.Equal(0.005, out2.MapInfo.SpacingY, 9);
 			}
-			finally
-			{
-				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		/// <summary> Runs 解像度の変更 on form with ResolutionDialog set by answer; the opened result. </summary>

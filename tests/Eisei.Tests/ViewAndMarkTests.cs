@@ -36,18 +36,10 @@ namespace Eisei.Tests
 			return form.panel.Controls.OfType<T>().Single();
 		}
 
-		/// <summary> The point of the panel over image pixel p, of a window at Ratio 1. </summary>
-		static Point OnPanel(IForm form, Point p)
-		{
-			// The panel shows the image from its pixel (X, Y), which is negative while the image is narrower than the panel.
-			var at = typeof(IForm).GetProperties(BindingFlags.NonPublic | BindingFlags.Instance);
-			return new Point(p.X - (int)at.Single(x => x.Name == "X").GetValue(form), p.Y - (int)at.Single(x => x.Name == "Y").GetValue(form));
-		}
-
 		/// <summary> Raises the panel's mouse event (Move, Down, Up) over image pixel p. </summary>
 		static void Mouse(IForm form, string e, MouseButtons button, Point p)
 		{
-			Point at = OnPanel(form, p);
+			Point at = TestSupport.OnPanel(form, p);
 			TestSupport.Raise(form.panel, "OnMouse" + e, new MouseEventArgs(button, e == "Move" ? 0 : 1, at.X, at.Y, 0));
 		}
 
@@ -146,11 +138,7 @@ namespace Eisei.Tests
 				Assert.Equal("線 (きょり:" + km(R * Rad(0.1)) + ")", Edit(form, line[1], "この線(全体)を消す"));
 				Assert.Equal("Point Polygon", string.Join(" ", marks.Select(m => m.Type)));
 			}
-			finally
-			{
-				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		/// <summary> A mark as type, memo, colour and vertices. </summary>
@@ -180,7 +168,7 @@ namespace Eisei.Tests
 					using (var shot = new Bitmap(1, 1))
 					using (Graphics g = Graphics.FromImage(shot))
 					{
-						g.CopyFromScreen(form.panel.PointToScreen(OnPanel(form, new Point(200, 138))), Point.Empty, shot.Size);
+						g.CopyFromScreen(form.panel.PointToScreen(TestSupport.OnPanel(form, new Point(200, 138))), Point.Empty, shot.Size);
 						return shot.GetPixel(0, 0);
 					}
 				};
@@ -381,11 +369,7 @@ namespace Eisei.Tests
 				Assert.Equal(139 + 0.01 * 150.5, lon, 6);
 				Assert.True(form.Image.Changed);
 			}
-			finally
-			{
-				foreach (IForm f in main.MdiChildren) f.Image.Changed = false;
-				main.Close();
-			}
+			finally { TestSupport.Close(main); }
 		}
 
 		/// <summary> J26: dragging the image and moving the scroll bars move the view under the pointer. </summary>
