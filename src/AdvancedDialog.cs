@@ -102,9 +102,7 @@ namespace Eisei {
 				for (int i = 0; i < length; i++) {
 					System.Windows.Forms.DataGridViewCellCollection cells = dataGridView1.Rows[i].Cells;
 					assign = (string)cells[columnIndexAssign].Value;
-					// If several rows were ticked, the last ticked row wins. If none was ticked,
-					// Basis stays 0.
-					if ((bool)cells[columnIndexBasis].Value) Basis = i;
+					// Only one file is loaded, so Basis stays 0 whichever row is ticked.
 					if (assign == assignGP) {
 						FileNames[0] = (string)dataGridView1.Rows[i].Cells[0].Value;
 						// The channel is shown one-based in the grid but stored zero-based here.
@@ -124,7 +122,6 @@ namespace Eisei {
 				for (int i = 0; i < length; i++) {
 					System.Windows.Forms.DataGridViewCellCollection cells = dataGridView1.Rows[i].Cells;
 					assign = (string)cells[columnIndexAssign].Value;
-					if ((bool)cells[columnIndexBasis].Value) Basis = i;
 					// Combined assignments fill two slots from one row. RG (yellow) writes both
 					// slot 0 and slot 1, so a single row can feed two colours.
 					if ((assign == assignR) | (assign == assignRG) | (assign == assignRB)) {
@@ -144,6 +141,7 @@ namespace Eisei {
 						Channels[length_true] = (int)cells[columnIndexChannel].Value -1;
 						length_true++;
 					}
+					if ((bool)cells[columnIndexBasis].Value) Basis = (assign == assignL) ? length_true - 1 : ((assign == assignG) | (assign == assignGB)) ? 1 : (assign == assignB) ? 2 : 0;
 				}
 				// Trims the arrays to 3 plus the number of "load" rows.
 				Array.Resize(ref FileNames, length_true);
