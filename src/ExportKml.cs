@@ -172,10 +172,10 @@ namespace Eisei
 				"     <href>" + href + "</href>\n" +
 				"    </Icon>\n" +
 				"    <LatLonBox>\n" +
-				"     <north>" + north + "</north>\n" +
-				"     <south>" + south + "</south>\n" +
-				"     <east>" + east + "</east>\n" +
-				"     <west>" + west + "</west>\n" +
+				"     <north>" + north.ToString(System.Globalization.CultureInfo.InvariantCulture) + "</north>\n" +
+				"     <south>" + south.ToString(System.Globalization.CultureInfo.InvariantCulture) + "</south>\n" +
+				"     <east>" + east.ToString(System.Globalization.CultureInfo.InvariantCulture) + "</east>\n" +
+				"     <west>" + west.ToString(System.Globalization.CultureInfo.InvariantCulture) + "</west>\n" +
 				"     <rotation>" + rotation + "</rotation>\n" +
 				"    </LatLonBox>\n" +
 				"   </GroundOverlay>\n" );
