@@ -64,7 +64,7 @@ namespace Eisei {
 			image.SaveImage ( textureFileName, 2, true ); // 南北を逆さにしておく
 			image.Dispose ( );
 
-			System.Drawing.Image img = System.Drawing.Image.FromFile ( textureFileName );
+			System.Drawing.Image img = System.Drawing.Image.FromStream ( new MemoryStream ( File.ReadAllBytes ( textureFileName ) ) );
 			img.RotateFlip ( RotateFlipType.Rotate180FlipX );	// 変型。反転し且つ回転
 			img.Save ( textureFileName, ImageFormat.Jpeg );	// 上書き保存。VRMLが内部で回転しているため、同じテクスチャ画像を使うと南北ともに現実世界と回転逆さに
 			img.Dispose ( );
