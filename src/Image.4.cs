@@ -335,7 +335,7 @@ namespace Eisei
                     catch (Exception e)
                     {
                         MessageBox.Show("メモリが足りないため、保存を実行できません。(エラーI01)\r\n開いている他のファイルを閉じるか、他のソフトを終了し、メモリを空けてから実行してください。\r\nエラーの詳細: \r\n" + e.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                        Dispose();
+                        saveHandler.Dispose();
                         return false;
                     }
 
