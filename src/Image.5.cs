@@ -51,8 +51,8 @@ namespace Eisei
                 }
                 // Record the window origin in image coordinates; getXYFullRes uses it to decide
                 // whether GetPixel can read from this buffer.
-                this.dataFullResX = X;
-                this.dataFullResY = Y;
+                this.dataFullResX = X < 0 ? 0 : X;
+                this.dataFullResY = Y < 0 ? 0 : Y;
                 this.dataFullResW = data_Width;
                 this.dataFullResH = data_Height;
                 // The window was read starting at max(X,0), so from here X is only the leftover
@@ -185,9 +185,9 @@ namespace Eisei
                                     // The LUT result is an index into the 256-entry palette, not a
                                     // grey level.
                                     col = ViewLUT[0, ptr[ImgX + cik]];
-                                    bmpPtr[ib3 + ib3D] = Palette.Colors[col].R;
+                                    bmpPtr[ib3 + ib3D] = Palette.Colors[col].B;
                                     bmpPtr[ib3 + ib3D + 1] = Palette.Colors[col].G;
-                                    bmpPtr[ib3 + ib3D + 2] = Palette.Colors[col].B;
+                                    bmpPtr[ib3 + ib3D + 2] = Palette.Colors[col].R;
                                 }
                                 else
                                 {
@@ -375,9 +375,9 @@ namespace Eisei
                                 else if (ImgX < data_Width)
                                 {
                                     col = ViewLUT[0, ptr[ImgX + cik]];
-                                    bmpPtr[ib3 + ib3D] = Palette.Colors[col].R;
+                                    bmpPtr[ib3 + ib3D] = Palette.Colors[col].B;
                                     bmpPtr[ib3 + ib3D + 1] = Palette.Colors[col].G;
-                                    bmpPtr[ib3 + ib3D + 2] = Palette.Colors[col].B;
+                                    bmpPtr[ib3 + ib3D + 2] = Palette.Colors[col].R;
                                 }
                                 else
                                 {
@@ -567,9 +567,9 @@ namespace Eisei
                                 else if (ImgX < data_Width)
                                 {
                                     col = ViewLUT[0, 32768 + ptr[ImgX + cik]];
-                                    bmpPtr[ib3 + ib3D] = Palette.Colors[col].R;
+                                    bmpPtr[ib3 + ib3D] = Palette.Colors[col].B;
                                     bmpPtr[ib3 + ib3D + 1] = Palette.Colors[col].G;
-                                    bmpPtr[ib3 + ib3D + 2] = Palette.Colors[col].B;
+                                    bmpPtr[ib3 + ib3D + 2] = Palette.Colors[col].R;
                                 }
                                 else
                                 {
