@@ -183,10 +183,9 @@ namespace Eisei
 					}
 					else if(dataTypeOriginal == DataType.GDT_Int16 && dataType == DataType.GDT_Byte)
 					{
-						// For Int16 to Byte, a scale of 256 with offset 128 makes -32768 map to
-						// 128 and 0 map to 128. Values above 0 saturate at 255 in the clamp, so
-						// this pair spreads little of the input range.
-						a = 256;
+						// For Int16 to Byte, a scale of 1/256 with offset 128 maps -32768 to 0,
+						// 0 to 128 and 32767 to 255.99, which truncates to 255.
+						a = 1/256.0f;
 						b = 128;
 					}
 					else if(dataTypeOriginal == DataType.GDT_Int16 && dataType == DataType.GDT_UInt16)
