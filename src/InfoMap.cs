@@ -660,8 +660,7 @@ namespace Eisei
 
 
         /// <summary>
-        /// The stub arguments are read only by the check above; the loop below uses mark vertices
-        /// alone.
+        /// When stub is set, the stub point is used as the last vertex after the marked points.
         /// </summary>
         public double GetAreaOfPolygon(Mark mark, bool stub = false, int stubX = -1, int stubY = -1)
         {
@@ -682,9 +681,9 @@ namespace Eisei
             // Sums fan triangles (vertex 0, previous vertex, current vertex) on the sphere; each
             // triangle's spherical excess comes from L'Huilier's formula on its three haversine
             // side angles.
-            for (int i = 2; i < mark.Size; i++)
+            for (int i = 2; i < mark.Size + (stub ? 1 : 0); i++)
             {
-                GetLatLon(mark.X[i], mark.Y[i], out lat, out lon);
+                GetLatLon(i < mark.Size ? mark.X[i] : stubX, i < mark.Size ? mark.Y[i] : stubY, out lat, out lon);
                 lat = Numeric.DegreeToRadian(lat);
                 lon = Numeric.DegreeToRadian(lon);
                 double tmp1 = Math.Sin((lat - lat1) / 2);
