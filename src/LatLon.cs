@@ -114,10 +114,14 @@ namespace Eisei {
         public static void DegToDMS(double deg, out int d, out int m, out double s) {
             // D keeps the sign and M/S are taken from the absolute remainder. Example: -35.5 gives
             // d = -35, m = 30, s = 0. Values between -1 and 0 get d = 0, so the sign is lost.
+            // S is rounded to hundredths, as it is shown, and 60 carries into M and D: 35.05 gives
+            // d = 35, m = 3, s = 0 rather than m = 2, s = 59.9999.
             d = (int)Math.Truncate(deg);
             double tm = Math.Abs(deg - d) * 60;
             m = (int)tm;
-            s = (tm - m) * 60;
+            s = Math.Round((tm - m) * 60, 2);
+            if (s >= 60) { s -= 60; m++; }
+            if (m >= 60) { m -= 60; d += deg < 0 ? -1 : 1; }
         }
 
 
