@@ -218,6 +218,10 @@ namespace Eisei
         {
             if (channel == 3 && 3 <= desc.Length)
             {
+                this.pictureBoxR.BackColor = Color.Blue;
+                this.pictureBoxG.BackColor = Color.Lime;
+                this.pictureBoxB.BackColor = Color.Red;
+
                 this.labelR.Text = desc[0];
                 this.labelG.Text = desc[1];
                 this.labelB.Text = desc[2];
