@@ -158,10 +158,10 @@ namespace Eisei
 
 			this.Color = color;
 			numericThresh.Maximum = maximum;
-			// Minimum is raised to the starting value, so the threshold can only be moved upward
-			// from where it began. Maximum is set first so that Value stays inside the range; a
+			// Minimum is lowered only when the starting value is below it, so the threshold can be
+			// moved down as well as up. Maximum is set first so that Value stays inside the range; a
 			// Value outside Minimum..Maximum throws.
-			numericThresh.Minimum = value;
+			numericThresh.Minimum = Math.Min(numericThresh.Minimum, value);
 			numericThresh.Value = value;
 			textBoxDesc.Text = description;
 			if(isFirstItem)
