@@ -25,7 +25,14 @@ namespace Eisei
 			    if (ActiveMdiChild != null)
 			    {
 				    IForm frm = (IForm)ActiveMdiChild;
-				    frm.Image.PixelTrackModify("F:\\PALSAR-2\\nepal0503\\540\\2.txt");
+				    using (OpenFileDialog dlg = new OpenFileDialog())
+				    {
+					    dlg.Filter = "テキストファイル(*.txt)|*.txt";
+					    if (dlg.ShowDialog() == DialogResult.OK)
+					    {
+						    frm.Image.PixelTrackModify(dlg.FileName);
+					    }
+				    }
 			    }
 		    }
 
