@@ -824,9 +824,9 @@ namespace Eisei
                 filename_sei = Numeric.GetSafeFileName(fn_sei).Substring(6, 7);
                 // The key's last three digits are taken as a number, and one below and one above
                 // it name the neighbouring tiles. Example: key ABCD123 gives ABCD122 and ABCD124.
-                // int.ToString does not pad with zeros, so 100 gives ABCD99.
-                filename_low = Numeric.GetSafeFileName(fn_sei).Substring(6, 4) + (int.Parse(filename_sei.Substring(4, 3)) - 1).ToString();
-                filename_high = Numeric.GetSafeFileName(fn_sei).Substring(6, 4) + (int.Parse(filename_sei.Substring(4, 3)) + 1).ToString();
+                // The number is padded with zeros to three digits, so 100 gives ABCD099.
+                filename_low = Numeric.GetSafeFileName(fn_sei).Substring(6, 4) + (int.Parse(filename_sei.Substring(4, 3)) - 1).ToString("D3");
+                filename_high = Numeric.GetSafeFileName(fn_sei).Substring(6, 4) + (int.Parse(filename_sei.Substring(4, 3)) + 1).ToString("D3");
 
                 path_relief_low = path + "3D_RL_" + filename_low + ".tif";
                 path_dem_high = path + "3D_DM_" + filename_high + ".tif";
