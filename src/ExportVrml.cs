@@ -1,6 +1,7 @@
 using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 
 namespace Eisei {
 	/// <summary>
@@ -40,16 +41,16 @@ namespace Eisei {
 				"}\r\n" +
 				"DirectionalLight {\r\n  direction " + ( forPdfConvert ? "1 1 -2" : "1 -2 -1" ) + "\r\n  color 1 1 1\r\n  intensity 0.1\r\n  ambientIntensity 0.5\r\n}\r\n" +
 				"Transform { \r\n" +
-				"scale " + xscale + " " + zscale + " " + xscale + "\r\n" +
-				"translation " + (-xsize/2) + " 0 " + (-zsize/2) + "\r\n" +
+				"scale " + xscale.ToString ( CultureInfo.InvariantCulture ) + " " + zscale.ToString ( CultureInfo.InvariantCulture ) + " " + xscale.ToString ( CultureInfo.InvariantCulture ) + "\r\n" +
+				"translation " + (-xsize/2).ToString ( CultureInfo.InvariantCulture ) + " 0 " + (-zsize/2).ToString ( CultureInfo.InvariantCulture ) + "\r\n" +
 				"rotation " + ( forPdfConvert ? "1 0 0 1.57079632679" : "0 0 0 0" ) + "\r\n" +
 				"children Shape {\r\n" +
 				"geometry ElevationGrid {\r\n" +
 				"creaseAngle 3.14159265359\r\n" +
 				"xDimension " + sourceDemWidth + "\r\n" +
 				"zDimension " + sourceDemHeight + "\r\n" +
-				"xSpacing " + sourceDemResolution + "\r\n" +
-				"zSpacing " + sourceDemResolution + "\r\n" +
+				"xSpacing " + sourceDemResolution.ToString ( CultureInfo.InvariantCulture ) + "\r\n" +
+				"zSpacing " + sourceDemResolution.ToString ( CultureInfo.InvariantCulture ) + "\r\n" +
 				"height [\r\n" );
 		}
 

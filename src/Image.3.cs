@@ -278,12 +278,12 @@ namespace Eisei
                     // The first value is written without a separator and every later value is
                     // prefixed with splitText. The code assumes sourceImageSize is at least 1.
                     val = FileInfo.GetPhysicalQuantFromDN(ch, *ptr, true);
-                    vrml.OutputStrings("" + val);
+                    vrml.OutputStrings(val.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                     for (int ptrI = 1; ptrI < sourceImageSize; ptrI++)
                     {
                         val = FileInfo.GetPhysicalQuantFromDN(ch, ptr[ptrI], true);
-                        vrml.OutputStrings(splitText + val);
+                        vrml.OutputStrings(splitText + val.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     }
                 }
             }
@@ -294,12 +294,12 @@ namespace Eisei
                     var ptr = (ushort*)srcCh;
 
                     val = FileInfo.GetPhysicalQuantFromDN(ch, *ptr, true);
-                    vrml.OutputStrings("" + val);
+                    vrml.OutputStrings(val.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                     for (int ptrI = 1; ptrI < sourceImageSize; ptrI++)
                     {
                         val = FileInfo.GetPhysicalQuantFromDN(ch, ptr[ptrI], true);
-                        vrml.OutputStrings(splitText + val);
+                        vrml.OutputStrings(splitText + val.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     }
                 }
             }
@@ -310,12 +310,12 @@ namespace Eisei
                     var ptr = (Int16*)srcCh;
 
                     val = FileInfo.GetPhysicalQuantFromDN(ch, *ptr, true);
-                    vrml.OutputStrings("" + val);
+                    vrml.OutputStrings(val.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                     for (int ptrI = 1; ptrI < sourceImageSize; ptrI++)
                     {
                         val = FileInfo.GetPhysicalQuantFromDN(ch, ptr[ptrI], true);
-                        vrml.OutputStrings(splitText + val);
+                        vrml.OutputStrings(splitText + val.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     }
                 }
             }
