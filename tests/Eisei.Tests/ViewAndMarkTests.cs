@@ -243,6 +243,10 @@ namespace Eisei.Tests
 				Assert.Equal("北緯35˚51'12.60\" 東経139˚12'01.80\"", lat + " " + lon);
 				image.GetValueString(200, 146, true, out value);
 				Assert.Contains("115", value);
+				// The pixel centre at 35.05N is 35 degrees 3 minutes, not 2 minutes 60 seconds.
+				Image south = TestSupport.Open(main, Tiff("b.tif", 10, 10, 1, (b, x, y) => x, new[] { 139.0, 0.001, 0, 35.0505, 0, -0.001 })).Image;
+				south.GetLocationString(0, 0, out lon, out lat, true);
+				Assert.Equal("北緯35˚03'00.00\"", lat);
 			}
 			finally { main.Close(); }
 		}
