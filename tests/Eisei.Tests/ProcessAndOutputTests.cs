@@ -92,8 +92,10 @@ namespace Eisei.Tests
 				Image dem = Open(main, Path.Combine(dir, "dem.tif"), 4, 3, 1, DataType.GDT_Int16, (b, x, y) => 100 + x + 10 * y);
 				string sat = TestSupport.WriteGeoTiff(Path.Combine(dir, "sat.tif"), 8, 6, 3, DataType.GDT_Byte, (b, x, y) => y < 3 ? 250 : 0);
 				string wrl = Path.Combine(dir, "dem.wrl");
-				Assert.True(dem.OutputVrml(wrl, sat, true));
+				// Numbers are written with a point whatever the culture.
+				TestSupport.InCulture("de-DE", () => Assert.True(dem.OutputVrml(wrl, sat, true)));
 				string text = File.ReadAllText(wrl);
+				Assert.Contains("scale 0.25 0.5 0.25\r\ntranslation -5 0 -3.75\r\n", text);
 				Assert.Contains("xDimension 4\r\nzDimension 3\r\nxSpacing 10\r\n", text);
 				Assert.Contains("height [\r\n100\n,101\n,102\n,103\n,110", text);
 				Assert.Contains("\n,123]\r\n", text);

@@ -195,7 +195,8 @@ namespace Eisei.Tests
 				string work = Path.Combine(dir, "work.tif"), plain = Path.Combine(dir, "plain.kml"), detail = Path.Combine(dir, "detail.kml");
 				image.SaveImage(work, 0, true);
 				Assert.True(ExportKml.MakeKml(plain, work, "grad", "[EISEI] grad", true, true, 1));
-				Assert.True(ExportKml.MakeKml(detail, work, "題名", "説明", false, true, 0));
+				// Bounds are written with a point whatever the culture.
+				TestSupport.InCulture("de-DE", () => Assert.True(ExportKml.MakeKml(detail, work, "題名", "説明", false, true, 0)));
 
 				string kml = File.ReadAllText(detail);
 				Assert.Contains("<name>題名</name>", kml);

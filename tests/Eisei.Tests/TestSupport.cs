@@ -135,6 +135,15 @@ namespace Eisei.Tests
 
 		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
 
+		/// <summary> Runs act as on a machine set to this culture, such as de-DE with its decimal comma. </summary>
+		public static void InCulture(string name, Action act)
+		{
+			var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
+			try { act(); }
+			finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+		}
+
 		/// <summary> A menu item or control of the main window by its field name. </summary>
 		public static T Field<T>(MainForm main, string name)
 		{
