@@ -4,262 +4,362 @@ using System.Drawing;
 
 namespace Eisei
 {
-    /// <summary>
-    /// Holds a point, line or polygon as parallel X and Y lists; the two lists must stay the same
-    /// length.
-    /// </summary>
-    public class Mark
+    public class InfoMark : List<Mark>
     {
-        protected MarkType _type;
-        protected string _memo;
-        protected Color _color;
-        protected List<int> listX;
-        protected List<int> listY;
-
-        // プロパティ
-
-        public MarkType Type { get { return _type; } }
-        public string Memo { get { return _memo; } }
-        public Color Color { get { return _color; } }
-        public int Size { get { return listX.Count; } }
+// Constructors
+        public InfoMark() { }
         /// <summary>
-        /// On an empty mark, LastX and LastY throw.
+        /// Each mark is rebuilt through Mark's own constructor with the origin and spacing factors;
+        /// the stub state is not carried over.
         /// </summary>
-        public int LastX { get { return listX[listX.Count - 1]; } }
-        public int LastY { get { return listY[listY.Count - 1]; } }
-        public List<int> X { get { return listX; } }
-        public List<int> Y { get { return listY; } }
-
-        // コンストラクタ
-
-        /// <summary>
-        /// 通常のコンストラクタ
-        /// </summary>
-        /// <param name="markType">マークタイプ</param>
-        /// <param name="memo">メモ</param>
-        /// <param name="color">色</param>
-        public Mark(MarkType markType, string memo, Color color)
+        public InfoMark(InfoMark init, int originX, int originY, double spacingFactorX = 1, double spacingFactorY = 1)
         {
-            _type = markType;
-            _color = color;
-            _memo = memo;
-            listX = new List<int>();
-            listY = new List<int>();
+            for (int m = 0; m < init.Count; m++)
+                Add(new Mark(init[m], originX, originY, spacingFactorX, spacingFactorY));
         }
 
+// Properties
+        public bool SaveDataIsNeeded { get { return (Count > 0); } }
         /// <summary>
-        /// 移動元をもとにデグレード画像用マーク座標系に変換したものを生成する。マーク名も複製される。
+        /// The mark index doubles as the flag: -1 means no stub, and the vertex index is meaningful
+        /// only while it is 0 or above.
         /// </summary>
-        /// <param name="init">移動元のマーク</param>
-        /// <param name="originX">移動元のX座標原点</param>
-        /// <param name="originY">移動元のY座標原点</param>
-        /// <param name="spacingFactorX">移動元のX方向ピッチ</param>
-        /// <param name="spacingFactorY">移動元のY方向ピッチ</param>
-        public Mark(Mark init, int originX, int originY, double spacingFactorX = 1d, double spacingFactorY = 1d)
+        public bool HasVertexStub  { get { return (vertexStubMIndex >= 0); } }
+
+// Vertex Stub methods
+        public bool InsertVertexStub(int mIndex, int vIndex)
         {
-            _type = init._type;
-            _memo = init._memo;
-            _color = init._color;
-            // Copies the vertex lists so the derived mark never changes its source.
-            listX = new List<int>(init.X);
-            listY = new List<int>(init.Y);
-            // If either pitch is zero or negative, the coordinates are copied unchanged without
-            // subtracting the origin.
-            if (spacingFactorX > 0d && spacingFactorY > 0d)
+            if (mIndex >= Count)
+                return false;
+            // The new vertex starts at (0, 0) and is meant to be moved by EditVertexStub; the stub
+            // is recorded only when insertion succeeds.
+            if (!this[mIndex].InsertVertex(vIndex, 0, 0))
+                return false;
+            vertexStubMIndex = mIndex;
+            vertexStubVIndex = vIndex;
+            return true;
+        }
+        public bool ChangeToVertexStub(int mIndex, int vIndex)
+        {
+            if (mIndex >= Count)
+                return false;
+            // Only upper bounds are checked; a negative index is not rejected here.
+            if (vIndex >= this[mIndex].Size)
+                return false;
+            vertexStubMIndex = mIndex;
+            vertexStubVIndex = vIndex;
+            return true;
+        }
+        public bool EditVertexStub(int x, int y)
+        {
+            if (vertexStubMIndex < 0)
+                return false;
+            return this[vertexStubMIndex].EditVertex(vertexStubVIndex, x, y);
+        }
+        public bool FinalizeVertexStub()
+        {
+            if (vertexStubMIndex < 0)
+                return false;
+            // Finalizing only clears the stub index; the vertex stays in the mark at its last
+            // edited position.
+            vertexStubMIndex = -1;
+            return true;
+        }
+
+// Search Methods
+        public bool SearchVertexVicinity(int x, int y, float ratio,
+            out MarkType markType, out int markIndex, out int vertexIndex)
+        {
+            Mark m;
+            float distance, minDistance = float.MaxValue;
+            int mi, vi;
+            // The hit box is about two screen pixels converted to image units and rounded: ratio
+            // 0.5 gives (int)(0.5 + 4) = 4, ratio 2 gives 1. A ratio of zero makes the division
+            // infinite.
+            int range = (int)(0.5f + 2f / ratio);
+            markIndex = -1;
+            vertexIndex = -1;
+            for (mi = 0; mi < Count; mi++)
             {
-                for (int i = 0; i < listX.Count; ++i)
+                m = this[mi];
+                for (vi = 0; vi < m.Size; vi++)
                 {
-                    // Rounds half up for non-negative results. For example, X 250 with origin 50
-                    // and pitch 4 gives (200 / 4 + 0.5) = 50. Negative results truncate toward
-                    // zero.
-                    listX[i] = (int)((listX[i] - originX) / spacingFactorX + 0.5);
-                    listY[i] = (int)((listY[i] - originY) / spacingFactorY + 0.5);
+                    int difX = x - m.X[vi];
+                    int difY = y - m.Y[vi];
+                    if (difX <= range && difX >= -range
+                        && difY <= range && difY >= -range)
+                    {
+                        distance = (float)(difX * difX + difY * difY);
+                        // Only vertices inside the square box compete, and the nearest by squared
+                        // distance wins; the first found wins a tie.
+                        if (distance < minDistance)
+                        {
+                            minDistance = distance;
+                            markIndex = mi;
+                            vertexIndex = vi;
+                        }
+                    }
                 }
             }
+            if (markIndex == -1)
+            {
+                markType = MarkType.None;
+                return false;
+            }
+            markType = this[markIndex].Type;
+            return true;
         }
-
-        /// <summary>
-        /// データを文字列から読み取るコンストラクタ
-        /// </summary>
-        /// <param name="loadString">読み込みデータ</param>
-        public Mark(string loadString)
+        public bool SearchSideVicinity(int x, int y, float ratio,
+            out MarkType markType, out int markIndex, out int vertexIndex)
         {
-            // The layout is type code, memo, "R,G,B", then one "x,y" line per vertex. A memo
-            // containing CR would shift every later field.
-            string[] splitString = loadString.Split('\r');
-            // Four lines are needed, so a loaded mark always has at least one vertex.
-            if (splitString.Length < 4)
+            // find the side closest to the (x, y)-point,
+            // records the index of it's mark and starting vertex within the InfoMark and return true,
+            // and if nothing is found, returns false
+
+            Mark m;
+            float distance, minDistance = float.MaxValue;
+            int mi, vi;
+            // The side search pads by 1 + 2/ratio rounded down (ratio 0.5 gives 5), slightly wider
+            // than the vertex search, so a pointer beside a side is still caught when vertex hits
+            // miss.
+            int range = (int)(1f + 2f / ratio);
+            int range2 = range * range;
+            markIndex = -1;
+            vertexIndex = -1;
+
+            for (mi = 0; mi < Count; mi++)
             {
-                throw new Exception("Mark: loaded mark dataset too short (NX11)");
-            }
-            _type = (splitString[0] == "PN") ? MarkType.Point : (splitString[0] == "PS") ? MarkType.Pass : (splitString[0] == "PL") ? MarkType.Polygon : MarkType.None;
-            if (_type == MarkType.None)
-            {
-                throw new Exception("Mark: Invalid markType loaded (NX12)");
-            }
-            _memo = splitString[1];
-            string[] colorString = splitString[2].Split(',');
-            try
-            {
-                _color = Color.FromArgb(Int32.Parse(colorString[0]), Int32.Parse(colorString[1]), Int32.Parse(colorString[2]));
-            }
-            catch
-            {
-                throw new Exception("Mark: Invalid color information loaded (NX13)");
-            }
-            listX = new List<int>();
-            listY = new List<int>();
-            try
-            {
-                for (int i = 3; i < splitString.Length; ++i)
+                m = this[mi];
+                // Marks of type None are skipped here, yet the vertex and mark searches still test
+                // their vertices.
+                if (m.Type == MarkType.None)
+                    continue;
+                for (vi = 0; vi < m.Size; vi++)
                 {
-                    string[] xyString = splitString[i].Split(',');
-                    AppendVertex(Int32.Parse(xyString[0]), Int32.Parse(xyString[1]));
-                }
+                    // A Pass is an open path, so its last vertex starts no side; for any other
+                    // type the last side wraps back to vertex 0.
+                    if (vi == m.Size - 1 && m.Type == MarkType.Pass)
+                        break; // vi + 1 must stay within the m.Size
+                    int x1, y1, x2, y2;
+                    x1 = m.X[vi];
+                    y1 = m.Y[vi];
+                    if (vi < m.Size - 1)
+                    {
+                        x2 = m.X[vi + 1];
+                        y2 = m.Y[vi + 1];
+                    }
+                    else
+                    {
+                        x2 = m.X[0];
+                        y2 = m.Y[0];
+                    }
+                    // fail fast
+                    if (x1 < x2)
+                    {
+                        if (x < x1 - range)
+                            continue;
+                        if (x > x2 + range)
+                            continue;
+                    }
+                    else
+                    {
+                        if (x < x2 - range)
+                            continue;
+                        if (x > x1 + range)
+                            continue;
+                    }
+                    if (y1 < y2)
+                    {
+                        if (y < y1 - range)
+                            continue;
+                        if (y > y2 + range)
+                            continue;
+                    }
+                    else
+                    {
+                        if (y < y2 - range)
+                            continue;
+                        if (y > y1 + range)
+                            continue;
+                    }
+                    // find the closest point on the line
+                    float A, B, AB2, DButAB;
+                    float Dx, Dy;
+                    A = x2 - x1;
+                    B = y2 - y1;
+                    AB2 = A * A + B * B;
+                    if (AB2 == 0)
+                        continue; // zero-length side
+                    // R is the projection of (x, y) onto the side as a fraction of its length: 0
+                    // at the first vertex, 1 at the second. For a side from (0,0) to (10,0) and a
+                    // pointer at (4,3), R = 40/100 = 0.4, so the foot is (4,0) and the squared
+                    // distance is 9.
+                    DButAB = A * (x1 - x) + B * (y1 - y);
+                    float R = -DButAB / AB2;
+                    if (R < 0 || R > 1)
+                        continue; // the closest point is outside the segment
+                    Dx = x1 + A * R;
+                    Dy = y1 + B * R;
+                    // measure the distance
+                    distance = (float)((x - Dx) * (x - Dx) + (y - Dy) * (y - Dy));
+                    // Distances stay squared and are compared with range squared, so no square
+                    // root is taken.
+                    if (distance > range2)
+                        continue; // too far
+                    // With >= an equal distance keeps the earlier side, so ties go to the lower
+                    // mark and vertex index.
+                    if (distance >= minDistance)
+                        continue; // not closest
+                    minDistance = distance;
+                    markIndex = mi;
+                    vertexIndex = vi;
+                } // iteration through mark vertexes
             }
-            catch
+            if (markIndex == -1)
             {
-                throw new Exception("Mark: Invalid vertex position loaded (NX14)");
+                markType = MarkType.None;
+                return false;
             }
+            markType = this[markIndex].Type;
+            return true;
         }
-
-        /// <summary>
-        /// データを文字列に変換する
-        /// 文字列から読み取るコンストラクタで復元できる
-        /// </summary>
-        /// <returns>データの文字列</returns>
-        public string SaveToString()
+        public bool SearchMarkVicinity(int x, int y, float ratio)
         {
-            // Any type that is not Point or Pass is written as PL, so None would be reloaded as a
-            // Polygon.
-            string result = (_type == MarkType.Point) ? "PN\r" : (_type == MarkType.Pass) ? "PS\r" : "PL\r";
-            result += _memo + "\r" + _color.R + "," + _color.G + "," + _color.B;
-            for (int i = 0; i < listX.Count; ++i)
+            Mark m;
+            int mi, vi, range = (int)(1f + 2f / ratio);
+            int range2 = range * range;
+
+            for (mi = 0; mi < Count; mi++)
             {
-                result += "\r" + listX[i] + "," + listY[i];
-            }
-            return result;
-        }
+                m = this[mi];
+                for (vi = 0; vi < m.Size; vi++)
+                {
+                    int difX, difY;
+                    float distance;
 
-        /// <summary>
-        /// 頂点を点列の最後尾に追加
-        /// </summary>
-        /// <param name="x">X座標</param>
-        /// <param name="y">Y座標</param>
-        public void AppendVertex(int x, int y)
-        {
-            listX.Add(x);
-            listY.Add(y);
-        }
+                    difX = x - m.X[vi];
+                    difY = y - m.Y[vi];
+                    // Vertex proximity is checked before the Pass break, so the last vertex of an
+                    // open path is still tested.
+                    if (difX <= range && difX >= -range
+                        && difY <= range && difY >= -range)
+                        return true; // close to the vertex
 
-        /// <summary>
-        /// 指定位置に頂点を挿入
-        /// </summary>
-        /// <param name="index">挿入位置の点列の場所</param>
-        /// <param name="x">X座標</param>
-        /// <param name="y">Y座標</param>
-        public bool InsertVertex(int index, int x, int y)
-        {
-            if (index >= 0 && index <= listX.Count)
-            {
-                listX.Insert(index, x);
-                listY.Insert(index, y);
-                return true;
+                    if (vi == m.Size - 1 && m.Type == MarkType.Pass)
+                        break; // vi + 1 must stay within the m.Size
+
+                    int x1, y1, x2, y2;
+                    x1 = m.X[vi];
+                    y1 = m.Y[vi];
+                    if (vi < m.Size - 1)
+                    {
+                        x2 = m.X[vi + 1];
+                        y2 = m.Y[vi + 1];
+                    }
+                    else
+                    {
+                        x2 = m.X[0];
+                        y2 = m.Y[0];
+                    }
+                    // fail fast
+                    if (x1 < x2)
+                    {
+                        if (x < x1 - range)
+                            continue;
+                        if (x > x2 + range)
+                            continue;
+                    }
+                    else
+                    {
+                        if (x < x2 - range)
+                            continue;
+                        if (x > x1 + range)
+                            continue;
+                    }
+                    if (y1 < y2)
+                    {
+                        if (y < y1 - range)
+                            continue;
+                        if (y > y2 + range)
+                            continue;
+                    }
+                    else
+                    {
+                        if (y < y2 - range)
+                            continue;
+                        if (y > y1 + range)
+                            continue;
+                    }
+                    // find the closest point on the line
+                    float A, B, AB2, DButAB;
+                    float Dx, Dy;
+                    A = x2 - x1;
+                    B = y2 - y1;
+                    AB2 = A * A + B * B;
+                    if (AB2 == 0)
+                        continue; // zero-length side
+                    DButAB = A * (x1 - x) + B * (y1 - y);
+                    float R = -DButAB / AB2;
+                    if (R < 0 || R > 1)
+                        continue; // the closest point is outside the segment
+                    Dx = x1 + A * R;
+                    Dy = y1 + B * R;
+                    // measure the distance
+                    distance = (float)((x - Dx) * (x - Dx) + (y - Dy) * (y - Dy));
+                    // Returns at the first hit; unlike the other searches this does not look for
+                    // the nearest one.
+                    if (distance <= range2)
+                        return true; // close to the mark line
+
+                } // iteration through mark vertexes
             }
             return false;
         }
 
-        /// <summary>
-        /// 指定位置の頂点を編集
-        /// </summary>
-        /// <param name="index">頂点の点列の場所</param>
-        /// <param name="x">X座標</param>
-        /// <param name="y">Y座標</param>
-        public bool EditVertex(int index, int x, int y)
+// Load/Save methods
+        public void LoadClassDataFromString(string data)
         {
-            if (index >= 0 && index < listX.Count)
+            // Parse the string data to build mark's inner state.
+
+            if (data == null || data == "")
+                return;
+            string[] delimiter = { "\n" }; // new line
+            string[] list;
+            Mark mark;
+            // Each line becomes one Mark, empty lines included, which matches
+            // SaveClassDataToString joining marks with single newlines and no trailing one.
+            // Loading appends to any marks already present.
+            list = data.Split(delimiter, StringSplitOptions.None);
+            foreach (string mString in list)
             {
-                listX[index] = x;
-                listY[index] = y;
-                return true;
+                mark = new Mark(mString);
+                Add(mark);
             }
-            return false;
         }
-
-        /// <summary>
-        /// 指定位置の頂点を削除
-        /// </summary>
-        /// <param name="index">削除する頂点の点列の場所</param>
-        public bool RemoveVertex(int index)
+        public string SaveClassDataToString()
         {
-            if (index >= 0 && index < listX.Count)
+            // Pack the state of the class data into the returned string.
+            // The data should be able to reproduce class states when they are loaded back into memory
+            // later, possibly in the next application session.
+            // It's output format should be easy to parse by LoadClassDataFromString method.
+
+            string data = "";
+            // No marks saves as the empty string, which LoadClassDataFromString treats as nothing
+            // to load.
+            if (Count < 1)
+                return data;
+
+            for (int m = 0; m < Count; m++)
             {
-                listX.RemoveAt(index);
-                listY.RemoveAt(index);
-                return true;
+                if (m > 0)
+                    data += "\n";
+                data += this[m].SaveToString();
             }
-            return false;
+            return data;
         }
 
-        public void UpdateAttribute(string memo, Color color)
-        {
-            _memo = memo;
-            _color = color;
-        }
-    }
-
-    /// <summary>
-    /// 点データ
-    /// </summary>
-    public class MarkPoint : Mark
-    {
-        /// <summary>
-        /// 点コンストラクタ
-        /// </summary>
-        /// <param name="x">X座標</param>
-        /// <param name="y">Y座標</param>
-        public MarkPoint(string memo, Color color, int x, int y) : base(MarkType.Point, memo, color)
-        {
-            listX.Add(x);
-            listY.Add(y);
-        }
-    }
-
-    /// <summary>
-    /// ライン
-    /// </summary>
-    public class MarkPass : Mark
-    {
-        /// <summary>
-        /// ラインコンストラクタ
-        /// </summary>
-        /// <param name="memo"></param>
-        /// <param name="x_list"></param>
-        /// <param name="y_list"></param>
-        public MarkPass(string memo, Color color, List<int> x_list, List<int> y_list) : base(MarkType.Pass, memo, color)
-        {
-            // Stores the caller's lists themselves rather than copies, so later edits through
-            // either reference affect both; the lists must be the same length.
-            listX = x_list;
-            listY = y_list;
-        }
-    }
-
-    /// <summary>
-    /// ポリゴン
-    /// </summary>
-    public class MarkPolygon : Mark
-    {
-        /// <summary>
-        /// ポリゴン
-        /// </summary>
-        /// <param name="memo"></param>
-        /// <param name="x_list"></param>
-        /// <param name="y_list"></param>
-        public MarkPolygon(string memo, Color color, List<int> x_list, List<int> y_list) : base(MarkType.Polygon, memo, color)
-        {
-            listX = x_list;
-            listY = y_list;
-        }
+        // Fields
+        int vertexStubMIndex = -1;
+        int vertexStubVIndex;
     }
 }
