@@ -19,15 +19,15 @@ namespace Eisei
         {
             this.buttonSetting = new System.Windows.Forms.Button();
             this.buttonClose = new System.Windows.Forms.Button();
-            this.pictureBoxR = new System.Windows.Forms.PictureBox();
-            this.pictureBoxG = new System.Windows.Forms.PictureBox();
             this.pictureBoxB = new System.Windows.Forms.PictureBox();
+            this.pictureBoxG = new System.Windows.Forms.PictureBox();
+            this.pictureBoxR = new System.Windows.Forms.PictureBox();
             this.labelR = new System.Windows.Forms.Label();
             this.labelG = new System.Windows.Forms.Label();
             this.labelB = new System.Windows.Forms.Label();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxR)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxG)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxB)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxG)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxR)).BeginInit();
             this.SuspendLayout();
             // 
             // buttonSetting
@@ -60,20 +60,20 @@ namespace Eisei
             this.buttonClose.MouseEnter += new System.EventHandler(this.Legend_MouseEnter);
             this.buttonClose.MouseLeave += new System.EventHandler(this.Legend_MouseLeave);
             // 
-            // pictureBoxR
+            // pictureBoxB
             // 
-            this.pictureBoxR.BackColor = System.Drawing.Color.Blue;
-            this.pictureBoxR.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.pictureBoxR.Location = new System.Drawing.Point(6, 1);
-            this.pictureBoxR.Name = "pictureBoxR";
-            this.pictureBoxR.Size = new System.Drawing.Size(20, 15);
-            this.pictureBoxR.TabIndex = 4;
-            this.pictureBoxR.TabStop = false;
-            this.pictureBoxR.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseDown);
-            this.pictureBoxR.MouseEnter += new System.EventHandler(this.Legend_MouseEnter);
-            this.pictureBoxR.MouseLeave += new System.EventHandler(this.Legend_MouseLeave);
-            this.pictureBoxR.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseMove);
-            this.pictureBoxR.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseUp);
+            this.pictureBoxB.BackColor = System.Drawing.Color.Blue;
+            this.pictureBoxB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pictureBoxB.Location = new System.Drawing.Point(6, 1);
+            this.pictureBoxB.Name = "pictureBoxB";
+            this.pictureBoxB.Size = new System.Drawing.Size(20, 15);
+            this.pictureBoxB.TabIndex = 4;
+            this.pictureBoxB.TabStop = false;
+            this.pictureBoxB.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseDown);
+            this.pictureBoxB.MouseEnter += new System.EventHandler(this.Legend_MouseEnter);
+            this.pictureBoxB.MouseLeave += new System.EventHandler(this.Legend_MouseLeave);
+            this.pictureBoxB.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseMove);
+            this.pictureBoxB.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseUp);
             // 
             // pictureBoxG
             // 
@@ -90,20 +90,20 @@ namespace Eisei
             this.pictureBoxG.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseMove);
             this.pictureBoxG.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseUp);
             // 
-            // pictureBoxB
+            // pictureBoxR
             // 
-            this.pictureBoxB.BackColor = System.Drawing.Color.Red;
-            this.pictureBoxB.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.pictureBoxB.Location = new System.Drawing.Point(6, 33);
-            this.pictureBoxB.Name = "pictureBoxB";
-            this.pictureBoxB.Size = new System.Drawing.Size(20, 15);
-            this.pictureBoxB.TabIndex = 4;
-            this.pictureBoxB.TabStop = false;
-            this.pictureBoxB.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseDown);
-            this.pictureBoxB.MouseEnter += new System.EventHandler(this.Legend_MouseEnter);
-            this.pictureBoxB.MouseLeave += new System.EventHandler(this.Legend_MouseLeave);
-            this.pictureBoxB.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseMove);
-            this.pictureBoxB.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseUp);
+            this.pictureBoxR.BackColor = System.Drawing.Color.Red;
+            this.pictureBoxR.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pictureBoxR.Location = new System.Drawing.Point(6, 33);
+            this.pictureBoxR.Name = "pictureBoxR";
+            this.pictureBoxR.Size = new System.Drawing.Size(20, 15);
+            this.pictureBoxR.TabIndex = 4;
+            this.pictureBoxR.TabStop = false;
+            this.pictureBoxR.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseDown);
+            this.pictureBoxR.MouseEnter += new System.EventHandler(this.Legend_MouseEnter);
+            this.pictureBoxR.MouseLeave += new System.EventHandler(this.Legend_MouseLeave);
+            this.pictureBoxR.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseMove);
+            this.pictureBoxR.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Legend_MouseUp);
             // 
             // labelR
             // 
@@ -161,17 +161,17 @@ namespace Eisei
             this.Controls.Add(this.labelB);
             this.Controls.Add(this.labelG);
             this.Controls.Add(this.labelR);
-            this.Controls.Add(this.pictureBoxB);
-            this.Controls.Add(this.pictureBoxG);
             this.Controls.Add(this.pictureBoxR);
+            this.Controls.Add(this.pictureBoxG);
+            this.Controls.Add(this.pictureBoxB);
             this.Cursor = System.Windows.Forms.Cursors.SizeAll;
             this.Name = "LegendRGB";
             this.Size = new System.Drawing.Size(400, 50);
             this.MouseEnter += new System.EventHandler(this.Legend_MouseEnter);
             this.MouseLeave += new System.EventHandler(this.Legend_MouseLeave);
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxR)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxG)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxB)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxG)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxR)).EndInit();
             this.ResumeLayout(false);
 
         }
@@ -186,9 +186,9 @@ namespace Eisei
 
         private System.Windows.Forms.Button buttonSetting;
         private System.Windows.Forms.Button buttonClose;
-        private System.Windows.Forms.PictureBox pictureBoxR;
-        private System.Windows.Forms.PictureBox pictureBoxG;
         private System.Windows.Forms.PictureBox pictureBoxB;
+        private System.Windows.Forms.PictureBox pictureBoxG;
+        private System.Windows.Forms.PictureBox pictureBoxR;
         private System.Windows.Forms.Label labelR;
         private System.Windows.Forms.Label labelG;
         private System.Windows.Forms.Label labelB;
@@ -218,9 +218,9 @@ namespace Eisei
         {
             if (channel == 3 && 3 <= desc.Length)
             {
-                this.pictureBoxR.BackColor = Color.Blue;
+                this.pictureBoxB.BackColor = Color.Blue;
                 this.pictureBoxG.BackColor = Color.Lime;
-                this.pictureBoxB.BackColor = Color.Red;
+                this.pictureBoxR.BackColor = Color.Red;
 
                 this.labelR.Text = desc[0];
                 this.labelG.Text = desc[1];
@@ -230,9 +230,9 @@ namespace Eisei
             {
                 // Any channel count other than three shows white swatches. Labels without a
                 // matching channel and desc entry keep their earlier text.
-                this.pictureBoxB.BackColor =
+                this.pictureBoxR.BackColor =
                 this.pictureBoxG.BackColor =
-                this.pictureBoxR.BackColor = Color.White;
+                this.pictureBoxB.BackColor = Color.White;
 
                 if (1 <= channel && 1 <= desc.Length)
                 {
