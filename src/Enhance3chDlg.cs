@@ -258,8 +258,8 @@ namespace Eisei {
 			this.ownerImage = initImage;
 
 			//ベースの型
-			if (ownerImage.DataType == (OSGeo.GDAL.DataType)OSGeo.GDAL.DataType.GDT_Byte) type = typeof(byte);
-			else if (ownerImage.DataType == (OSGeo.GDAL.DataType)OSGeo.GDAL.DataType.GDT_UInt16) type = typeof(UInt16);
+			if (ownerImage.DataType == OSGeo.GDAL.DataType.GDT_Byte) type = typeof(byte);
+			else if (ownerImage.DataType == OSGeo.GDAL.DataType.GDT_UInt16) type = typeof(UInt16);
 			else type = typeof(Int16);
 
 			//サムネイルサイズ

@@ -677,9 +677,9 @@ namespace Eisei {
       saveHandler = new FileSaveHandler(DataType, Channel,
         wWidth, wHeight, Palette, new InfoFile(FileInfo, ""), Enhance,
         MapInfo == null ? null : new InfoMap(this.MapInfo, 0, 0,
-        (double)wSize, (double)hSize, true),
+        wSize, hSize, true),
         new InfoMark(this.Marks, 0, 0,
-        (double)wSize, (double)hSize), null, tmpFileName, 0, false);
+        wSize, hSize), null, tmpFileName, 0, false);
       if (saveHandler.IsDisposed) {
         return false;
       }
@@ -757,7 +757,7 @@ namespace Eisei {
       float tmpf, tmpsin, tmpcos;
       // Reciprocal of the block area, so each block sum is scaled by one multiply. Example:
       // wSize=3, hSize=2 gives 1/6.
-      float pixelNum = (float)1 / ((float)wSize * (float)hSize);
+      float pixelNum = 1f / (wSize * hSize);
 
       if (DataType == DataType.GDT_Byte) {
         for (int wk = 0; wk < Channel; wk++) {
@@ -819,7 +819,7 @@ namespace Eisei {
                   // numbers. The 0..65535 range maps to 0..2π, so 32768 counts equal π; a plain
                   // mean of 65000 and 500 would land near π instead of near zero.
                   tmpf = ((float)insar[wbx + wheight] /
-                    (float)32768) * (float)Math.PI;
+                    32768f) * (float)Math.PI;
                   tmpcos += (float)Math.Cos(tmpf);
                   tmpsin += (float)Math.Sin(tmpf);
                 }

@@ -97,12 +97,12 @@ namespace Eisei
                 stm.Seek(347, System.IO.SeekOrigin.Begin);
                 double LFOR = (double)binr.ReadUInt32() + 1;
                 stm.Seek(351, System.IO.SeekOrigin.Begin);
-                double CFAC = (double)binr.ReadSingle() - 0.5;
+                double CFAC = binr.ReadSingle() - 0.5;
                 stm.Seek(355, System.IO.SeekOrigin.Begin);
-                double LFAC = (double)binr.ReadSingle() - 0.5;
+                double LFAC = binr.ReadSingle() - 0.5;
 
                 stm.Seek(1009, System.IO.SeekOrigin.Begin);
-                int subsatlongitude = (int)binr.ReadInt16() - 1;  //なぜか0を指定したときに0となるため、-1(計算上は可逆だから気にする必要ない)
+                int subsatlongitude = binr.ReadInt16() - 1;  //なぜか0を指定したときに0となるため、-1(計算上は可逆だから気にする必要ない)
 
                 //参照座標などを元に座標を取得する
                 geoTransform = new double[6];
@@ -157,7 +157,7 @@ namespace Eisei
                     if (!conv_enabled)
                     {
                         stm.Seek(601, System.IO.SeekOrigin.Begin);
-                        int channel_number = (int)binr.ReadUInt16();
+                        int channel_number = binr.ReadUInt16();
                         stm.Seek(617, System.IO.SeekOrigin.Begin);
                         double a = binr.ReadDouble();
                         double b = binr.ReadDouble();

@@ -479,10 +479,10 @@ namespace Eisei
         {
             // The 0.5 offsets take the pixel centre rather than its top-left corner; for example
             // pixel (0,0) with GeoTransform[1] = 30 and no rotation maps to origin X + 15.
-            tmp_xy[0] = GeoTransform[0] + (0.5 + (double)x) * GeoTransform[1] 
-                                        + (0.5 + (double)y) * GeoTransform[2];
-            tmp_xy[1] = GeoTransform[3] + (0.5 + (double)x) * GeoTransform[4] 
-                                        + (0.5 + (double)y) * GeoTransform[5];
+            tmp_xy[0] = GeoTransform[0] + (0.5 + x) * GeoTransform[1] 
+                                        + (0.5 + y) * GeoTransform[2];
+            tmp_xy[1] = GeoTransform[3] + (0.5 + x) * GeoTransform[4] 
+                                        + (0.5 + y) * GeoTransform[5];
 
             try
             {
@@ -502,10 +502,10 @@ namespace Eisei
 
         public LatLon GetLatLon(int x, int y)
         {
-            tmp_xy[0] = GeoTransform[0] + (0.5 + (double)x) * GeoTransform[1]
-                                        + (0.5 + (double)y) * GeoTransform[2];
-            tmp_xy[1] = GeoTransform[3] + (0.5 + (double)x) * GeoTransform[4]
-                                        + (0.5 + (double)y) * GeoTransform[5];
+            tmp_xy[0] = GeoTransform[0] + (0.5 + x) * GeoTransform[1]
+                                        + (0.5 + y) * GeoTransform[2];
+            tmp_xy[1] = GeoTransform[3] + (0.5 + x) * GeoTransform[4]
+                                        + (0.5 + y) * GeoTransform[5];
             try
             {
                 transformSrcToLatlon.TransformPoint(tmp_xy);

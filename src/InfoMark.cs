@@ -89,7 +89,7 @@ namespace Eisei
                     if (difX <= range && difX >= -range
                         && difY <= range && difY >= -range)
                     {
-                        distance = (float)(difX * difX + difY * difY);
+                        distance = difX * difX + difY * difY;
                         // Only vertices inside the square box compete, and the nearest by squared
                         // distance wins; the first found wins a tie.
                         if (distance < minDistance)
@@ -201,7 +201,7 @@ namespace Eisei
                     Dx = x1 + A * R;
                     Dy = y1 + B * R;
                     // measure the distance
-                    distance = (float)((x - Dx) * (x - Dx) + (y - Dy) * (y - Dy));
+                    distance = (x - Dx) * (x - Dx) + (y - Dy) * (y - Dy);
                     // Distances stay squared and are compared with range squared, so no square
                     // root is taken.
                     if (distance > range2)
@@ -305,7 +305,7 @@ namespace Eisei
                     Dx = x1 + A * R;
                     Dy = y1 + B * R;
                     // measure the distance
-                    distance = (float)((x - Dx) * (x - Dx) + (y - Dy) * (y - Dy));
+                    distance = (x - Dx) * (x - Dx) + (y - Dy) * (y - Dy);
                     // Returns at the first hit; unlike the other searches this does not look for
                     // the nearest one.
                     if (distance <= range2)

@@ -179,10 +179,10 @@ namespace Eisei
             OSGeo.GDAL.ColorEntry ce = new OSGeo.GDAL.ColorEntry();
             for (int i = 0; i < 256; ++i)
             {
-                ce.c1 = (short)colors[i].R;
-                ce.c2 = (short)colors[i].G;
-                ce.c3 = (short)colors[i].B;
-                ce.c4 = (short)255;
+                ce.c1 = colors[i].R;
+                ce.c2 = colors[i].G;
+                ce.c3 = colors[i].B;
+                ce.c4 = 255;
                 ctable.SetColorEntry(i, ce);
             }
         }

@@ -222,7 +222,7 @@ namespace Eisei
 
 			if (palette != null)
 			{
-				pictureBar.Image = (System.Drawing.Image)palette.GetColorBarBmp(pictureBar.Height, 0.5f);
+				pictureBar.Image = palette.GetColorBarBmp(pictureBar.Height, 0.5f);
 			}
 
 			if (file != null && parent.目盛りの表示 == LegendControl.TicsType.物理量)

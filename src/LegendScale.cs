@@ -128,8 +128,8 @@ namespace Eisei {
                 // gives (20, 0).
                 double tx = (src[i].X * Math.Cos(rot) - src[i].Y * Math.Sin(rot) + 1) * size / 2;
                 double ty = (src[i].X * Math.Sin(rot) + src[i].Y * Math.Cos(rot) + 1) * size / 2;
-                src[i].X = (float)(int)(tx + 0.5);
-                src[i].Y = (float)(int)(ty + 0.5);
+                src[i].X = (int)(tx + 0.5);
+                src[i].Y = (int)(ty + 0.5);
             }
         }
 

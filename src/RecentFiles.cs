@@ -77,7 +77,7 @@ namespace Eisei
 		{
 			// The "&" makes the digit an access key in menu text. For example, i=0 gives
 			// "path(&1)".
-			if(recentFiles.Count > (int)i) return (string)recentFiles[i] + "(&" + ( (int)i + 1 ).ToString() + ')';
+			if(recentFiles.Count > i) return (string)recentFiles[i] + "(&" + ( i + 1 ).ToString() + ')';
 			else return "";
 		}
 
