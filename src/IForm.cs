@@ -1337,9 +1337,9 @@ namespace Eisei {
 		}
 		private string getAreaOfPolygonByString(Mark mark, bool toCursor = false, int X_c = 0, int Y_c = 0) {
 			if (this.Image.MapInfo != null) {
-				double dist = this.Image.MapInfo.GetAreaOfPolygon(mark, toCursor, X_c, Y_c);
+				double area = this.Image.MapInfo.GetAreaOfPolygon(mark, toCursor, X_c, Y_c);
 				// Above 1,000,000 m² the area is given in km². Example: 2,500,000 gives 2.5km².
-				return "面積:" + ((dist > 1000000) ? (dist / 1000000).ToString("0.###") + "km²" : dist.ToString("0.#") + "m²");
+				return "面積:" + ((area > 1000000) ? (area / 1000000).ToString("0.###") + "km²" : area.ToString("0.#") + "m²");
 			} else {
 				return "面積:---";
 			}

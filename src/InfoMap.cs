@@ -636,9 +636,7 @@ namespace Eisei
             double tmp2 = Math.Sin((lon2 - lon1) / 2);
             double tmp = tmp1 * tmp1 + Math.Cos(lat1) * Math.Cos(lat2) * tmp2 * tmp2;
             double c = 2 * Math.Atan2(Math.Sqrt(tmp), Math.Sqrt(1 - tmp));
-            double d = Re * c;
-
-            return d;
+            return Re * c;
         }
 
         public double GetLengthOfPass(Mark mark, bool stub = false, int stubX = -1, int stubY = -1)
@@ -712,8 +710,7 @@ namespace Eisei
             // The summed excess is in steradians, so multiplying by Re squared gives area in
             // square metres when the ellipsoid axes are in metres; for example an excess of 1e-6
             // with Re near 6.37e6 m gives about 4.06e7 square metres.
-            double distance = Math.Abs(area) * Re2;
-            return distance;
+            return Math.Abs(area) * Re2;
         }
 
     }
