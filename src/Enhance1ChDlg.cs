@@ -167,7 +167,7 @@ namespace Eisei {
 
 			//雲量
 			if(ownerImage.FileInfo.QuantEnabled(0)) {
-				if(ownerImage.FileInfo.雲量[0] >= 0.0f && ownerImage.FileInfo.IsRadianceOrReflectance(0)) cloudCover = ownerImage.FileInfo.雲量[0] * 0.5f;
+				if(ownerImage.FileInfo.雲量[0] >= 0.0f && ownerImage.FileInfo.IsRadianceOrReflectance(0)) cloudCover = ownerImage.FileInfo.雲量[0] * MainForm.CloudCoverFactor;
 			}
 			if(cloudCover > 0.0f) this.checkBoxCloud.Enabled = this.checkBoxCloud.Checked = true;
 

@@ -292,9 +292,9 @@ namespace Eisei {
 			if(ownerImage.FileInfo.QuantEnabled(0)) {
 				// Cover is halved before use. Negative cover means none is recorded, and such
 				// channels stay at 0. Band 0 feeds R here, as channel 0 is R elsewhere.
-				if(ownerImage.FileInfo.雲量[0] >= 0.0f && ownerImage.FileInfo.IsRadianceOrReflectance(0)) cloudCoverR = ownerImage.FileInfo.雲量[0] * 0.5f;
-				if(ownerImage.FileInfo.雲量[1] >= 0.0f && ownerImage.FileInfo.IsRadianceOrReflectance(1)) cloudCoverG = ownerImage.FileInfo.雲量[1] * 0.5f;
-				if(ownerImage.FileInfo.雲量[2] >= 0.0f && ownerImage.FileInfo.IsRadianceOrReflectance(2)) cloudCoverB = ownerImage.FileInfo.雲量[2] * 0.5f;
+				if(ownerImage.FileInfo.雲量[0] >= 0.0f && ownerImage.FileInfo.IsRadianceOrReflectance(0)) cloudCoverR = ownerImage.FileInfo.雲量[0] * MainForm.CloudCoverFactor;
+				if(ownerImage.FileInfo.雲量[1] >= 0.0f && ownerImage.FileInfo.IsRadianceOrReflectance(1)) cloudCoverG = ownerImage.FileInfo.雲量[1] * MainForm.CloudCoverFactor;
+				if(ownerImage.FileInfo.雲量[2] >= 0.0f && ownerImage.FileInfo.IsRadianceOrReflectance(2)) cloudCoverB = ownerImage.FileInfo.雲量[2] * MainForm.CloudCoverFactor;
 			}
 			// The checkbox stays disabled and unchecked when no channel has cover. cloudCrip is
 			// then false, and AutoLevel gets 0 cover.

@@ -325,7 +325,7 @@ namespace Eisei {
 			if (bmp == null) {
 				return;
 			}
-			if (fullResolution && this.Image.Interleaved && Ratio >= 0.33f) {
+			if (fullResolution && this.Image.Interleaved && Ratio >= Image.FullResRatioThresh) {
 				this.Image.DrawBitmap(bmp, X, Y, Ratio, true, false);
 			} else {
 				if (reDrawInInterleave) {
@@ -811,7 +811,7 @@ namespace Eisei {
 									status = Status.PassSelect;
 								}
 							} else {
-								if (this.markStub.Size < 99) {
+								if (this.markStub.Size < MainForm.MarkVerticesNumberLimit) {
 									this.markStub.AppendVertex(this.X_cursor, this.Y_cursor);
 									status = Status.PassSelect;
 									if (this.markStub.Size >= 2) {
@@ -834,7 +834,7 @@ namespace Eisei {
 									status = Status.PolygonSelect;
 								}
 							} else {
-								if (this.markStub.Size < 99) {
+								if (this.markStub.Size < MainForm.MarkVerticesNumberLimit) {
 									this.markStub.AppendVertex(this.X_cursor, this.Y_cursor);
 									status = Status.PolygonSelect;
 									if (this.markStub.Size >= 2) {
@@ -1096,7 +1096,7 @@ namespace Eisei {
 			case DialogResult.OK:
 				// A store holds at most 99 marks. Whatever the dialog result, the mode returns to
 				// None.
-				if (this.Image.Marks.Count < 99) {
+				if (this.Image.Marks.Count < MainForm.MarkNumberLimit) {
 					this.Image.Marks.Add(new MarkPoint(dlg.Memo, dlg.Color, X_cursor, Y_cursor));
 				} else {
 					MessageBox.Show("これ以上マークを登録することはできません。", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1115,7 +1115,7 @@ namespace Eisei {
 			dlg.ShowDialog();
 			switch (dlg.DialogResult) {
 			case DialogResult.OK:
-				if (this.Image.Marks.Count < 99) {
+				if (this.Image.Marks.Count < MainForm.MarkNumberLimit) {
 					this.markStub.UpdateAttribute(dlg.Memo, dlg.Color);
 					this.Image.Marks.Add(this.markStub);
 				} else {
@@ -1135,7 +1135,7 @@ namespace Eisei {
 			dlg.ShowDialog();
 			switch (dlg.DialogResult) {
 			case DialogResult.OK:
-				if (this.Image.Marks.Count < 99) {
+				if (this.Image.Marks.Count < MainForm.MarkNumberLimit) {
 					this.markStub.UpdateAttribute(dlg.Memo, dlg.Color);
 					this.Image.Marks.Add(this.markStub);
 				} else {

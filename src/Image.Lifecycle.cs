@@ -44,7 +44,7 @@ namespace Eisei
         {
             get
             {
-                return ImageSize > 10000000L;
+                return ImageSize > processSizeWarningThresh;
             }
         }
 
@@ -106,12 +106,12 @@ namespace Eisei
             ImageSize = (Int64)Width * Height;
 
             // 画像サイズを見て、interleave reduceを行うかどうか判断する
-            if (ImageSize > 70000000L && Height > 8)
+            if (ImageSize > InterleaveThresh && Height > 8)
             {
                 interleaveMode = 5;
                 // There is about one block per 10 million pixels. For example, 100 million pixels
                 // gives 10 blocks, used by SaveImage to read back full-resolution rows in pieces.
-                processBlockNumber = (int)(ImageSize / 10000000L); // サイズを小さくしながら分割処理してメモリ節約
+                processBlockNumber = (int)(ImageSize / ProcessBlockSize); // サイズを小さくしながら分割処理してメモリ節約
                 // This caps the block count so each block holds at least 8 rows. For example, with
                 // Height 40 and 10 blocks, it becomes 5 blocks of 8 rows.
                 if (Height / processBlockNumber < 8) processBlockNumber = Height / 8; // 8行以上で処理させる

@@ -407,7 +407,7 @@ namespace Eisei
         {
             // 16 open images is only a soft limit. The user is warned but may continue, and only
             // "No" stops the open.
-            if (this.MdiChildren.Length >= 16)
+            if (this.MdiChildren.Length >= FileNumberWarningThresh)
             {
                 DialogResult dr = MessageBox.Show("これ以上多くの画像を開くとコンピュータに負担がかかり、正常に動作しなくなる可能性があります。\r\n" +
                     "続行しますか？", "", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);

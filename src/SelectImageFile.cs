@@ -435,15 +435,10 @@ namespace Eisei
 			// multiselect is on.
 			ofd.Title = (dialogTitle == null ? "開く画像ファイルを選択してください" : dialogTitle) + (multiselect ? "(複数選択可)" : "");
 			ofd.RestoreDirectory = true;
-			ofd.Filter = "GeoTIFF/TIFFファイル(*.tif;*.tiff)|*.tif;*.tiff" +
-				"|だいち画像ファイル(IMG*.*)|IMG*.*" +
-				"|いぶき画像ファイル(*.h5)|*.h5" +
-				"|JPEGファイル(*.jpg;*.jpeg;*.jpe)|*.jpg;*.jpeg;*.jpe" +
-				"|PNGファイル(*.png)|*.png|ビットマップファイル(*.bmp)|*.bmp" +
-				"|すべてのファイル(*.*)|*.*";
-			// FilterIndex is one-based; 7 selects the last entry, "すべてのファイル", so every file is
-			// shown initially.
-			ofd.FilterIndex = 7;
+			ofd.Filter = MainForm.FileFilterLoad;
+			// FilterIndex is one-based; the default, 7, selects the last entry, "すべてのファイル", so
+			// every file is shown initially.
+			ofd.FilterIndex = MainForm.FileFilterLoadDefault;
 			ofd.Multiselect = multiselect;
 			
 			if (ofd.ShowDialog() == DialogResult.OK)
