@@ -10,7 +10,7 @@ using Xunit;
 namespace Eisei.Tests
 {
 	/// <summary>
-	/// Colour/brightness (J17), level slice (J18) and the formula calculation (J44), run from their
+	/// Colour/brightness, level slice and the formula calculation, run from their
 	/// menu items with their dialogs answered as a user answers them.
 	/// </summary>
 	public class EnhanceAndFormulaTests
@@ -18,7 +18,7 @@ namespace Eisei.Tests
 		static string OneBand(string dir) =>
 			TestSupport.WriteGeoTiff(Path.Combine(dir, "一バンド.tif"), 200, 150, 1, DataType.GDT_Byte, (b, x, y) => 40 + x * 160 / 199);
 
-		/// <summary> J17: the range and palette chosen in the dialog make the view, and come back after save and reopen. </summary>
+		/// <summary> The range and palette chosen in the dialog make the view, and come back after save and reopen. </summary>
 		[Fact]
 		public void StretchAndPaletteComeBackAfterSaveAndReopen()
 		{
@@ -49,7 +49,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J18: thresholds, names and a colour (picked in the colour dialog of its row) set in the
+		/// Thresholds, names and a colour (picked in the colour dialog of its row) set in the
 		/// dialog's rows show each pixel in its class colour, and the classes are saved.
 		/// </summary>
 		[Fact]
@@ -98,7 +98,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J44: the formula over a = band 1 (= x) and b = band 2 (= y) of one image, stored as
+		/// The formula over a = band 1 (= x) and b = band 2 (= y) of one image, stored as
 		/// (value - min) / (max - min) * 65536 (8-bit: 256), truncated. The commas of pow and max
 		/// were refused once.
 		/// </summary>

@@ -7,9 +7,9 @@ using Xunit;
 namespace Eisei.Tests
 {
 	/// <summary>
-	/// Elevation analysis (J41), band and image arithmetic (J42, J43), 3D output (J53), colour-code
-	/// test (J54), filters (J55, J56), accuracy validation (J61, J62), catalog (J63), relief and
-	/// anaglyph tiles (J65, J66) and classification smoothing (J67, J68), each called as its menu
+	/// Elevation analysis, band and image arithmetic, 3D output, colour-code
+	/// test, filters, accuracy validation, catalog, relief and
+	/// anaglyph tiles and classification smoothing, each called as its menu
 	/// handler calls it or from its menu item.
 	/// </summary>
 	public class ProcessAndOutputTests
@@ -183,7 +183,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J63: the catalog (debug menu) marks each listed place of a 30-pixels-a-degree world image,
+		/// The catalog (debug menu) marks each listed place of a 30-pixels-a-degree world image,
 		/// counted from longitude 360 westward and latitude 90 down, with 65535 / 1.6^level; a place
 		/// off the image goes to its edge and an unreadable line is counted.
 		/// </summary>

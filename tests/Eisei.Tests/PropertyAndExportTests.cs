@@ -8,8 +8,8 @@ using Xunit;
 namespace Eisei.Tests
 {
 	/// <summary>
-	/// WXtoImg import (J09), thumbnail (J14), file properties (J15), physical-quantity edit (J22),
-	/// Google Earth export (J48), supported formats (J49) and statistics (J60).
+	/// WXtoImg import, thumbnail, file properties, physical-quantity edit,
+	/// Google Earth export, supported formats and statistics.
 	/// </summary>
 	public class PropertyAndExportTests
 	{
@@ -24,7 +24,7 @@ namespace Eisei.Tests
 		static object Edited(PropertyEditDialog d) => TestSupport.Find<PropertyGrid>(d, "propertyGrid").SelectedObject;
 
 		/// <summary>
-		/// J09: after the notice, the chosen file gets the bounds typed into WXtoImg's projection
+		/// After the notice, the chosen file gets the bounds typed into WXtoImg's projection
 		/// options as its lat/lon georeference, unsaved.
 		/// </summary>
 		[Fact]
@@ -57,7 +57,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J14: an unchanged saved image is not saved again; the thumbnail, drawn as shown, and its
+		/// An unchanged saved image is not saved again; the thumbnail, drawn as shown, and its
 		/// source list go beside it.
 		/// </summary>
 		[Fact]
@@ -89,8 +89,8 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J15: the properties dialog shows the file's information; its two extra buttons open the
-		/// physical-quantity editor (J22) over the image's file information and the georeference editor (J23).
+		/// The properties dialog shows the file's information; its two extra buttons open the
+		/// physical-quantity editor over the image's file information and the georeference editor.
 		/// </summary>
 		[Fact]
 		public void FilePropertiesShowTheInformationAndLeadToTheEditors()
@@ -124,7 +124,7 @@ namespace Eisei.Tests
 			finally { main.Close(); }
 		}
 
-		/// <summary> J22: a physical quantity entered in the editor over the file information gives the shown value. </summary>
+		/// <summary> A physical quantity entered in the editor over the file information gives the shown value. </summary>
 		[Fact]
 		public void EditedPhysicalQuantityIsTheShownValue()
 		{
@@ -146,7 +146,7 @@ namespace Eisei.Tests
 			finally { main.Close(); }
 		}
 
-		/// <summary> J49: the formats it reads include GDAL's drivers; those it saves follow. </summary>
+		/// <summary> The formats it reads include GDAL's drivers; those it saves follow. </summary>
 		[Fact]
 		public void SupportedFormatsListGdalDrivers()
 		{

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Eisei.Tests
 {
-	/// <summary> Start, the file menu's recent list and closing (J03, J12), and the help menu (J50-J52). </summary>
+	/// <summary> Start, the file menu's recent list and closing, and the help menu. </summary>
 	public class StartTests
 	{
 		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
@@ -37,7 +37,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J03: an opened file goes into the recent list and the setting, its item reopens it, and the
+		/// An opened file goes into the recent list and the setting, its item reopens it, and the
 		/// clear item empties both.
 		/// </summary>
 		[Fact]
@@ -71,7 +71,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J12: closing a changed image asks first. Cancel keeps it (Close), No closes it (Close all),
+		/// Closing a changed image asks first. Cancel keeps it (Close), No closes it (Close all),
 		/// Yes saves it under the name chosen and lets the program end (Exit).
 		/// </summary>
 		[Fact]
@@ -110,7 +110,7 @@ namespace Eisei.Tests
 			finally { TestSupport.Close(main); }
 		}
 
-		/// <summary> J50: Help > how to use points to the manual. </summary>
+		/// <summary> Help > how to use points to the manual. </summary>
 		[Fact]
 		public void HowToUsePointsToTheManual()
 		{
@@ -122,7 +122,7 @@ namespace Eisei.Tests
 			finally { main.Close(); }
 		}
 
-		/// <summary> J51: the About box shows the program's name and version and closes on a click. </summary>
+		/// <summary> The About box shows the program's name and version and closes on a click. </summary>
 		[Fact]
 		public void AboutBoxShowsNameAndVersionAndClosesOnAClick()
 		{
@@ -143,7 +143,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J52: a middle click with Ctrl held on Help > version information shows the debug menu, and
+		/// A middle click with Ctrl held on Help > version information shows the debug menu, and
 		/// another hides it; without Ctrl nothing changes. Ctrl is held as Mono's X11 keyboard records
 		/// a key press: in its table of keys down, which Control.ModifierKeys reads.
 		/// </summary>

@@ -11,7 +11,7 @@ namespace Eisei.Tests
 	{
 		static IForm Active(MainForm main) { return (IForm)main.ActiveMdiChild; }
 
-		/// <summary> J36: the drawn rectangle (edge pixels included), then the same lat/lon area in another window. </summary>
+		/// <summary> The drawn rectangle (edge pixels included), then the same lat/lon area in another window. </summary>
 		[Fact]
 		public void CropsTheRectangleAndTheSameAreaInAnotherImage()
 		{
@@ -41,7 +41,7 @@ namespace Eisei.Tests
 			finally { TestSupport.Close(main); }
 		}
 
-		/// <summary> J37: 解像度の変更 by block means over typed AggrX x AggrY pixels, and by resampling to a typed pixel size. </summary>
+		/// <summary> 解像度の変更 by block means over typed AggrX x AggrY pixels, and by resampling to a typed pixel size. </summary>
 		[Fact]
 		public void ChangesResolutionByBlockMeansAndByResampling()
 		{
@@ -85,7 +85,7 @@ namespace Eisei.Tests
 			return ((IForm)main.MdiChildren.Except(before).Single()).Image;
 		}
 
-		/// <summary> J57: phases average as angles, so 65000 and 500 (both near 0) give about 0, not their mean. </summary>
+		/// <summary> Phases average as angles, so 65000 and 500 (both near 0) give about 0, not their mean. </summary>
 		[Fact]
 		public void DownSamplesPhaseAsAngles()
 		{

@@ -105,7 +105,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J19/J20: a point, a line and a polygon placed from the Edit menu and the toolbar by clicks on
+		/// A point, a line and a polygon placed from the Edit menu and the toolbar by clicks on
 		/// the image are recorded from the mark dialog with their memo and colour, and the dialog shows
 		/// the place, the length and the area on the sphere. A click on the line's end opens its dialog,
 		/// whose その他 menu deletes that vertex, and then the whole line.
@@ -148,7 +148,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J21: Ctrl+M hides the marks (not drawn, drawing tools off) and the toolbar button shows them again.
+		/// Ctrl+M hides the marks (not drawn, drawing tools off) and the toolbar button shows them again.
 		/// </summary>
 		[Fact]
 		public void MarksHideAndShow()
@@ -186,7 +186,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J28: a right click shows the pixel's place and value in a tooltip; a drag with the right
+		/// A right click shows the pixel's place and value in a tooltip; a drag with the right
 		/// button shows the distance dragged.
 		/// </summary>
 		[Fact]
@@ -343,7 +343,7 @@ namespace Eisei.Tests
 			finally { main.Close(); }
 		}
 
-		/// <summary> J23: a plain image gets the lat/lon grid typed into the georeference dialog. </summary>
+		/// <summary> A plain image gets the lat/lon grid typed into the georeference dialog. </summary>
 		[Fact]
 		public void GeoreferenceEditGivesAPlainImageItsLatLon()
 		{
@@ -376,7 +376,7 @@ namespace Eisei.Tests
 			finally { TestSupport.Close(main); }
 		}
 
-		/// <summary> J26: dragging the image and moving the scroll bars move the view under the pointer. </summary>
+		/// <summary> Dragging the image and moving the scroll bars move the view under the pointer. </summary>
 		[Fact]
 		public void DragAndScrollBarsMoveTheView()
 		{
@@ -404,7 +404,7 @@ namespace Eisei.Tests
 			finally { main.Close(); }
 		}
 
-		/// <summary> J29/J30: the scale bar and the legend show and hide from the View menu (F9, F10) and the toolbar. </summary>
+		/// <summary> The scale bar and the legend show and hide from the View menu (F9, F10) and the toolbar. </summary>
 		[Fact]
 		public void ScaleBarAndLegendShowAndHide()
 		{
@@ -428,7 +428,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J31: the settings dialog, from the View menu and from the scale bar's gear button, shows
+		/// The settings dialog, from the View menu and from the scale bar's gear button, shows
 		/// and moves the legend and the scale bar and hides the north arrow.
 		/// </summary>
 		[Fact]
@@ -474,7 +474,7 @@ namespace Eisei.Tests
 			finally { main.Close(); }
 		}
 
-		/// <summary> J35: the toolbar and the status bar hide and show again from the View menu. </summary>
+		/// <summary> The toolbar and the status bar hide and show again from the View menu. </summary>
 		[Fact]
 		public void ToolbarAndStatusBarHideAndShow()
 		{
@@ -495,7 +495,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J45: QGIS is started, through the open command registered for .qgs files, with the
+		/// QGIS is started, through the open command registered for .qgs files, with the
 		/// georeferenced image's file. The stand-in QGIS writes the file it was handed to its log.
 		/// </summary>
 		[Fact]
@@ -530,7 +530,7 @@ namespace Eisei.Tests
 		}
 
 		/// <summary>
-		/// J47: the active window's view saved as JPEG and the whole window area saved as PNG (chosen
+		/// The active window's view saved as JPEG and the whole window area saved as PNG (chosen
 		/// in the save dialog) have the captured sizes and show the image's black and white halves.
 		/// </summary>
 		[Fact]
