@@ -148,12 +148,12 @@ namespace Eisei {
 						);
 					}
 
-				} catch (Exception outervar) { //出力ドライバにもよるが
+				} catch (Exception ex) { //出力ドライバにもよるが
 					if (fileTypeIndex > 0) {
-						MessageBox.Show("このファイルには保存できません。(エラーS00)\r\nファイルが書込み禁止になっている可能性があります。\r\nエラーの詳細:\r\n" + outervar.Message
+						MessageBox.Show("このファイルには保存できません。(エラーS00)\r\nファイルが書込み禁止になっている可能性があります。\r\nエラーの詳細:\r\n" + ex.Message
 							, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					} else {
-						MessageBox.Show("作業用ファイルに書き込みできません。(エラーS01)\r\nファイルが書込み禁止になっている可能性があります。\r\nエラーの詳細:\r\n" + outervar.Message
+						MessageBox.Show("作業用ファイルに書き込みできません。(エラーS01)\r\nファイルが書込み禁止になっている可能性があります。\r\nエラーの詳細:\r\n" + ex.Message
 							, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 					Dispose();
@@ -187,12 +187,12 @@ namespace Eisei {
 							band.FlushCache();
 							band.Dispose();
 						}
-					} catch (Exception outervar) {
+					} catch (Exception ex) {
 						if (fileTypeIndex > 0) {
-							MessageBox.Show("保存中にエラーが発生しました。(エラーS02)\r\nディスクがいっぱいか、内部エラーの可能性があります。\r\nエラーの詳細:\r\n" + outervar.Message
+							MessageBox.Show("保存中にエラーが発生しました。(エラーS02)\r\nディスクがいっぱいか、内部エラーの可能性があります。\r\nエラーの詳細:\r\n" + ex.Message
 								, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						} else {
-							MessageBox.Show("作業用ファイルに書き込み中にエラーが発生しました。(エラーS03)\r\nディスクがいっぱいか、内部エラーの可能性があります。\r\nエラーの詳細:\r\n" + outervar.Message
+							MessageBox.Show("作業用ファイルに書き込み中にエラーが発生しました。(エラーS03)\r\nディスクがいっぱいか、内部エラーの可能性があります。\r\nエラーの詳細:\r\n" + ex.Message
 								, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}
 						Dispose();
@@ -214,12 +214,12 @@ namespace Eisei {
 							+ '.' + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Minor
 							+ '.' + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Build
 							, MetadataDomein);
-					} catch (Exception outervar) {
+					} catch (Exception ex) {
 						if (fileTypeIndex > 0) {
-							MessageBox.Show("保存中にエラーが発生しました。(エラーS04)\r\n内部エラーの可能性があります。\r\nエラーの詳細:\r\nmetadatasets for file\r\n" + outervar.Message
+							MessageBox.Show("保存中にエラーが発生しました。(エラーS04)\r\n内部エラーの可能性があります。\r\nエラーの詳細:\r\nmetadatasets for file\r\n" + ex.Message
 								, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						} else {
-							MessageBox.Show("作業用ファイルに書き込み中にエラーが発生しました。(エラーS05)\r\n内部エラーの可能性があります。\r\nエラーの詳細:\r\nmetadatasets for file\r\n" + outervar.Message
+							MessageBox.Show("作業用ファイルに書き込み中にエラーが発生しました。(エラーS05)\r\n内部エラーの可能性があります。\r\nエラーの詳細:\r\nmetadatasets for file\r\n" + ex.Message
 								, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}
 						Dispose();
@@ -286,8 +286,8 @@ namespace Eisei {
 							ds.GetRasterBand(ch + 1).WriteRaster(xstart, ystart, xsize, ysize, dataAdjust, xsize, ysize, DataType.GDT_Byte, 1, xsize_source);
 						}
 						Marshal.FreeCoTaskMem(dataAdjust); //メモリ解放
-					} catch (Exception outervar) {
-						MessageBox.Show("ディスクへの書き込み中にエラーが発生しました。(エラーS07)\r\nディスクがいっぱいか、作業に必要なメモリが足りない可能性があります。\r\nエラーの詳細:\r\n" + outervar.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					} catch (Exception ex) {
+						MessageBox.Show("ディスクへの書き込み中にエラーが発生しました。(エラーS07)\r\nディスクがいっぱいか、作業に必要なメモリが足りない可能性があります。\r\nエラーの詳細:\r\n" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						Dispose();
 						return false;
 					}
@@ -297,12 +297,12 @@ namespace Eisei {
 						// For example, 100 UInt16 pixels taken from a 400-wide buffer step 800
 						// bytes per line.
 						ds.GetRasterBand(ch + 1).WriteRaster(xstart, ystart, xsize, ysize, data, xsize, ysize, dataType, dataTypeSize, xsize_source * dataTypeSize);
-					} catch (Exception outervar) {
+					} catch (Exception ex) {
 						if (fileTypeIndex > 0) {
-							MessageBox.Show("ディスクへの書き込み中にエラーが発生しました。(エラーS08)\r\nディスクがいっぱいか、作業に必要なメモリが足りない可能性があります。\r\nエラーの詳細:\r\n" + outervar.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBox.Show("ディスクへの書き込み中にエラーが発生しました。(エラーS08)\r\nディスクがいっぱいか、作業に必要なメモリが足りない可能性があります。\r\nエラーの詳細:\r\n" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						} else {
 							MessageBox.Show("作業用ファイルに書き込みできません。(エラーS09)\r\n                        " +
-											"ディスクがいっぱいか、作業に必要なメモリが足りない可能性があります。\r\nエラーの詳細:\r\n" + outervar.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+											"ディスクがいっぱいか、作業に必要なメモリが足りない可能性があります。\r\nエラーの詳細:\r\n" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}
 						Dispose();
 						return false;

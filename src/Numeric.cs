@@ -408,8 +408,8 @@ namespace Eisei
         /// </summary>
         /// <param name="formula">元の式（たとえば，sqrt(pow(a,2)+pow(b,2))など）</param>
         /// <param name="formulaType">コンパイルされた式を持つ型（FormulaClass）</param>
-        /// <param name="valuableUsed">a,b,cが使われたかどうかチェック</param>
-        public static void ParseAndCompileFormula(string formula, out Type formulaType, out bool[] valuableUsed)
+        /// <param name="variableUsed">a,b,cが使われたかどうかチェック</param>
+        public static void ParseAndCompileFormula(string formula, out Type formulaType, out bool[] variableUsed)
         {
             int len = formula.Length;
             string factor = "";
@@ -417,7 +417,7 @@ namespace Eisei
 
             // Slots 0, 1 and 2 record whether a, b and c appear. Callers can use this to skip
             // supplying unused inputs.
-            valuableUsed = new bool[3];
+            variableUsed = new bool[3];
 
 
             int j;
@@ -487,17 +487,17 @@ namespace Eisei
                     else if (buff == "a")
                     {
                         factor += buff;
-                        valuableUsed[0] = true;
+                        variableUsed[0] = true;
                     }
                     else if (buff == "b")
                     {
                         factor += buff;
-                        valuableUsed[1] = true;
+                        variableUsed[1] = true;
                     }
                     else if (buff == "c")
                     {
                         factor += buff;
-                        valuableUsed[2] = true;
+                        variableUsed[2] = true;
                     }
                     else
                     {
