@@ -25,7 +25,7 @@ namespace Eisei
                     tgt[i] = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Width * Height * DataTypeSize);
 
                 // 方位相関の計算はここで行う
-                phase_core(data, tgt, Width, Height, windowSize, 0);
+                phase_core(data, tgt, Width, Height, windowSize, phaseShift);
 
                 // ファイルに書き込む
                 for (int i = 0; i < Channel; i++)
@@ -63,7 +63,7 @@ namespace Eisei
                         getPartialImage(i, src[i], 0, lineDone, Width, lineCount);
                     }
                     // 方位相関の計算はここで行う
-                    phase_core(src, tgt, Width, lineCount, windowSize, 0);
+                    phase_core(src, tgt, Width, lineCount, windowSize, phaseShift);
                     // ファイルに書き込む
                     for (int i = 0; i < Channel; i++)
                     {
@@ -269,6 +269,8 @@ namespace Eisei
             }
 
             if (saveHandler.IsDisposed) return false;
+            // Slope and aspect are written as UInt16 whatever the source type.
+            int tgtSize = (filterType == FilterType.CalcSlope || filterType == FilterType.CalcAspect) ? 2 : DataTypeSize;
 
             // For slope and aspect only the first band is allocated and written. The filter
             // routines still loop over Channel bands, so Channel is expected to be 1 for these
@@ -280,7 +282,7 @@ namespace Eisei
             {
                 // バッファの確保
                 for (int i = 0; i < tgtCh; i++)
-                    tgt[i] = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Width * Height * DataTypeSize);
+                    tgt[i] = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Width * Height * tgtSize);
 
                 // フィルタはここで行う
                 filter_route(data, tgt, Width, Height, filterType, windowSize, param1);
@@ -299,7 +301,7 @@ namespace Eisei
 
                 for (int i = 0; i < tgtCh; i++)
                 {
-                    tgt[i] = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Width * (blocklineData + windowSize - 1) * DataTypeSize);
+                    tgt[i] = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Width * (blocklineData + windowSize - 1) * tgtSize);
                     src[i] = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Width * (blocklineData + windowSize - 1) * DataTypeSize);
                 }
 
@@ -322,7 +324,7 @@ namespace Eisei
                         // The buffer is offset by windowedge rows so that the unfilterable top
                         // rows of each block are skipped, and later blocks overwrite the bottom
                         // rows of the previous one.
-                        saveHandler.WriteImage(i, 0, lineDone + windowedge, Width, lineCount - windowedge, new IntPtr(tgt[i].ToInt64() + Width * windowedge * DataTypeSize), 0);
+                        saveHandler.WriteImage(i, 0, lineDone + windowedge, Width, lineCount - windowedge, new IntPtr(tgt[i].ToInt64() + Width * windowedge * tgtSize), 0);
                     }
                 }
 

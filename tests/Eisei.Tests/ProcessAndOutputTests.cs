@@ -53,6 +53,11 @@ namespace Eisei.Tests
 				// Same grey t on both sides: the east face goes to t + 0.6 (255 - t), the west to 0.4 t.
 				Image s = TestSupport.Open(main, shade).Image;
 				Assert.InRange(s.GetPixel(0, 15, 5) - s.GetPixel(0, 5, 5), 152, 154);
+				// A byte DEM gets the same 16-bit slope, down to its last rows.
+				Image dem8 = Open(main, Path.Combine(dir, "dem8.tif"), 400, 400, 1, DataType.GDT_Byte, (b, x, y) => 10 * Math.Abs(x % 20 - 10));
+				string slope8 = Path.Combine(dir, "slope8.tif");
+				Assert.True(dem8.Filter(slope8, Image.FilterType.CalcSlope, 0, dem8.MapInfo.CoarseSpacingInMeters));
+				Assert.Equal(32767, Pixel(main, slope8, 0, 15, 395));
 			});
 		}
 
