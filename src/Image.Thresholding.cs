@@ -703,13 +703,13 @@ namespace Eisei
                     if (autoSearch)
                     {
                         // In auto-search mode the best Kappa and its threshold are tracked. An
-                        // improving step skips the stop test entirely, so the search only ends
-                        // after Kappa has started to fall.
+                        // improving step skips the stop test unless it is the last threshold of
+                        // the range, so the search otherwise ends after Kappa has started to fall.
                         if (ov > storedKappa)
                         {
                             storedKappa = ov;
                             stch = th;
-                            continue;
+                            if (th != thMax) continue;
                         }
                         // 前回の半分以下なら終わり。あるいは解析最大まで行った
                         if ((ov < storedKappa/2F && storedKappa > 0.1F) || th == thMax)

@@ -163,6 +163,11 @@ namespace Eisei.Tests
 				Assert.Single(saved);
 				Assert.Equal(2, Pixel(main, saved[0], 0, 10, 15));
 				Assert.Equal(3, Pixel(main, saved[0], 0, 30, 15));
+				// Kappa still rising at the last threshold of the range: the search goes on past it and
+				// saves the best threshold, 9510.
+				Image late = Open(main, Path.Combine(dir, "late.tif"), 40, 30, 1, DataType.GDT_UInt16, (b, x, y) => x < 20 ? 9500 : 20000);
+				Assert.True(late.ThresholdingAndSmoothing(truth, 2, 3, 1000, 10000, 1000, false, 2, true));
+				Assert.Equal(new[] { late.CurrentFile[0] + "9510.tif" }, Directory.GetFiles(dir, "late.tif*.tif"));
 			});
 		}
 
