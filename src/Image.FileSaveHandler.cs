@@ -28,7 +28,7 @@ namespace Eisei {
 					stm.Seek(filePtr, System.IO.SeekOrigin.Begin);
 					binr.Read(destbuf, 0, xSize * 2);
 					
-					if (interleave > 2) {
+					if (interleave > 1) {
 						int xofs;
 						byte lo, hi;
 						// Compacts in place. Output pixel xx comes from source column
@@ -46,7 +46,7 @@ namespace Eisei {
 							destbuf[xx * 2 + 1]=lo;
 							xofs += interleave;
 						}
-					} else { //interleave==2
+					} else { //interleave==1
 						for (int xx=0;xx < xSize; xx++) {
 							if (destbuf[xx * 2 + 1] == 255) {
 								destbuf[xx * 2]=0;
@@ -238,21 +238,21 @@ namespace Eisei {
 						return false;
 					}
 					try {
-						// The output uses one byte per pixel. The input is read as xsize*ysize
-						// contiguous pixels.
+						// The output uses one byte per pixel, packed xsize to a line. The input
+						// lines are xsize_source pixels apart.
 						int imageSizeByte=(xsize * ysize);
 						IntPtr dataAdjust=Marshal.AllocCoTaskMem(imageSizeByte); //初期化されない。メモリ確保
 						if (dataType == DataType.GDT_Byte) {
 							byte* indata=(byte*)data.ToPointer(); //とりあえずByte型で出力用メモリ空間を作る
 							byte* outdata=(byte*)dataAdjust.ToPointer();
 							for (int p=0;p < imageSizeByte;p++) {
-								outdata[p]=viewLUT[ch, indata[p]];
+								outdata[p]=viewLUT[ch, indata[p / xsize * xsize_source + p % xsize]];
 							}
 						} else if (dataType == DataType.GDT_UInt16) {
 							ushort* indata=(ushort*)data.ToPointer();
 							byte* outdata=(byte*)dataAdjust.ToPointer();
 							for (int p=0;p < imageSizeByte;p++) {
-								outdata[p]=viewLUT[ch, indata[p]];
+								outdata[p]=viewLUT[ch, indata[p / xsize * xsize_source + p % xsize]];
 							}
 						} else {//sint16
 							short* indata=(short*)data.ToPointer();
@@ -260,7 +260,7 @@ namespace Eisei {
 							for (int p=0;p < imageSizeByte;p++) {
 								// Int16 values are shifted into the LUT index range 0..65535:
 								// -32768 maps to 0 and 0 maps to 32768.
-								outdata[p]=viewLUT[ch, 32768 + indata[p]];
+								outdata[p]=viewLUT[ch, 32768 + indata[p / xsize * xsize_source + p % xsize]];
 							}
 						}
 						// Each call here writes all three RGB bands from one source channel.
@@ -279,11 +279,11 @@ namespace Eisei {
 								outdata_B[p]=palette.Colors[dataAdjust_tmp[p]].B;
 							}
 							for (int ch2=0;ch2 < 3;ch2++) {
-								ds.GetRasterBand(ch2 + 1).WriteRaster(xstart, ystart, xsize, ysize, pRPal[ch2], xsize, ysize, DataType.GDT_Byte, 1, xsize_source);
+								ds.GetRasterBand(ch2 + 1).WriteRaster(xstart, ystart, xsize, ysize, pRPal[ch2], xsize, ysize, DataType.GDT_Byte, 1, xsize);
 								Marshal.FreeCoTaskMem(pRPal[ch2]);
 							}
 						} else {//通常
-							ds.GetRasterBand(ch + 1).WriteRaster(xstart, ystart, xsize, ysize, dataAdjust, xsize, ysize, DataType.GDT_Byte, 1, xsize_source);
+							ds.GetRasterBand(ch + 1).WriteRaster(xstart, ystart, xsize, ysize, dataAdjust, xsize, ysize, DataType.GDT_Byte, 1, xsize);
 						}
 						Marshal.FreeCoTaskMem(dataAdjust); //メモリ解放
 					} catch (Exception ex) {
@@ -312,7 +312,8 @@ namespace Eisei {
 			}
 			/// <summary>
 			/// Returns false if the constructor or a write already failed. For types 2 and 3, the
-			/// MEM dataset is copied to filename with QUALITY=90 before it is released.
+			/// MEM dataset is copied to filename with QUALITY=90 before it is released, and a
+			/// failed copy also returns false.
 			/// </summary>
 			public bool CloseAndDispose () {
 				if (ds == null) {
@@ -321,13 +322,20 @@ namespace Eisei {
 				}
 				if (fileTypeIndex == 2 || fileTypeIndex == 3) { //jpg,bmpの時。メモリ経由で保存しているので本ファイルに保存する
 					Driver drv2=Gdal.GetDriverByName(MainForm.FileDriverListSave[fileTypeIndex]); //目的のドライブを取得
-					Dataset ds2=drv2.CreateCopy(filename, ds, 0,
-						new string [] { //<===http://gdal.sourceforge.net/gdal/gdaldrivercxx_jpeg.html
-							"QUALITY=90"
-						},
-					null,null);
-					ds2.FlushCache();
-					ds2.Dispose();
+					try {
+						Dataset ds2=drv2.CreateCopy(filename, ds, 0,
+							new string [] { //<===http://gdal.sourceforge.net/gdal/gdaldrivercxx_jpeg.html
+								"QUALITY=90"
+							},
+						null,null);
+						ds2.FlushCache();
+						ds2.Dispose();
+					} catch (Exception ex) {
+						MessageBox.Show("このファイルには保存できません。(エラーS00)\r\nファイルが書込み禁止になっている可能性があります。\r\nエラーの詳細:\r\n" + ex.Message
+							, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						Dispose();
+						return false;
+					}
 				}
 				ds.FlushCache();
 				Dispose();

@@ -356,7 +356,7 @@ namespace Eisei
             }
 
             // 閉じる
-            saveHandler.CloseAndDispose();
+            if (!saveHandler.CloseAndDispose()) return false;
 
             // 最後に保存したファイル名修正
             if (fileTypeIndex != 0)

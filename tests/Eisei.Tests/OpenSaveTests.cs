@@ -115,6 +115,9 @@ namespace Eisei.Tests
 						Assert.InRange(back.GetPixel(ch, 20, 10) - image.ViewLUT[ch, ch * 50 + 50], type == 2 ? -6 : 0, type == 2 ? 6 : 0);
 					back.Dispose();
 				}
+				// A JPEG that cannot be written is reported and not taken as saved.
+				string shown = Assert.Single(TestSupport.Messages(() => Assert.False(image.SaveImage(Path.Combine(dir, "gone", "o.jpg"), 2, true))));
+				Assert.Contains("エラーS00", shown);
 			}
 			finally { main.Close(); }
 		}
