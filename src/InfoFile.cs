@@ -268,7 +268,7 @@ namespace Eisei
     public bool IsSarAmplitudeMosaicOrg( int ch ) { return ( fileType[ch] == SensorType.PalsarMosaic25m || fileType[ch] == SensorType.Palsar2Mosaic25m || fileType[ch] == SensorType.PalsarMosaic100m ) && bandNumber[ch] > 1; }
     public bool IsGosatCaiOrg( int ch ) { return fileType[ch] == SensorType.GosatCai; }
     public bool IsFNFBinarizedOrg( int ch ) { return ( fileType[ch] == SensorType.PalsarMosaic25m || fileType[ch] == SensorType.Palsar2Mosaic25m ) && bandNumber[ch] == 1; }
-    public bool IsFNFFiveLeveledOrg( int ch ) { return fileType[ch] == SensorType.PalsarMosaic100m && bandNumber[ch] <= 3; }
+    public bool IsFNFFiveLeveledOrg( int ch ) { return fileType[ch] == SensorType.PalsarMosaic100m && bandNumber[ch] == 1; }
     public bool IsAlosLulcOrg( int ch ) { return fileType[ch] == SensorType.AlosLulc; }
     public bool IsAsterAistVnirOrg( int ch ) { return fileType[ch] == SensorType.AsterAist && bandNumber[ch] <= 3; }
     public bool IsAsterAistSwirOrg( int ch ) { return fileType[ch] == SensorType.AsterAist && bandNumber[ch] >= 4 && bandNumber[ch] <= 9; }
@@ -794,7 +794,7 @@ namespace Eisei
           {
             sensor = SensorType.LEtmplus;
             band = ( name[42] >= '1' && name[42] <= '8' ) ? name[42] - '0' : -1;
-            if ( band == 6 && name[30] == '2' ) band = 9;
+            if ( band == 6 && name[49] == '2' ) band = 9;
             date = splitYYYYMMDD( name.Substring( 17, 8 ) );
           }
           else if ( Regex.IsMatch( name, @"^LT0[45]_L1[A-Z]{2}_\d{6}_\d{8}_\d{8}_\d\d_(T1|T2|RT)_B\d.TIF$" ) )

@@ -122,6 +122,27 @@ namespace Eisei.Tests
 			finally { main.Close(); }
 		}
 
+		/// <summary>
+		/// The file name tells the product: a Landsat 7 collection file's high-gain thermal band,
+		/// and a 100 m mosaic's forest classes, which its amplitude bands do not have.
+		/// </summary>
+		[Fact]
+		public void FileNamesTellTheThermalGainAndTheMosaicLayer()
+		{
+			string dir = TestSupport.NewFolder();
+			File.WriteAllText(Path.Combine(dir, "LE07_L1TP_108035_20200101_20200201_01_T1_MTL.txt"),
+				"RADIANCE_MULT_BAND_6_VCID_1 = 0.067\nRADIANCE_ADD_BAND_6_VCID_1 = -0.07\nRADIANCE_MULT_BAND_6_VCID_2 = 0.037\nRADIANCE_ADD_BAND_6_VCID_2 = 3.16\n");
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				Func<string, Image> open = name => TestSupport.Open(main, TestSupport.WriteGeoTiff(Path.Combine(dir, name), 20, 10, 1, DataType.GDT_Byte, (b, x, y) => 1)).Image;
+				Assert.True(open("LE07_L1TP_108035_20200101_20200201_01_T1_B6_VCID_2.TIF").FileInfo.IsEtmplusHiThermalOrg(0));
+				Assert.True(open("MSC_N35E139_10_C_100m").Enhance.IsClassMode);
+				Assert.False(open("MSC_N35E139_10_sl_HH_100m").Enhance.IsClassMode);
+			}
+			finally { main.Close(); }
+		}
+
 		[Fact]
 		public void FillsTheHolesOfADemFromAnotherDem()
 		{
