@@ -1173,10 +1173,12 @@ namespace Eisei {
 				if (MapInfo_org != null) {
 					MapInfo_org.Dispose();
 				}
-				// Replaces the source coordinate system. Item 0 is renamed so that "unchanged" now
-				// means the loaded image's projection. The display is only refreshed when the
-				// projection selection changes again.
+				// Replaces the source coordinate system and the centre that an automatic zone is
+				// taken from. Item 0 is renamed so that "unchanged" now means the loaded image's
+				// projection. The display is only refreshed when the projection selection changes
+				// again.
 				MapInfo_org = new InfoMap(formList[lbd.SelectedIndex].Image.MapInfo, 0, 0, 0.0, 0.0, false);
+				centerLatLon = MapInfo_org.GetLatLon(pixelsX_org / 2, pixelsY_org / 2);
 				listBoxProjection.Items[0] = new InfoMap.ProjectionParameter() { Name = "他の画像から読み込み", Coordinate = InfoMap.Coordinate.unknown };
 			};
 			lbd.Dispose();

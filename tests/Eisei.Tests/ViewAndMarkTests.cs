@@ -376,6 +376,36 @@ namespace Eisei.Tests
 			finally { TestSupport.Close(main); }
 		}
 
+		/// <summary> A plain image takes another open image's georeference; UTM's automatic zone then follows that place. </summary>
+		[Fact]
+		public void GeoreferenceLoadedFromAnotherImageSetsTheAutomaticZone()
+		{
+			string dir = TestSupport.NewFolder();
+			string geo = TestSupport.WriteGeoTiff(Path.Combine(dir, "geo.tif"), 200, 100, 1, DataType.GDT_Byte, (b, x, y) => x, new double[] { 139.0, 0.01, 0, 36.0, 0, -0.01 }, TestSupport.LatLonWkt);
+			string plain = TestSupport.WriteGeoTiff(Path.Combine(dir, "plain.tif"), 200, 100, 1, DataType.GDT_Byte, (b, x, y) => x);
+			MainForm main = TestSupport.MainWindow();
+			try
+			{
+				TestSupport.Open(main, geo);
+				IForm form = TestSupport.Open(main, plain);
+				form.Activate();
+				TestSupport.Answer<ListBoxDialog>(list =>
+				{
+					TestSupport.Find<ListBox>(list, "listBox").SelectedIndex = 0;
+					TestSupport.Press(list, "OK");
+				});
+				TestSupport.Answer<ReprojectDialog>(dialog =>
+				{
+					TestSupport.Press(dialog, "他の画像から読み込み");
+					TestSupport.Find<ListBox>(dialog, "listBoxProjection").SelectedIndex = 4;    // UTM/WGS84, Auto zone
+					TestSupport.Press(dialog, "OK");
+				});
+				TestSupport.Menu(main, "画像の位置情報を編集GToolStripMenuItem");
+				Assert.Contains("PARAMETER[\"central_meridian\",141]", form.Image.MapInfo.Projection);    // zone 54
+			}
+			finally { TestSupport.Close(main); }
+		}
+
 		/// <summary> Dragging the image and moving the scroll bars move the view under the pointer. </summary>
 		[Fact]
 		public void DragAndScrollBarsMoveTheView()
