@@ -444,7 +444,7 @@ namespace Eisei
                     {
                         stm.Seek(pfile, System.IO.SeekOrigin.Begin);
                         binr.Read(byteBuf, 0, xSize);
-                        if (interleave > 2)
+                        if (interleave > 1)
                         {
                             k = interleave - 1;
                             for (j = 0; j < newWidth; j++)
@@ -469,7 +469,7 @@ namespace Eisei
                     {
                         stm.Seek(pfile16, System.IO.SeekOrigin.Begin);
                         binr.Read(byteBuf, 0, xSize * 2);
-                        if (interleave > 2)
+                        if (interleave > 1)
                         {
                             k = interleave - 1;
                             for (j = 0; j < newWidth; j++)
